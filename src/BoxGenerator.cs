@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it changes no behaviour.
+/// </summary>
+public class BoxGenerator : MonoBehaviour
+{
+	
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets draw order: through an overriding Canvas for UI, or on every child Renderer otherwise.
+/// </summary>
+public class UIDepth : MonoBehaviour {
+
+    public int order;
+    public bool isUI = true;
+
+	// Use this for initialization
+	void Start () {
+        if (isUI)
+        {
+            var temp = GetComponent<Canvas>();
+            if (temp == null)
+            {
+                // Adds a Canvas when there is none, so overrideSorting always has a target.
+                temp = gameObject.AddComponent<Canvas>();
+            }
+            temp.overrideSorting = true;
+            temp.sortingOrder = order;
+        }
+        else
+        {
+           var triangleRenderers = GetComponentsInChildren<Renderer>();
+           foreach (Renderer renderer in triangleRenderers)
+           {
+               renderer.sortingOrder = order;
+           }
+        }
+       
+	}
+	
+	
+}

@@ -1,0 +1,121 @@
+using UnityEngine;
+
+/// <summary>
+/// A falling shell that damages every Enemy within Radius when it dies, besides the direct-hit
+/// Damage.
+/// </summary>
+public class XcPlayerExplosionBullet : XcPlayerBulletBase {
+
+    public float Radius = 10.0f;
+    public int ExplosionDamage = 6;
+    public float Gravity = 10;
+    public float ReduceSpeed = 2.0f;
+    public float GravityMax = 30;
+    private float oriGravity;
+    private Vector3 newPostion;
+    public float GroundDistance;
+    protected override void ExtraInitial()
+    {
+        oriGravity = Gravity;
+        Vector3 oriPos = transform.position;
+        // Moves one frame forward to measure the height change, then puts the bullet back; the
+        // ground ray reaches that distance plus the fall.
+        transform.Translate(Vector3.forward * Time.deltaTime * MoveSpeed);
+        GroundDistance = transform.position.y - oriPos.y;
+        transform.position = oriPos;
+    }
+    public override void Dead()
+    {
+        
+        if (isDead == true)
+        {
+            return;
+        }
+        if (tr != null)
+        {
+            tr.time = 0f;
+        }
+        Collider[] collider = Physics.OverlapSphere(transform.position, Radius);
+        for (int i = 0; i < collider.Length; i++)
+        {
+            GameObject enemy = collider[i].gameObject;
+            if (enemy.tag == "Enemy")
+            {
+                // Enemies also hit directly receive both Damage and ExplosionDamage.
+                enemy.SendMessage("ApplyDamage", ExplosionDamage, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+        
+        bulletPool.Despawn(gameObject.transform);
+        m_MaxLiveTimer = MaxLiveTime;
+        if (BoomEffect != null)
+        {
+            Instantiate(BoomEffect, transform.position, Quaternion.identity);
+        }
+        isDead = true;
+    }
+    protected override void Move()
+    {
+
+        float deltaMoveSpeed = Time.deltaTime * MoveSpeed;
+        float deltaGravity = Time.deltaTime * Gravity;
+        //发射一条射线
+        RaycastHit raycastHit = new RaycastHit();
+        RaycastHit raycastHit1 = new RaycastHit();
+        bool isRayCast = false;
+        bool isRayCast1 = false;
+        if (isRayCastDetection)
+        {
+            isRayCast = Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out raycastHit, deltaMoveSpeed);
+            isRayCast1 = Physics.Raycast(transform.position, -Vector3.up, out raycastHit1, GroundDistance + deltaGravity);
+        }
+
+        transform.Translate(Vector3.forward * deltaMoveSpeed);
+        newPostion = transform.position;
+        // Fall speed grows by ReduceSpeed each frame up to GravityMax, so with the defaults 10
+        // reaches 30 after 10 frames.
+        transform.position = new Vector3(newPostion.x, newPostion.y - deltaGravity, newPostion.z);
+        if (Gravity < GravityMax)
+        {
+            Gravity += ReduceSpeed;
+        }
+        if (isRayCast)
+        {
+            GameObject CollisionObject = raycastHit.collider.gameObject;
+            if (CollisionObject.CompareTag("Enemy"))
+            {
+                CollisionObject.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
+                transform.position = raycastHit.point;
+                Dead();
+            }
+            if (CollisionObject.CompareTag("Ground"))
+            {
+                transform.position = raycastHit.point;
+                Dead();
+            }
+        }
+        else if (isRayCast1)
+        {
+            GameObject CollisionObject = raycastHit1.collider.gameObject;
+            if (CollisionObject.CompareTag("Enemy"))
+            {
+                CollisionObject.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
+                transform.position = raycastHit1.point;
+                Dead();
+            }
+            if (CollisionObject.CompareTag("Ground"))
+            {
+                transform.position = raycastHit1.point;
+                Dead();
+            }
+        }
+        
+    }
+    public override void OnEnable()
+    {
+        base.OnEnable();
+        // Resets the accelerated fall speed so each reuse starts from the original Gravity.
+        Gravity = oriGravity;
+
+    }
+}

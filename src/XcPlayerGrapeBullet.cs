@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base behaviour and weapon row "1" unchanged.
+/// </summary>
+public class XcPlayerGrapeBullet : XcPlayerBulletBase {
+
+}
