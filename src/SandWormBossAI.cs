@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using PathologicalGames;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Sand worm boss; it holds one instance of each state and many private methods called by name from

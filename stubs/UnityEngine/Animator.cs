@@ -1,0 +1,346 @@
+// Stand-in for Unity's Animator and its controller asset: states with a length, transitions on
+// parameters or at a state's end, animation events by SendMessage. No clips, no blending.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object
+    {
+    }
+
+    public sealed class AnimatorState
+    {
+        public string name;
+        public float length;
+        public bool loop;
+
+        public int fullPathHash
+        {
+            get { return Animator.StringToHash(name); }
+        }
+    }
+
+    // The controller the host gives an Animator (what Unity's controller asset holds).
+    public class AnimatorController : RuntimeAnimatorController
+    {
+        internal sealed class Transition
+        {
+            public string From;
+            public AnimatorState To;
+            public Func<Animator, bool> When;
+            public bool AtEnd;
+        }
+
+        internal sealed class AnimationEvent
+        {
+            public AnimatorState State;
+            public float Time;
+            public string Method;
+        }
+
+        internal readonly List<AnimatorState> m_States = new List<AnimatorState>();
+        internal readonly List<Transition> m_Transitions = new List<Transition>();
+        internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+        // The state entered first; the first added when not set. Full or short name.
+        public string DefaultState;
+
+        public AnimatorState AddState(string fullName, float length, bool loop = false)
+        {
+            AnimatorState state = new AnimatorState();
+            state.name = fullName;
+            state.length = length;
+            state.loop = loop;
+            m_States.Add(state);
+            return state;
+        }
+
+        // from "Any" is any state. A transition fires when `when` holds (and, with atEnd, once the
+        // state has played to its end); no `when` and no atEnd fires at once. Triggers that `when`
+        // reads through GetBool are reset when the transition fires.
+        public void AddTransition(string from, string to, Func<Animator, bool> when = null, bool atEnd = false)
+        {
+            Transition t = new Transition();
+            t.From = from == "Any" ? null : State(from).name;
+            t.To = State(to);
+            t.When = when;
+            t.AtEnd = atEnd;
+            m_Transitions.Add(t);
+        }
+
+        public void AddEvent(string state, float normalizedTime, string method)
+        {
+            AnimationEvent e = new AnimationEvent();
+            e.State = State(state);
+            e.Time = normalizedTime;
+            e.Method = method;
+            m_Events.Add(e);
+        }
+
+        // By full name ("Base Layer.Run") or short name ("Run").
+        internal AnimatorState State(string name)
+        {
+            foreach (AnimatorState s in m_States)
+            {
+                if (s.name == name || s.name.EndsWith("." + name))
+                {
+                    return s;
+                }
+            }
+            throw new ArgumentException("No animator state " + name);
+        }
+
+        internal AnimatorState StateByHash(int hash)
+        {
+            foreach (AnimatorState s in m_States)
+            {
+                if (Animator.StringToHash(s.name) == hash || Animator.StringToHash(ShortName(s.name)) == hash)
+                {
+                    return s;
+                }
+            }
+            return null;
+        }
+
+        internal static string ShortName(string fullName)
+        {
+            return fullName.Substring(fullName.LastIndexOf('.') + 1);
+        }
+
+        internal AnimatorState Default
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefaultState))
+                {
+                    return State(DefaultState);
+                }
+                return m_States.Count > 0 ? m_States[0] : null;
+            }
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal AnimatorState m_State;
+        internal float m_NormalizedTime;
+
+        public int fullPathHash
+        {
+            get { return m_State == null ? 0 : Animator.StringToHash(m_State.name); }
+        }
+
+        public float normalizedTime
+        {
+            get { return m_NormalizedTime; }
+        }
+
+        public bool IsName(string name)
+        {
+            return m_State != null && (m_State.name == name || AnimatorController.ShortName(m_State.name) == name);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        private RuntimeAnimatorController m_Controller;
+        public float speed = 1f;
+        [NonSerialized] private readonly Dictionary<string, float> m_Parameters = new Dictionary<string, float>();
+        [NonSerialized] private readonly HashSet<string> m_Triggers = new HashSet<string>();
+        [NonSerialized] private HashSet<string> m_TriggersRead;
+        [NonSerialized] private AnimatorState m_State;
+        [NonSerialized] private float m_StateTime;
+        [NonSerialized] private bool m_Entered;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set
+            {
+                m_Controller = value;
+                Rewind();
+            }
+        }
+
+        // A stable hash of the name (FNV-1a).
+        public static int StringToHash(string name)
+        {
+            uint hash = 2166136261;
+            foreach (char c in name)
+            {
+                hash = (hash ^ c) * 16777619;
+            }
+            return (int)hash;
+        }
+
+        public bool GetBool(string name)
+        {
+            if (m_TriggersRead != null && m_Triggers.Contains(name))
+            {
+                m_TriggersRead.Add(name);
+            }
+            return GetFloat(name) != 0f;
+        }
+
+        public int GetInteger(string name)
+        {
+            return (int)GetFloat(name);
+        }
+
+        public float GetFloat(string name)
+        {
+            float value;
+            return m_Parameters.TryGetValue(name, out value) ? value : 0f;
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            m_Parameters[name] = value ? 1f : 0f;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            m_Parameters[name] = value;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            m_Parameters[name] = value;
+        }
+
+        public void SetTrigger(string name)
+        {
+            m_Triggers.Add(name);
+            m_Parameters[name] = 1f;
+        }
+
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            AnimatorController controller = m_Controller as AnimatorController;
+            AnimatorState state = controller == null ? null : controller.StateByHash(stateNameHash);
+            if (state == null)
+            {
+                Debug.LogWarning("Animator.Play: state could not be found");
+                return;
+            }
+            Enter(state, normalizedTime > 0f ? normalizedTime * state.length : 0f);
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            Play(StringToHash(stateName), layer, normalizedTime);
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            EnsureState();
+            AnimatorStateInfo info = new AnimatorStateInfo();
+            info.m_State = m_State;
+            info.m_NormalizedTime = m_State == null || m_State.length <= 0f ? 0f : m_StateTime / m_State.length;
+            return info;
+        }
+
+        // No blending: a transition is instant.
+        public bool IsInTransition(int layerIndex)
+        {
+            return false;
+        }
+
+        // As in Unity, a disabled animator loses its state: enabled again it starts over from the
+        // default state with cleared parameters.
+        internal override void OnEngineDisable()
+        {
+            Rewind();
+        }
+
+        private void Rewind()
+        {
+            m_Parameters.Clear();
+            m_Triggers.Clear();
+            m_State = null;
+        }
+
+        private void EnsureState()
+        {
+            AnimatorController controller = m_Controller as AnimatorController;
+            if (m_State == null && controller != null && controller.Default != null)
+            {
+                Enter(controller.Default, 0f);
+            }
+        }
+
+        private void Enter(AnimatorState state, float time)
+        {
+            m_State = state;
+            m_StateTime = time;
+            m_Entered = true;
+        }
+
+        internal override void OnEngineUpdate(float deltaTime)
+        {
+            AnimatorController controller = m_Controller as AnimatorController;
+            if (controller == null)
+            {
+                return;
+            }
+            EnsureState();
+            if (m_State == null)
+            {
+                return;
+            }
+            AnimatorState state = m_State;
+            float length = state.length > 0f ? state.length : 1e-6f;
+            float before = m_Entered ? m_StateTime / length - 1e-6f : m_StateTime / length;
+            m_Entered = false;
+            m_StateTime += deltaTime * speed;
+            float after = m_StateTime / length;
+            foreach (AnimatorController.AnimationEvent e in controller.m_Events)
+            {
+                if (e.State != state)
+                {
+                    continue;
+                }
+                bool passed = state.loop
+                    ? Math.Floor(after - e.Time) > Math.Floor(before - e.Time)
+                    : before < e.Time && e.Time <= after;
+                if (passed && m_State == state && enabled)
+                {
+                    gameObject.SendMessage(e.Method);
+                }
+            }
+            if (m_State != state)
+            {
+                return;
+            }
+            // "Any" transitions are tested first, then the state's own, in the order added.
+            for (int pass = 0; pass < 2; pass++)
+            {
+                foreach (AnimatorController.Transition t in controller.m_Transitions)
+                {
+                    bool fromHere = pass == 0 ? t.From == null && t.To != state : t.From == state.name;
+                    if (fromHere && !(t.AtEnd && after < 1f) && Fires(t))
+                    {
+                        Enter(t.To, 0f);
+                        return;
+                    }
+                }
+            }
+        }
+
+        private bool Fires(AnimatorController.Transition t)
+        {
+            m_TriggersRead = new HashSet<string>();
+            bool fire = t.When == null || t.When(this);
+            HashSet<string> read = m_TriggersRead;
+            m_TriggersRead = null;
+            if (fire)
+            {
+                foreach (string trigger in read)
+                {
+                    m_Parameters[trigger] = 0f;
+                }
+            }
+            return fire;
+        }
+    }
+}

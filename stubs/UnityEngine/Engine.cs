@@ -1,0 +1,922 @@
+// Stand-in for Unity's player loop: object lifecycle, messages, coroutines, Invoke, Destroy, Instantiate and scene loads.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    internal sealed class InvokeEntry
+    {
+        public MonoBehaviour Owner;
+        public string Method;
+        public double Due;
+        public float Rate;
+    }
+
+    internal static class Engine
+    {
+        private const double TimeEpsilon = 1e-5;
+
+        internal static readonly List<GameObject> s_Live = new List<GameObject>();
+        internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+        internal static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
+        internal static readonly Dictionary<int, KeyValuePair<string, Action>> s_Scenes = new Dictionary<int, KeyValuePair<string, Action>>();
+        internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
+        private static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
+        private static readonly List<GameObject> s_Built = new List<GameObject>();
+        private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
+        private static readonly RenderTexture s_Source = new RenderTexture();
+        private static readonly RenderTexture s_Destination = new RenderTexture();
+
+        internal static int s_AssetDepth;
+        internal static bool s_Building;
+        private static int s_Quiet;
+        internal static double s_Time;
+        internal static int s_Frame;
+        internal static int s_PendingLoad = -1;
+        internal static AsyncOperation s_PendingOperation;
+
+        internal static void Register(GameObject go)
+        {
+            if (s_AssetDepth > 0)
+            {
+                go.m_IsAsset = true;
+                return;
+            }
+            s_Live.Add(go);
+            if (s_Building)
+            {
+                s_Built.Add(go);
+            }
+        }
+
+        // Live objects outside scene building and cloning get their lifecycle at once.
+        internal static bool CanWake(GameObject go)
+        {
+            return !go.m_IsAsset && !go.m_Destroyed && !s_Building && s_Quiet == 0;
+        }
+
+        // ---- lifecycle ----
+
+        internal static void Wake(GameObject go)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                WakeComponent(c);
+            }
+            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            {
+                if (child.gameObject.m_ActiveSelf)
+                {
+                    Wake(child.gameObject);
+                }
+            }
+        }
+
+        internal static void WakeComponent(Component c)
+        {
+            GameObject go = c.m_GameObject;
+            if (c.m_Destroyed || !go.activeInHierarchy)
+            {
+                return;
+            }
+            if (!c.m_Awoken)
+            {
+                c.m_Awoken = true;
+                if (c is MonoBehaviour)
+                {
+                    Call(c, "Awake");
+                }
+            }
+            Behaviour b = c as Behaviour;
+            if (b != null && b.enabled && !b.m_EnableSent && !c.m_Destroyed && go.activeInHierarchy)
+            {
+                b.m_EnableSent = true;
+                b.OnEngineEnable();
+                if (c is MonoBehaviour)
+                {
+                    Call(c, "OnEnable");
+                }
+            }
+        }
+
+        // The object left the active hierarchy: OnDisable, and its scripts' coroutines stop.
+        internal static void Sleep(GameObject go)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                Behaviour b = c as Behaviour;
+                if (b != null && b.m_EnableSent)
+                {
+                    DisableBehaviour(b);
+                }
+                if (c is MonoBehaviour)
+                {
+                    StopCoroutines((MonoBehaviour)c, co => true);
+                }
+            }
+            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            {
+                Sleep(child.gameObject);
+            }
+        }
+
+        internal static void DisableBehaviour(Behaviour b)
+        {
+            b.m_EnableSent = false;
+            b.OnEngineDisable();
+            if (b is MonoBehaviour)
+            {
+                Call(b, "OnDisable");
+            }
+        }
+
+        // ---- methods by name ----
+
+        // Methods of that name on the class and its bases, most-derived first.
+        private static MethodInfo[] MethodsNamed(Type type, string name)
+        {
+            KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+            MethodInfo[] found;
+            if (!s_Methods.TryGetValue(key, out found))
+            {
+                List<MethodInfo> list = new List<MethodInfo>();
+                for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+                {
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        if (m.Name == name && !m.IsGenericMethodDefinition)
+                        {
+                            list.Add(m);
+                        }
+                    }
+                }
+                found = list.ToArray();
+                s_Methods[key] = found;
+            }
+            return found;
+        }
+
+        internal static MethodInfo FindMethod(Type type, string name, object[] args)
+        {
+            foreach (MethodInfo m in MethodsNamed(type, name))
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length != args.Length)
+                {
+                    continue;
+                }
+                bool fits = true;
+                for (int i = 0; i < ps.Length; i++)
+                {
+                    Type p = ps[i].ParameterType;
+                    fits &= args[i] == null ? !p.IsValueType : p.IsInstanceOfType(args[i]);
+                }
+                if (fits)
+                {
+                    return m;
+                }
+            }
+            return null;
+        }
+
+        // SendMessage's choice: a one-parameter method taking the value, or else a parameterless one.
+        internal static MethodInfo FindMessage(Type type, string name, bool hasArg, object value)
+        {
+            MethodInfo m = hasArg ? FindMethod(type, name, new object[] { value }) : null;
+            return m ?? FindMethod(type, name, new object[0]);
+        }
+
+        internal static object InvokeMethod(MethodInfo m, object target, object[] args)
+        {
+            try
+            {
+                return m.Invoke(target, m.GetParameters().Length == 0 ? null : args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+                return null;
+            }
+        }
+
+        // Calls a message on one script; a returned IEnumerator runs as a coroutine (Start may be one).
+        internal static void Call(Component c, string name, params object[] args)
+        {
+            MethodInfo m = FindMethod(c.GetType(), name, args);
+            if (m == null)
+            {
+                return;
+            }
+            IEnumerator routine = InvokeMethod(m, c, args) as IEnumerator;
+            if (routine != null && c is MonoBehaviour && !c.m_Destroyed)
+            {
+                StartCoroutine((MonoBehaviour)c, routine, null);
+            }
+        }
+
+        internal static void SendMessage(GameObject go, string name, object value, bool hasArg, bool requireReceiver)
+        {
+            bool received = false;
+            if (!go.m_Destroyed && go.activeInHierarchy)
+            {
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (!(c is MonoBehaviour) || c.m_Destroyed)
+                    {
+                        continue;
+                    }
+                    MethodInfo m = FindMessage(c.GetType(), name, hasArg, value);
+                    if (m != null)
+                    {
+                        received = true;
+                        IEnumerator routine = InvokeMethod(m, c, new object[] { value }) as IEnumerator;
+                        if (routine != null && !c.m_Destroyed)
+                        {
+                            StartCoroutine((MonoBehaviour)c, routine, null);
+                        }
+                    }
+                }
+            }
+            if (!received && requireReceiver)
+            {
+                Debug.LogError("SendMessage " + name + " has no receiver!");
+            }
+        }
+
+        // ---- coroutines ----
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            if (routine == null)
+            {
+                Debug.LogError("Coroutine couldn't be started: the routine is null.");
+                return null;
+            }
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            Coroutine co = new Coroutine();
+            co.m_Owner = owner;
+            co.m_Routine = routine;
+            co.m_MethodName = methodName;
+            co.m_Stack.Push(routine);
+            s_Coroutines.Add(co);
+            Step(co);
+            return co;
+        }
+
+        // Runs the coroutine to its next yield; a finished nested routine resumes its caller at once.
+        private static void Step(Coroutine co)
+        {
+            while (!co.m_Done)
+            {
+                if (co.m_Stack.Count == 0)
+                {
+                    co.m_Done = true;
+                    break;
+                }
+                IEnumerator top = co.m_Stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    co.m_Done = true;
+                    break;
+                }
+                if (co.m_Done)
+                {
+                    break;
+                }
+                if (!more)
+                {
+                    co.m_Stack.Pop();
+                    continue;
+                }
+                object current = top.Current;
+                if (current is IEnumerator)
+                {
+                    co.m_Stack.Push((IEnumerator)current);
+                    continue;
+                }
+                co.m_Wait = current;
+                co.m_StepFrame = s_Frame;
+                if (current is WaitForSeconds)
+                {
+                    co.m_WaitUntil = s_Time + ((WaitForSeconds)current).m_Seconds;
+                }
+                break;
+            }
+        }
+
+        private static bool Ready(Coroutine co)
+        {
+            if (s_Frame <= co.m_StepFrame)
+            {
+                return false;
+            }
+            if (co.m_Wait is WaitForSeconds)
+            {
+                return s_Time + TimeEpsilon >= co.m_WaitUntil;
+            }
+            if (co.m_Wait is Coroutine)
+            {
+                return ((Coroutine)co.m_Wait).m_Done;
+            }
+            if (co.m_Wait is AsyncOperation)
+            {
+                return ((AsyncOperation)co.m_Wait).m_Done;
+            }
+            return true;
+        }
+
+        private static void RunCoroutines()
+        {
+            foreach (Coroutine co in s_Coroutines.ToArray())
+            {
+                if (co.m_Done)
+                {
+                    continue;
+                }
+                if (!co.m_Owner || !co.m_Owner.gameObject.activeInHierarchy)
+                {
+                    co.m_Done = true;
+                    continue;
+                }
+                if (Ready(co))
+                {
+                    Step(co);
+                }
+            }
+            s_Coroutines.RemoveAll(co => co.m_Done);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        {
+            foreach (Coroutine co in s_Coroutines)
+            {
+                if (co.m_Owner == owner && which(co))
+                {
+                    co.m_Done = true;
+                }
+            }
+        }
+
+        // ---- Invoke ----
+
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        {
+            InvokeEntry entry = new InvokeEntry();
+            entry.Owner = owner;
+            entry.Method = method;
+            entry.Due = s_Time + time;
+            entry.Rate = rate;
+            s_Invokes.Add(entry);
+        }
+
+        private static void RunInvokes()
+        {
+            foreach (InvokeEntry entry in s_Invokes.ToArray())
+            {
+                if (!s_Invokes.Contains(entry) || s_Time + TimeEpsilon < entry.Due)
+                {
+                    continue;
+                }
+                if (!entry.Owner)
+                {
+                    s_Invokes.Remove(entry);
+                    continue;
+                }
+                if (entry.Rate > 0f)
+                {
+                    entry.Due += entry.Rate;
+                }
+                else
+                {
+                    s_Invokes.Remove(entry);
+                }
+                MethodInfo m = FindMethod(entry.Owner.GetType(), entry.Method, new object[0]);
+                if (m == null)
+                {
+                    Debug.LogError("Trying to Invoke method: " + entry.Owner.GetType().Name + "." + entry.Method + " couldn't be called.");
+                    continue;
+                }
+                InvokeMethod(m, entry.Owner, null);
+            }
+        }
+
+        // ---- Destroy ----
+
+        internal static void QueueDestroy(Object obj, float delay)
+        {
+            if (!ReferenceEquals(obj, null))
+            {
+                s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, s_Time + delay));
+            }
+        }
+
+        private static void RunDestroyQueue()
+        {
+            while (true)
+            {
+                List<Object> due = new List<Object>();
+                for (int i = s_DestroyQueue.Count - 1; i >= 0; i--)
+                {
+                    if (s_DestroyQueue[i].Value <= s_Time + TimeEpsilon)
+                    {
+                        due.Insert(0, s_DestroyQueue[i].Key);
+                        s_DestroyQueue.RemoveAt(i);
+                    }
+                }
+                if (due.Count == 0)
+                {
+                    return;
+                }
+                foreach (Object obj in due)
+                {
+                    DestroyNow(obj);
+                }
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (!obj)
+            {
+                return;
+            }
+            if (obj is GameObject)
+            {
+                DestroyGameObject((GameObject)obj);
+            }
+            else if (obj is Transform)
+            {
+                Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
+            }
+            else if (obj is Component)
+            {
+                DestroyComponent((Component)obj);
+            }
+            else
+            {
+                obj.m_Destroyed = true;
+            }
+        }
+
+        private static void Subtree(GameObject go, List<GameObject> list)
+        {
+            list.Add(go);
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                Subtree(child.gameObject, list);
+            }
+        }
+
+        private static void DestroyGameObject(GameObject go)
+        {
+            if (go.m_Dying)
+            {
+                return;
+            }
+            List<GameObject> all = new List<GameObject>();
+            Subtree(go, all);
+            foreach (GameObject g in all)
+            {
+                g.m_Dying = true;
+            }
+            foreach (GameObject g in all)
+            {
+                foreach (Component c in g.m_Components.ToArray())
+                {
+                    if (c is Behaviour && ((Behaviour)c).m_EnableSent)
+                    {
+                        DisableBehaviour((Behaviour)c);
+                    }
+                }
+            }
+            foreach (GameObject g in all)
+            {
+                foreach (Component c in g.m_Components.ToArray())
+                {
+                    ForgetComponent(c);
+                }
+            }
+            foreach (GameObject g in all)
+            {
+                g.m_Destroyed = true;
+                s_Live.Remove(g);
+            }
+            Transform parent = go.m_Transform.m_Parent;
+            if (parent != null)
+            {
+                parent.m_Children.Remove(go.m_Transform);
+                go.m_Transform.m_Parent = null;
+            }
+        }
+
+        private static void DestroyComponent(Component c)
+        {
+            if (c.m_Dying)
+            {
+                return;
+            }
+            c.m_Dying = true;
+            if (c is Behaviour && ((Behaviour)c).m_EnableSent)
+            {
+                DisableBehaviour((Behaviour)c);
+            }
+            ForgetComponent(c);
+            c.m_GameObject.m_Components.Remove(c);
+        }
+
+        // OnDestroy (for scripts that woke), then its coroutines and invokes go.
+        private static void ForgetComponent(Component c)
+        {
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null && mb.m_Awoken)
+            {
+                Call(mb, "OnDestroy");
+            }
+            c.m_Destroyed = true;
+            if (mb != null)
+            {
+                StopCoroutines(mb, co => true);
+                s_Invokes.RemoveAll(i => i.Owner == mb);
+            }
+        }
+
+        // ---- Instantiate ----
+
+        internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+        {
+            if (!original)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            GameObject source = original as GameObject;
+            if (source == null && original is Component)
+            {
+                source = ((Component)original).gameObject;
+            }
+            if (source == null)
+            {
+                Object copy = original.ShallowCopy();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            GameObject root;
+            s_Quiet++;
+            try
+            {
+                root = CloneTree(source, map);
+                foreach (KeyValuePair<Object, Object> pair in map)
+                {
+                    if (pair.Key is Component)
+                    {
+                        CopyFields(pair.Key, pair.Value, pair.Key.GetType(), typeof(Component), map, 0);
+                    }
+                }
+                root.name = source.name + "(Clone)";
+                root.transform.position = place ? position : source.transform.position;
+                root.transform.rotation = place ? rotation : source.transform.rotation;
+            }
+            finally
+            {
+                s_Quiet--;
+            }
+            if (CanWake(root) && root.activeInHierarchy)
+            {
+                Wake(root);
+            }
+            return original is GameObject ? root : map[original];
+        }
+
+        private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
+        {
+            GameObject go = new GameObject(source.name);
+            go.tag = source.tag;
+            go.layer = source.layer;
+            go.hideFlags = source.hideFlags;
+            go.m_ActiveSelf = source.m_ActiveSelf;
+            if (source.m_Transform is RectTransform)
+            {
+                go.AddComponentQuiet(typeof(RectTransform));
+            }
+            map[source] = go;
+            foreach (Component c in source.m_Components)
+            {
+                if (!c.m_Destroyed)
+                {
+                    map[c] = c is Transform ? go.m_Transform : go.AddComponentQuiet(c.GetType());
+                }
+            }
+            foreach (Transform child in source.m_Transform.m_Children)
+            {
+                GameObject clone = CloneTree(child.gameObject, map);
+                clone.m_Transform.m_Parent = go.m_Transform;
+                go.m_Transform.m_Children.Add(clone.m_Transform);
+            }
+            return go;
+        }
+
+        private static bool IsEngineType(Type t)
+        {
+            return t.Assembly == typeof(Object).Assembly;
+        }
+
+        // The field types Unity saves: simple values, engine objects and structs, [Serializable]
+        // classes of the game, and arrays or lists of these.
+        private static bool IsSerializableType(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+            {
+                return true;
+            }
+            if (t.IsArray)
+            {
+                return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return IsSerializableType(t.GetGenericArguments()[0]);
+            }
+            if (IsEngineType(t))
+            {
+                return t.IsValueType;
+            }
+            if (t.Assembly == typeof(object).Assembly || t.Assembly.GetName().Name.StartsWith("System") || typeof(Delegate).IsAssignableFrom(t))
+            {
+                return false;
+            }
+            return t.IsDefined(typeof(SerializableAttribute), false);
+        }
+
+        // Serialized fields of the game's classes are public (not readonly, not [NonSerialized]) or
+        // [SerializeField]; engine classes keep every field not marked [NonSerialized].
+        private static void CopyFields(object source, object target, Type type, Type stop, Dictionary<Object, Object> map, int depth)
+        {
+            for (Type t = type; t != null && t != stop && t != typeof(object); t = t.BaseType)
+            {
+                bool engine = IsEngineType(t);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
+                    {
+                        continue;
+                    }
+                    if (!engine && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !IsSerializableType(f.FieldType)))
+                    {
+                        continue;
+                    }
+                    f.SetValue(target, CopyValue(f.GetValue(source), map, depth));
+                }
+            }
+        }
+
+        private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            Object obj = value as Object;
+            if (!ReferenceEquals(obj, null))
+            {
+                Object mapped;
+                return map.TryGetValue(obj, out mapped) ? mapped : obj;
+            }
+            Type t = value.GetType();
+            if (t.IsPrimitive || t.IsEnum || value is string || (t.IsValueType && IsEngineType(t)))
+            {
+                return value;
+            }
+            if (t.IsArray)
+            {
+                Array from = (Array)value;
+                Array to = Array.CreateInstance(t.GetElementType(), from.Length);
+                for (int i = 0; i < from.Length; i++)
+                {
+                    to.SetValue(CopyValue(from.GetValue(i), map, depth), i);
+                }
+                return to;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList to = (IList)Activator.CreateInstance(t);
+                foreach (object item in (IList)value)
+                {
+                    to.Add(CopyValue(item, map, depth));
+                }
+                return to;
+            }
+            if (!IsSerializableType(t) || depth > 7)
+            {
+                return value;
+            }
+            object copy = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+                ? RuntimeHelpers.GetUninitializedObject(t)
+                : Activator.CreateInstance(t, true);
+            CopyFields(value, copy, t, typeof(object), map, depth + 1);
+            return copy;
+        }
+
+        // ---- scenes ----
+
+        internal static void LoadScene(int index)
+        {
+            KeyValuePair<string, Action> scene;
+            if (!s_Scenes.TryGetValue(index, out scene))
+            {
+                Debug.LogError("Level '" + index + "' couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
+            foreach (GameObject go in s_Live.ToArray())
+            {
+                if (go && !go.m_DontDestroy && go.m_Transform.m_Parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
+            Application.s_LoadedLevel = index;
+            Application.s_LoadedLevelName = scene.Key;
+            EngineHost.Output("-- scene " + index + " " + scene.Key + " --");
+            s_Built.Clear();
+            s_Building = true;
+            try
+            {
+                scene.Value();
+            }
+            finally
+            {
+                s_Building = false;
+            }
+            GameObject[] built = s_Built.ToArray();
+            s_Built.Clear();
+            foreach (GameObject go in built)
+            {
+                if (go && go.activeInHierarchy)
+                {
+                    foreach (Component c in go.m_Components.ToArray())
+                    {
+                        WakeComponent(c);
+                    }
+                }
+            }
+        }
+
+        // ---- the frame ----
+
+        private static List<Behaviour> RunningBehaviours()
+        {
+            List<Behaviour> list = new List<Behaviour>();
+            foreach (GameObject go in s_Live)
+            {
+                if (go.m_Destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_Components)
+                {
+                    Behaviour b = c as Behaviour;
+                    if (b != null && b.m_EnableSent)
+                    {
+                        list.Add(b);
+                    }
+                }
+            }
+            return list;
+        }
+
+        private static void CallAll(string message)
+        {
+            foreach (Behaviour b in RunningBehaviours())
+            {
+                MonoBehaviour mb = b as MonoBehaviour;
+                if (mb != null && mb.m_Started && mb.m_EnableSent && !mb.m_Destroyed)
+                {
+                    Call(mb, message);
+                }
+            }
+        }
+
+        internal static void Frame()
+        {
+            s_Frame++;
+            Input.BeginFrame();
+            foreach (Behaviour b in RunningBehaviours())
+            {
+                MonoBehaviour mb = b as MonoBehaviour;
+                if (mb != null && !mb.m_Started && mb.m_EnableSent && !mb.m_Destroyed)
+                {
+                    mb.m_Started = true;
+                    Call(mb, "Start");
+                }
+            }
+            CallAll("FixedUpdate");
+            Physics.Step();
+            CallAll("Update");
+            RunInvokes();
+            RunCoroutines();
+            foreach (Behaviour b in RunningBehaviours())
+            {
+                if (!(b is MonoBehaviour) && b.m_EnableSent)
+                {
+                    b.OnEngineUpdate(EngineHost.FixedStep);
+                }
+            }
+            CallAll("LateUpdate");
+            RenderImages();
+            RunDestroyQueue();
+            if (s_PendingLoad >= 0)
+            {
+                int level = s_PendingLoad;
+                AsyncOperation operation = s_PendingOperation;
+                s_PendingLoad = -1;
+                s_PendingOperation = null;
+                LoadScene(level);
+                if (operation != null)
+                {
+                    operation.m_Done = true;
+                }
+            }
+            // The step as written (0.02, not 0.0199999996), so game time adds up evenly.
+            s_Time += (double)(decimal)EngineHost.FixedStep;
+            Input.EndFrame();
+        }
+
+        private static void RenderImages()
+        {
+            foreach (GameObject go in s_Live.ToArray())
+            {
+                Camera camera = go.m_Destroyed ? null : go.GetComponent<Camera>();
+                if (camera == null || !camera.m_EnableSent)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (c is MonoBehaviour && ((MonoBehaviour)c).m_EnableSent)
+                    {
+                        Call(c, "OnRenderImage", s_Source, s_Destination);
+                    }
+                }
+            }
+        }
+
+        internal static void Pause(bool paused)
+        {
+            foreach (GameObject go in s_Live.ToArray())
+            {
+                if (go.m_Destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (c is MonoBehaviour && c.m_Awoken && !c.m_Destroyed)
+                    {
+                        Call(c, "OnApplicationPause", paused);
+                    }
+                }
+            }
+        }
+
+        internal static void Reset()
+        {
+            foreach (GameObject go in s_Live.ToArray())
+            {
+                if (go && go.m_Transform.m_Parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
+            s_Live.Clear();
+            s_Built.Clear();
+            s_Coroutines.Clear();
+            s_Invokes.Clear();
+            s_DestroyQueue.Clear();
+            s_AssetDepth = 0;
+            s_Building = false;
+            s_Quiet = 0;
+            s_Time = 0;
+            s_Frame = 0;
+            s_PendingLoad = -1;
+            s_PendingOperation = null;
+            Application.s_LoadedLevel = 0;
+            Application.s_LoadedLevelName = "";
+            Input.Clear();
+            Physics.Clear();
+            AudioListener.volume = 1f;
+            AudioListener.pause = false;
+        }
+    }
+}

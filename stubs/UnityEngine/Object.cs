@@ -1,0 +1,154 @@
+// Stand-in for Unity's Object: names, the null rule for destroyed objects, Instantiate and Destroy.
+using System;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int s_NextId;
+
+        [NonSerialized] internal int m_InstanceID = ++s_NextId;
+        [NonSerialized] internal bool m_Destroyed;
+        [NonSerialized] internal bool m_Dying;
+        [NonSerialized] private string m_Name = "";
+        public HideFlags hideFlags;
+
+        public virtual string name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        public override bool Equals(object other)
+        {
+            Object o = other as Object;
+            if (o == null && other != null && !(other is Object))
+            {
+                return false;
+            }
+            return this == o;
+        }
+
+        public override int GetHashCode()
+        {
+            return m_InstanceID;
+        }
+
+        // A destroyed object counts as null, as in Unity.
+        public static implicit operator bool(Object exists)
+        {
+            return !ReferenceEquals(exists, null) && !exists.m_Destroyed;
+        }
+
+        public static bool operator ==(Object x, Object y)
+        {
+            bool xNull = ReferenceEquals(x, null);
+            bool yNull = ReferenceEquals(y, null);
+            if (xNull && yNull)
+            {
+                return true;
+            }
+            if (yNull)
+            {
+                return x.m_Destroyed;
+            }
+            if (xNull)
+            {
+                return y.m_Destroyed;
+            }
+            return ReferenceEquals(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y)
+        {
+            return !(x == y);
+        }
+
+        internal Object ShallowCopy()
+        {
+            Object copy = (Object)MemberwiseClone();
+            copy.m_InstanceID = ++s_NextId;
+            return copy;
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Engine.Clone(original, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
+        }
+
+        // Destroyed at the end of the frame (or once t seconds have passed).
+        public static void Destroy(Object obj)
+        {
+            Engine.QueueDestroy(obj, 0f);
+        }
+
+        public static void Destroy(Object obj, float t)
+        {
+            Engine.QueueDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            Engine.DestroyNow(obj);
+        }
+
+        // Components (or objects) of that type on active live objects, in creation order.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            System.Collections.Generic.List<T> result = new System.Collections.Generic.List<T>();
+            foreach (GameObject go in Engine.s_Live)
+            {
+                if (go.m_Destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (go is T)
+                {
+                    result.Add((T)(Object)go);
+                }
+                foreach (Component c in go.m_Components)
+                {
+                    if (c is T && !c.m_Destroyed)
+                    {
+                        result.Add((T)(Object)c);
+                    }
+                }
+            }
+            return result.ToArray();
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (go == null && target is Component)
+            {
+                go = ((Component)target).gameObject;
+            }
+            if (go != null)
+            {
+                go.transform.root.gameObject.m_DontDestroy = true;
+            }
+        }
+    }
+}
