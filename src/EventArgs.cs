@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class EnemyDeadArgs : System.EventArgs
 {
-	public PLEnemy m_enemy;
+	public XCBaseEnemyController m_enemy;
 	
-	public EnemyDeadArgs(PLEnemy enemy)
+	public EnemyDeadArgs(XCBaseEnemyController enemy)
 	{
 		m_enemy = enemy;
 	}
@@ -16,9 +16,9 @@ public class EnemyDeadArgs : System.EventArgs
 
 public class ShipDeadArgs : System.EventArgs
 {
-	public PLShipController m_ship;
+	public XCAirShipController m_ship;
 	
-	public ShipDeadArgs(PLShipController ship)
+	public ShipDeadArgs(XCAirShipController ship)
 	{
 		m_ship = ship;
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using XCPlayerController;
+using static XCPlayerController;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

@@ -57,7 +57,7 @@ public class NotificationCenter
 		}
 	}
 	
-	public void NotifyEvent(string name,EventArgs args)
+	public void NotifyEvent(string name,EventArgs args=null)
 	{
 		//触发事件
 		if (m_eventDic.ContainsKey(name))

@@ -5,7 +5,7 @@ public class PLUIWeaponChange : MonoBehaviour
     /// <summary>
     /// PLAILook reference, assigned from outside this class.
     /// </summary>
-    public PLAILook mAILook;
+    public MonoBehaviour mAILook;
 
     public void ChangeWeapon(int weaponIndex)
     {
