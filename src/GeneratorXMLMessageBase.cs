@@ -40,7 +40,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
             xmlPath = "Assets/StreamingAssets/";
             xmlPath += ChapterID.ToString() + StageID.ToString() + (".xml");
             // UniqueID must not be empty. The 'S' prefix is added because XML element names cannot
-            // start with a digit, so the default "1" becomes "S1".
+            // start with a digit: the default "1" is written, and read, as "S1".
             if (UniqueID[0] != 'S')
                 UniqueID = 'S' + UniqueID;
             //判断文件路径单文件是否存在
@@ -202,7 +202,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
 
 
         //读取配置信息
-        XmlNode dataNode = xmlDoc.SelectSingleNode("Data/" + UniqueID);
+        XmlNode dataNode = xmlDoc.SelectSingleNode("Data/" + (UniqueID[0] != 'S' ? "S" + UniqueID : UniqueID));
         XmlNodeList xn = dataNode != null ? dataNode.ChildNodes : null;
         int Begin = 0;
         if (xn != null)
