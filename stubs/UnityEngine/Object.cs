@@ -11,7 +11,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Destroyed;
         [NonSerialized] internal bool m_Dying;
         [NonSerialized] private string m_Name = "";
-        public HideFlags hideFlags;
+        public HideFlags hideFlags { get; set; }
 
         public virtual string name
         {
