@@ -41,8 +41,9 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
             GameObject enemy = collider[i].gameObject;
             if (enemy.tag == "Enemy")
             {
-                // Enemies also hit directly receive both Damage and ExplosionDamage.
-                enemy.SendMessage("ApplyDamage", ExplosionDamage, SendMessageOptions.DontRequireReceiver);
+                // Ordinary enemies and boss parts alike (see Hurt); one also hit directly receives both
+                // Damage and ExplosionDamage.
+                Hurt(enemy, ExplosionDamage);
             }
         }
         
@@ -84,7 +85,7 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
             GameObject CollisionObject = raycastHit.collider.gameObject;
             if (CollisionObject.CompareTag("Enemy"))
             {
-                CollisionObject.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
+                Hurt(CollisionObject, Damage);
                 transform.position = raycastHit.point;
                 Dead();
             }
@@ -99,7 +100,7 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
             GameObject CollisionObject = raycastHit1.collider.gameObject;
             if (CollisionObject.CompareTag("Enemy"))
             {
-                CollisionObject.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
+                Hurt(CollisionObject, Damage);
                 transform.position = raycastHit1.point;
                 Dead();
             }
@@ -110,6 +111,18 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
             }
         }
         
+    }
+    /// <summary>
+    /// As XcPlayerBulletBase's hit: an ordinary enemy takes the damage with Penetrate, anything else
+    /// (a boss part) the one-argument ApplyDamage message.
+    /// </summary>
+    private void Hurt(GameObject enemy, int damage)
+    {
+        XCBaseEnemyController bec = enemy.GetComponent<XCBaseEnemyController>();
+        if (bec == null)
+            enemy.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
+        else
+            bec.ApplyDamage(damage, Penetrate);
     }
     public override void OnEnable()
     {
