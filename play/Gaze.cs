@@ -1,0 +1,131 @@
+using UnityEngine;
+
+namespace Play
+{
+    // The Cardboard gaze: the head turns to what it was told to look at, and the object the centre
+    // of view rests on gets the enter and exit calls the scene's EventTrigger would make.
+    public class Gaze
+    {
+        public float MaxDistance = 1000f;
+
+        private string m_LookName;
+        private GazeTarget m_Current;
+        private GameObject m_Hit;
+
+        // The name or tag the head keeps turning to; null when it is not tracking.
+        public string LookName
+        {
+            get { return m_LookName; }
+        }
+
+        // The object the gaze ray hit on the last frame, or null.
+        public GameObject Hit
+        {
+            get { return m_Hit; }
+        }
+
+        // The GazeTarget the gaze rests on, or null.
+        public GazeTarget Current
+        {
+            get { return m_Current; }
+        }
+
+        public void Look(string nameOrTag)
+        {
+            m_LookName = string.IsNullOrEmpty(nameOrTag) ? null : nameOrTag;
+        }
+
+        // Once a frame, before the engine's frame: turn the head, then cast the gaze ray.
+        public void Update()
+        {
+            Camera cam = Camera.main;
+            if (cam == null)
+            {
+                Leave();
+                m_Hit = null;
+                return;
+            }
+            Transform head = cam.transform;
+
+            if (m_LookName != null)
+            {
+                GameObject target = FindNearest(m_LookName, head.position);
+                if (target != null && target.transform.position != head.position)
+                {
+                    head.LookAt(target.transform.position);
+                }
+            }
+
+            GazeTarget next = null;
+            RaycastHit hit;
+            if (Physics.Raycast(head.position, head.forward, out hit, MaxDistance) && hit.collider != null)
+            {
+                m_Hit = hit.collider.gameObject;
+                next = FindTarget(hit.collider.transform);
+            }
+            else
+            {
+                m_Hit = null;
+            }
+
+            if (!ReferenceEquals(next, m_Current))
+            {
+                Leave();
+                if (next != null)
+                {
+                    m_Current = next;
+                    if (next.OnEnter != null)
+                    {
+                        next.OnEnter();
+                    }
+                }
+            }
+        }
+
+        // The exit call for the target the gaze rests on, also when that target has died.
+        private void Leave()
+        {
+            GazeTarget old = m_Current;
+            m_Current = null;
+            if (!ReferenceEquals(old, null) && old.OnExit != null)
+            {
+                old.OnExit();
+            }
+        }
+
+        // The nearest active live object with that name or tag, or null.
+        public static GameObject FindNearest(string nameOrTag, Vector3 from)
+        {
+            GameObject best = null;
+            float bestDistance = float.MaxValue;
+            foreach (GameObject go in EngineHost.LiveObjects())
+            {
+                if (!go.activeInHierarchy || (go.name != nameOrTag && go.tag != nameOrTag))
+                {
+                    continue;
+                }
+                float distance = Vector3.Distance(from, go.transform.position);
+                if (distance < bestDistance)
+                {
+                    best = go;
+                    bestDistance = distance;
+                }
+            }
+            return best;
+        }
+
+        private static GazeTarget FindTarget(Transform t)
+        {
+            while (t != null)
+            {
+                GazeTarget target = t.GetComponent<GazeTarget>();
+                if (target != null)
+                {
+                    return target;
+                }
+                t = t.parent;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using Play;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Scene 0 through the host's commands: the logo and its guide screens, the analytics session
+    // and the language of the hint.
+    [Collection("Engine")]
+    public class PlayLogoTests : IDisposable
+    {
+        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "play-logo-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+
+        public void Dispose()
+        {
+            GameHost.Reset();
+            File.Delete(m_Prefs);
+        }
+
+        private GameHost Logo(params string[] options)
+        {
+            string[] args = new string[options.Length + 2];
+            options.CopyTo(args, 0);
+            args[options.Length] = "--prefs";
+            args[options.Length + 1] = m_Prefs;
+            GameHost host = new GameHost(args);
+            Assert.Contains("-- scene 0 Logo --", host.Start());
+            return host;
+        }
+
+        [Fact]
+        public void TheLogoFadesAndAClickLoadsTheModeScreen()
+        {
+            GameHost host = Logo();
+            CanvasGroup logo = GameObject.Find("Canvas/CompanyLogo").GetComponent<CanvasGroup>();
+            GameObject finger = GameObject.Find("Canvas/Guide/Finger");
+
+            host.Run("wait 2");
+            Assert.Equal(1f, logo.alpha);
+            host.Run("wait 2");
+            Assert.True(logo.alpha <= 0f);
+            UIMovePing bob = finger.GetComponent<UIMovePing>();
+            Assert.NotNull(bob);
+            Vector3 before = finger.GetComponent<RectTransform>().anchoredPosition3D;
+            host.Run("wait 0.5");
+            Assert.NotEqual(before, finger.GetComponent<RectTransform>().anchoredPosition3D);
+
+            host.Run("click");
+            Assert.Equal(0, Application.loadedLevel);
+            string output = host.Run("wait 1.5");
+            Assert.Contains("-- scene 1 SelectMode --", output);
+            Assert.Equal(1, Application.loadedLevel);
+            Assert.Contains("scene 1 SelectMode", host.Run("status"));
+        }
+
+        [Fact]
+        public void AClickBeforeTheLogoHasFadedIsIgnored()
+        {
+            GameHost host = Logo();
+            host.Run("wait 1");
+            host.Run("click");
+            string output = host.Run("wait 4");
+            Assert.DoesNotContain("-- scene 1", output);
+            Assert.Equal(0, Application.loadedLevel);
+
+            host.Run("click");
+            Assert.Contains("-- scene 1 SelectMode --", host.Run("wait 1.5"));
+        }
+
+        [Fact]
+        public void TheUIGuidScreenShowsNoCanAtATouchAndAClickGoesOn()
+        {
+            GameHost host = Logo("--guide");
+            Assert.NotNull(GameObject.Find("Canvas/Guide").GetComponent<UIGuid>());
+            Assert.Null(GameObject.Find("Canvas/CompanyLogo"));
+            host.Run("wait 0.5");
+            Vector3 bobbing = GameObject.Find("Canvas/Guide").transform.position;
+            host.Run("wait 0.5");
+            Assert.NotEqual(bobbing, GameObject.Find("Canvas/Guide").transform.position);
+            Assert.Null(GameObject.Find("Canvas/Guide/NoCan"));
+
+            host.Run("touch 1");
+            host.Run("wait 0.1");
+            Assert.NotNull(GameObject.Find("Canvas/Guide/NoCan"));
+
+            host.Run("click");
+            Assert.Contains("-- scene 1 SelectMode --", host.Run("wait 1.5"));
+        }
+
+        [Fact]
+        public void AnalyticsStartWithTheChannelAndFollowPauseAndResume()
+        {
+            GameHost host = Logo();
+            string start = host.Run("wait 0.1");
+            Assert.Contains("TalkingData: OnStart app YOUR_TALKINGDATA_APP_ID, channel Default", start);
+            Assert.Contains("TalkingData: SetAccountType ANONYMOUS", start);
+
+            Assert.Contains("TalkingData: OnEnd", host.Run("pause"));
+            string resumed = host.Run("resume");
+            Assert.Contains("TalkingData: OnStart app YOUR_TALKINGDATA_APP_ID, channel Default", resumed);
+            Assert.Contains("TalkingData: SetAccount local-device-0001", resumed);
+
+            // The analytics object outlives the logo.
+            host.Run("wait 4");
+            host.Run("click");
+            host.Run("wait 1.5");
+            Assert.Equal(1, Application.loadedLevel);
+            Assert.Contains("TalkingData: OnEnd", host.Run("pause"));
+        }
+
+        [Theory]
+        [InlineData("English", "tip_en")]
+        [InlineData("SimpleChinese", "tip_cn")]
+        public void TheHintIsInTheChosenLanguage(string language, string tip)
+        {
+            GameHost host = Logo("--language", language);
+            host.Run("wait 0.1");
+            Assert.Equal(language == "English", LanguageManager.instance.English);
+            Assert.Equal(language == "SimpleChinese", LanguageManager.instance.SimpleChinese);
+            Assert.Equal(tip, GameObject.Find("Canvas/Guide/Tip").GetComponent<Image>().sprite.name);
+            Assert.Equal(language == "English", GameObject.Find("Canvas/Guide/Title/English") != null);
+            Assert.Equal(language == "SimpleChinese", GameObject.Find("Canvas/Guide/Title/Chinese") != null);
+        }
+    }
+}
