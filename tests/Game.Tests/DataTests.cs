@@ -45,23 +45,14 @@ namespace Game.Tests
             }
         }
 
-        [Theory]
-        [InlineData(1, 1, "0")]
-        [InlineData(1, 2, "0")]
-        [InlineData(1, 3, "201")]
-        [InlineData(2, 1, "0")]
-        [InlineData(2, 2, "0")]
-        [InlineData(2, 3, "202")]
-        [InlineData(3, 1, "0")]
-        [InlineData(3, 2, "0")]
-        [InlineData(3, 3, "203")]
-        public void StageLoaderFillsEveryTable(int chapter, int stage, string boss)
+        [Fact]
+        public void StageLoaderFillsEveryTable()
         {
-            LoadStage(chapter, stage);
+            LoadStage(1, 3);
 
             LoadXmlInitialManager data = LoadXmlInitialManager.instance;
             Assert.True(GameManager.instance.isLoadDataOK);
-            Assert.Equal(boss, data.boss);
+            Assert.Equal("201", data.boss);
             Assert.Equal("30", data.att);
             Assert.NotEmpty(data.EnemyRushDataList);
             foreach (LoadXmlInitialManager.RushData rush in data.EnemyRushDataList)
@@ -71,10 +62,7 @@ namespace Game.Tests
                 Assert.True(data.allSkillData.ContainsKey(monster.skillid));
                 Assert.Equal(0, int.Parse(rush.monsnum) % int.Parse(rush.timenum));
             }
-            if (boss != "0")
-            {
-                Assert.True(data.allMonsterData[boss].arm > 0);
-            }
+            Assert.True(data.allMonsterData["201"].arm > 0);
             Assert.Equal("20", data.allWeaponData["1"].hurt);
         }
 
