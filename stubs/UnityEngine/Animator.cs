@@ -5,54 +5,43 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class RuntimeAnimatorController : Object
-    {
-    }
-
-    public sealed class AnimatorState
-    {
-        public string name;
-        public float length;
-        public bool loop;
-
-        public int fullPathHash
-        {
-            get { return Animator.StringToHash(name); }
-        }
-    }
-
     // The controller the host gives an Animator (what Unity's controller asset holds).
-    public class AnimatorController : RuntimeAnimatorController
+    public class AnimatorController : Object
     {
+        internal sealed class State
+        {
+            public string Name;
+            public float Length;
+            public bool Loop;
+        }
+
         internal sealed class Transition
         {
             public string From;
-            public AnimatorState To;
+            public State To;
             public Func<Animator, bool> When;
             public bool AtEnd;
         }
 
         internal sealed class AnimationEvent
         {
-            public AnimatorState State;
+            public State State;
             public float Time;
             public string Method;
         }
 
-        internal readonly List<AnimatorState> m_States = new List<AnimatorState>();
+        // The first state added is entered first.
+        internal readonly List<State> m_States = new List<State>();
         internal readonly List<Transition> m_Transitions = new List<Transition>();
         internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
-        // The state entered first; the first added when not set. Full or short name.
-        public string DefaultState;
 
-        public AnimatorState AddState(string fullName, float length, bool loop = false)
+        public void AddState(string fullName, float length, bool loop = false)
         {
-            AnimatorState state = new AnimatorState();
-            state.name = fullName;
-            state.length = length;
-            state.loop = loop;
+            State state = new State();
+            state.Name = fullName;
+            state.Length = length;
+            state.Loop = loop;
             m_States.Add(state);
-            return state;
         }
 
         // from "Any" is any state. A transition fires when `when` holds (and, with atEnd, once the
@@ -61,8 +50,8 @@ namespace UnityEngine
         public void AddTransition(string from, string to, Func<Animator, bool> when = null, bool atEnd = false)
         {
             Transition t = new Transition();
-            t.From = from == "Any" ? null : State(from).name;
-            t.To = State(to);
+            t.From = from == "Any" ? null : Find(from).Name;
+            t.To = Find(to);
             t.When = when;
             t.AtEnd = atEnd;
             m_Transitions.Add(t);
@@ -71,18 +60,18 @@ namespace UnityEngine
         public void AddEvent(string state, float normalizedTime, string method)
         {
             AnimationEvent e = new AnimationEvent();
-            e.State = State(state);
+            e.State = Find(state);
             e.Time = normalizedTime;
             e.Method = method;
             m_Events.Add(e);
         }
 
         // By full name ("Base Layer.Run") or short name ("Run").
-        internal AnimatorState State(string name)
+        private State Find(string name)
         {
-            foreach (AnimatorState s in m_States)
+            foreach (State s in m_States)
             {
-                if (s.name == name || s.name.EndsWith("." + name))
+                if (s.Name == name || s.Name.EndsWith("." + name))
                 {
                     return s;
                 }
@@ -90,69 +79,48 @@ namespace UnityEngine
             throw new ArgumentException("No animator state " + name);
         }
 
-        internal AnimatorState StateByHash(int hash)
+        // By the hash of the full name.
+        internal State StateByHash(int hash)
         {
-            foreach (AnimatorState s in m_States)
+            foreach (State s in m_States)
             {
-                if (Animator.StringToHash(s.name) == hash || Animator.StringToHash(ShortName(s.name)) == hash)
+                if (Animator.StringToHash(s.Name) == hash)
                 {
                     return s;
                 }
             }
             return null;
         }
-
-        internal static string ShortName(string fullName)
-        {
-            return fullName.Substring(fullName.LastIndexOf('.') + 1);
-        }
-
-        internal AnimatorState Default
-        {
-            get
-            {
-                if (!string.IsNullOrEmpty(DefaultState))
-                {
-                    return State(DefaultState);
-                }
-                return m_States.Count > 0 ? m_States[0] : null;
-            }
-        }
     }
 
     public struct AnimatorStateInfo
     {
-        internal AnimatorState m_State;
-        internal float m_NormalizedTime;
+        internal AnimatorController.State m_State;
 
         public int fullPathHash
         {
-            get { return m_State == null ? 0 : Animator.StringToHash(m_State.name); }
+            get { return m_State == null ? 0 : Animator.StringToHash(m_State.Name); }
         }
 
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
-
+        // By full name ("Base Layer.Run") or short name ("Run").
         public bool IsName(string name)
         {
-            return m_State != null && (m_State.name == name || AnimatorController.ShortName(m_State.name) == name);
+            return m_State != null && (m_State.Name == name || m_State.Name.Substring(m_State.Name.LastIndexOf('.') + 1) == name);
         }
     }
 
     public class Animator : Behaviour
     {
-        private RuntimeAnimatorController m_Controller;
+        private AnimatorController m_Controller;
         public float speed = 1f;
         [NonSerialized] private readonly Dictionary<string, float> m_Parameters = new Dictionary<string, float>();
         [NonSerialized] private readonly HashSet<string> m_Triggers = new HashSet<string>();
         [NonSerialized] private HashSet<string> m_TriggersRead;
-        [NonSerialized] private AnimatorState m_State;
+        [NonSerialized] private AnimatorController.State m_State;
         [NonSerialized] private float m_StateTime;
         [NonSerialized] private bool m_Entered;
 
-        public RuntimeAnimatorController runtimeAnimatorController
+        public AnimatorController runtimeAnimatorController
         {
             get { return m_Controller; }
             set
@@ -187,7 +155,7 @@ namespace UnityEngine
             return (int)GetFloat(name);
         }
 
-        public float GetFloat(string name)
+        private float GetFloat(string name)
         {
             float value;
             return m_Parameters.TryGetValue(name, out value) ? value : 0f;
@@ -203,32 +171,21 @@ namespace UnityEngine
             m_Parameters[name] = value;
         }
 
-        public void SetFloat(string name, float value)
-        {
-            m_Parameters[name] = value;
-        }
-
         public void SetTrigger(string name)
         {
             m_Triggers.Add(name);
             m_Parameters[name] = 1f;
         }
 
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        public void Play(int stateNameHash, int layer, float normalizedTime)
         {
-            AnimatorController controller = m_Controller as AnimatorController;
-            AnimatorState state = controller == null ? null : controller.StateByHash(stateNameHash);
+            AnimatorController.State state = m_Controller == null ? null : m_Controller.StateByHash(stateNameHash);
             if (state == null)
             {
                 Debug.LogWarning("Animator.Play: state could not be found");
                 return;
             }
-            Enter(state, normalizedTime > 0f ? normalizedTime * state.length : 0f);
-        }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Play(StringToHash(stateName), layer, normalizedTime);
+            Enter(state, normalizedTime * state.Length);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -236,7 +193,6 @@ namespace UnityEngine
             EnsureState();
             AnimatorStateInfo info = new AnimatorStateInfo();
             info.m_State = m_State;
-            info.m_NormalizedTime = m_State == null || m_State.length <= 0f ? 0f : m_StateTime / m_State.length;
             return info;
         }
 
@@ -262,14 +218,13 @@ namespace UnityEngine
 
         private void EnsureState()
         {
-            AnimatorController controller = m_Controller as AnimatorController;
-            if (m_State == null && controller != null && controller.Default != null)
+            if (m_State == null && m_Controller != null && m_Controller.m_States.Count > 0)
             {
-                Enter(controller.Default, 0f);
+                Enter(m_Controller.m_States[0], 0f);
             }
         }
 
-        private void Enter(AnimatorState state, float time)
+        private void Enter(AnimatorController.State state, float time)
         {
             m_State = state;
             m_StateTime = time;
@@ -278,7 +233,7 @@ namespace UnityEngine
 
         internal override void OnEngineUpdate(float deltaTime)
         {
-            AnimatorController controller = m_Controller as AnimatorController;
+            AnimatorController controller = m_Controller;
             if (controller == null)
             {
                 return;
@@ -288,8 +243,8 @@ namespace UnityEngine
             {
                 return;
             }
-            AnimatorState state = m_State;
-            float length = state.length > 0f ? state.length : 1e-6f;
+            AnimatorController.State state = m_State;
+            float length = state.Length > 0f ? state.Length : 1e-6f;
             float before = m_Entered ? m_StateTime / length - 1e-6f : m_StateTime / length;
             m_Entered = false;
             m_StateTime += deltaTime * speed;
@@ -300,7 +255,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                bool passed = state.loop
+                bool passed = state.Loop
                     ? Math.Floor(after - e.Time) > Math.Floor(before - e.Time)
                     : before < e.Time && e.Time <= after;
                 if (passed && m_State == state && enabled)
@@ -317,7 +272,7 @@ namespace UnityEngine
             {
                 foreach (AnimatorController.Transition t in controller.m_Transitions)
                 {
-                    bool fromHere = pass == 0 ? t.From == null && t.To != state : t.From == state.name;
+                    bool fromHere = pass == 0 ? t.From == null && t.To != state : t.From == state.Name;
                     if (fromHere && !(t.AtEnd && after < 1f) && Fires(t))
                     {
                         Enter(t.To, 0f);

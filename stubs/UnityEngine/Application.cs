@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Application
     {
         internal static int s_LoadedLevel;
-        internal static string s_LoadedLevelName = "";
 
         public static RuntimePlatform platform
         {
@@ -21,11 +20,6 @@ namespace UnityEngine
             get { return s_LoadedLevel; }
         }
 
-        public static string loadedLevelName
-        {
-            get { return s_LoadedLevelName; }
-        }
-
         public static string streamingAssetsPath
         {
             get { return EngineHost.StreamingAssetsPath; }
@@ -39,7 +33,6 @@ namespace UnityEngine
         public static void LoadLevel(int index)
         {
             Engine.s_PendingLoad = index;
-            Engine.s_PendingOperation = null;
         }
 
         public static void LoadLevel(string name)
@@ -57,10 +50,8 @@ namespace UnityEngine
 
         public static AsyncOperation LoadLevelAsync(int index)
         {
-            AsyncOperation operation = new AsyncOperation();
-            Engine.s_PendingLoad = index;
-            Engine.s_PendingOperation = operation;
-            return operation;
+            LoadLevel(index);
+            return new AsyncOperation();
         }
 
         public static void Quit()

@@ -28,7 +28,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
-        public float volume = 1f;
         public float maxDistance = 500f;
         [System.NonSerialized] private bool m_Playing;
         [System.NonSerialized] private double m_PlayEnd;
@@ -60,11 +59,6 @@ namespace UnityEngine
         }
 
         public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip != null && Engine.s_Time + clip.length > m_OneShotEnd)
             {

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public Rect rect = new Rect(0f, 0f, 1f, 1f);
+        public Rect rect = new Rect { width = 1f, height = 1f };
         public float fieldOfView = 60f;
 
         // The first enabled camera on an active object tagged "MainCamera".

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Color: RGBA with channels in 0..1.
-using System;
-
 namespace UnityEngine
 {
     public struct Color
@@ -18,31 +16,10 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1f;
-        }
-
-        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-        public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
 
         public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
         public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-        public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-        public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-        public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
 
         // Approximate, as Unity's: equal when the four channels differ by less than about 1e-5 in all.
         public static bool operator ==(Color lhs, Color rhs)
@@ -69,11 +46,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
     }
 }

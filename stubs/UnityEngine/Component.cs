@@ -27,7 +27,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
         }
 
         public bool CompareTag(string tag)
@@ -40,39 +39,9 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        public T[] GetComponentsInChildren<T>()
         {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_GameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_GameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
+            return m_GameObject.GetComponentsInChildren<T>();
         }
     }
 

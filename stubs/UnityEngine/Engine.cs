@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -24,7 +23,7 @@ namespace UnityEngine
         internal static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         internal static readonly Dictionary<int, KeyValuePair<string, Action>> s_Scenes = new Dictionary<int, KeyValuePair<string, Action>>();
         internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
-        private static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
+        private static readonly List<Object> s_DestroyQueue = new List<Object>();
         private static readonly List<GameObject> s_Built = new List<GameObject>();
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
         private static readonly RenderTexture s_Source = new RenderTexture();
@@ -36,7 +35,6 @@ namespace UnityEngine
         internal static double s_Time;
         internal static int s_Frame;
         internal static int s_PendingLoad = -1;
-        internal static AsyncOperation s_PendingOperation;
 
         internal static void Register(GameObject go)
         {
@@ -114,7 +112,7 @@ namespace UnityEngine
                 }
                 if (c is MonoBehaviour)
                 {
-                    StopCoroutines((MonoBehaviour)c, co => true);
+                    StopCoroutines((MonoBehaviour)c);
                 }
             }
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
@@ -213,7 +211,7 @@ namespace UnityEngine
             IEnumerator routine = InvokeMethod(m, c, args) as IEnumerator;
             if (routine != null && c is MonoBehaviour && !c.m_Destroyed)
             {
-                StartCoroutine((MonoBehaviour)c, routine, null);
+                StartCoroutine((MonoBehaviour)c, routine);
             }
         }
 
@@ -232,11 +230,7 @@ namespace UnityEngine
                     if (m != null)
                     {
                         received = true;
-                        IEnumerator routine = InvokeMethod(m, c, new object[] { value }) as IEnumerator;
-                        if (routine != null && !c.m_Destroyed)
-                        {
-                            StartCoroutine((MonoBehaviour)c, routine, null);
-                        }
+                        InvokeMethod(m, c, new object[] { value });
                     }
                 }
             }
@@ -248,7 +242,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -263,79 +257,32 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.m_Owner = owner;
             co.m_Routine = routine;
-            co.m_MethodName = methodName;
-            co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        // Runs the coroutine to its next yield; a finished nested routine resumes its caller at once.
+        // Runs the coroutine to its next yield: null or a number waits a frame, WaitForSeconds game time.
         private static void Step(Coroutine co)
         {
-            while (!co.m_Done)
+            bool more;
+            try
             {
-                if (co.m_Stack.Count == 0)
-                {
-                    co.m_Done = true;
-                    break;
-                }
-                IEnumerator top = co.m_Stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    co.m_Done = true;
-                    break;
-                }
-                if (co.m_Done)
-                {
-                    break;
-                }
-                if (!more)
-                {
-                    co.m_Stack.Pop();
-                    continue;
-                }
-                object current = top.Current;
-                if (current is IEnumerator)
-                {
-                    co.m_Stack.Push((IEnumerator)current);
-                    continue;
-                }
-                co.m_Wait = current;
-                co.m_StepFrame = s_Frame;
-                if (current is WaitForSeconds)
-                {
-                    co.m_WaitUntil = s_Time + ((WaitForSeconds)current).m_Seconds;
-                }
-                break;
+                more = co.m_Routine.MoveNext();
             }
-        }
-
-        private static bool Ready(Coroutine co)
-        {
-            if (s_Frame <= co.m_StepFrame)
+            catch (Exception e)
             {
-                return false;
+                Debug.LogException(e);
+                more = false;
             }
-            if (co.m_Wait is WaitForSeconds)
+            if (!more)
             {
-                return s_Time + TimeEpsilon >= co.m_WaitUntil;
+                co.m_Done = true;
+                return;
             }
-            if (co.m_Wait is Coroutine)
-            {
-                return ((Coroutine)co.m_Wait).m_Done;
-            }
-            if (co.m_Wait is AsyncOperation)
-            {
-                return ((AsyncOperation)co.m_Wait).m_Done;
-            }
-            return true;
+            WaitForSeconds wait = co.m_Routine.Current as WaitForSeconds;
+            co.m_StepFrame = s_Frame;
+            co.m_WaitUntil = wait == null ? 0 : s_Time + wait.m_Seconds;
         }
 
         private static void RunCoroutines()
@@ -351,7 +298,7 @@ namespace UnityEngine
                     co.m_Done = true;
                     continue;
                 }
-                if (Ready(co))
+                if (s_Frame > co.m_StepFrame && s_Time + TimeEpsilon >= co.m_WaitUntil)
                 {
                     Step(co);
                 }
@@ -359,11 +306,11 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(co => co.m_Done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Coroutines)
             {
-                if (co.m_Owner == owner && which(co))
+                if (co.m_Owner == owner)
                 {
                     co.m_Done = true;
                 }
@@ -415,31 +362,21 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
             if (!ReferenceEquals(obj, null))
             {
-                s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, s_Time + delay));
+                s_DestroyQueue.Add(obj);
             }
         }
 
+        // Objects destroyed by OnDestroy go in the same frame.
         private static void RunDestroyQueue()
         {
-            while (true)
+            while (s_DestroyQueue.Count > 0)
             {
-                List<Object> due = new List<Object>();
-                for (int i = s_DestroyQueue.Count - 1; i >= 0; i--)
-                {
-                    if (s_DestroyQueue[i].Value <= s_Time + TimeEpsilon)
-                    {
-                        due.Insert(0, s_DestroyQueue[i].Key);
-                        s_DestroyQueue.RemoveAt(i);
-                    }
-                }
-                if (due.Count == 0)
-                {
-                    return;
-                }
+                Object[] due = s_DestroyQueue.ToArray();
+                s_DestroyQueue.Clear();
                 foreach (Object obj in due)
                 {
                     DestroyNow(obj);
@@ -548,7 +485,7 @@ namespace UnityEngine
             c.m_Destroyed = true;
             if (mb != null)
             {
-                StopCoroutines(mb, co => true);
+                StopCoroutines(mb);
                 s_Invokes.RemoveAll(i => i.Owner == mb);
             }
         }
@@ -561,17 +498,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject source = original as GameObject;
-            if (source == null && original is Component)
-            {
-                source = ((Component)original).gameObject;
-            }
-            if (source == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject root;
             s_Quiet++;
@@ -582,7 +509,7 @@ namespace UnityEngine
                 {
                     if (pair.Key is Component)
                     {
-                        CopyFields(pair.Key, pair.Value, pair.Key.GetType(), typeof(Component), map, 0);
+                        CopyFields(pair.Key, pair.Value, map);
                     }
                 }
                 root.name = source.name + "(Clone)";
@@ -633,8 +560,7 @@ namespace UnityEngine
             return t.Assembly == typeof(Object).Assembly;
         }
 
-        // The field types Unity saves: simple values, engine objects and structs, [Serializable]
-        // classes of the game, and arrays or lists of these.
+        // The field types Unity saves: simple values, engine objects and structs, and arrays or lists of these.
         private static bool IsSerializableType(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
@@ -649,22 +575,14 @@ namespace UnityEngine
             {
                 return IsSerializableType(t.GetGenericArguments()[0]);
             }
-            if (IsEngineType(t))
-            {
-                return t.IsValueType;
-            }
-            if (t.Assembly == typeof(object).Assembly || t.Assembly.GetName().Name.StartsWith("System") || typeof(Delegate).IsAssignableFrom(t))
-            {
-                return false;
-            }
-            return t.IsDefined(typeof(SerializableAttribute), false);
+            return t.IsValueType && IsEngineType(t);
         }
 
-        // Serialized fields of the game's classes are public (not readonly, not [NonSerialized]) or
-        // [SerializeField]; engine classes keep every field not marked [NonSerialized].
-        private static void CopyFields(object source, object target, Type type, Type stop, Dictionary<Object, Object> map, int depth)
+        // Serialized fields of the game's classes are public (not readonly, not [NonSerialized]);
+        // engine classes keep every field not marked [NonSerialized].
+        private static void CopyFields(Object source, Object target, Dictionary<Object, Object> map)
         {
-            for (Type t = type; t != null && t != stop && t != typeof(object); t = t.BaseType)
+            for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
             {
                 bool engine = IsEngineType(t);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -673,60 +591,44 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (!engine && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !IsSerializableType(f.FieldType)))
+                    if (!engine && (!f.IsPublic || !IsSerializableType(f.FieldType)))
                     {
                         continue;
                     }
-                    f.SetValue(target, CopyValue(f.GetValue(source), map, depth));
+                    f.SetValue(target, CopyValue(f.GetValue(source), map));
                 }
             }
         }
 
-        private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        // References into the cloned hierarchy point at the clones; arrays and lists are copied.
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
         {
-            if (value == null)
-            {
-                return null;
-            }
             Object obj = value as Object;
             if (!ReferenceEquals(obj, null))
             {
                 Object mapped;
                 return map.TryGetValue(obj, out mapped) ? mapped : obj;
             }
-            Type t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || value is string || (t.IsValueType && IsEngineType(t)))
-            {
-                return value;
-            }
-            if (t.IsArray)
+            if (value is Array)
             {
                 Array from = (Array)value;
-                Array to = Array.CreateInstance(t.GetElementType(), from.Length);
+                Array to = Array.CreateInstance(from.GetType().GetElementType(), from.Length);
                 for (int i = 0; i < from.Length; i++)
                 {
-                    to.SetValue(CopyValue(from.GetValue(i), map, depth), i);
+                    to.SetValue(CopyValue(from.GetValue(i), map), i);
                 }
                 return to;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList to = (IList)Activator.CreateInstance(t);
+                IList to = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object item in (IList)value)
                 {
-                    to.Add(CopyValue(item, map, depth));
+                    to.Add(CopyValue(item, map));
                 }
                 return to;
             }
-            if (!IsSerializableType(t) || depth > 7)
-            {
-                return value;
-            }
-            object copy = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
-                ? RuntimeHelpers.GetUninitializedObject(t)
-                : Activator.CreateInstance(t, true);
-            CopyFields(value, copy, t, typeof(object), map, depth + 1);
-            return copy;
+            return value;
         }
 
         // ---- scenes ----
@@ -747,7 +649,6 @@ namespace UnityEngine
                 }
             }
             Application.s_LoadedLevel = index;
-            Application.s_LoadedLevelName = scene.Key;
             EngineHost.Output("-- scene " + index + " " + scene.Key + " --");
             s_Built.Clear();
             s_Building = true;
@@ -839,14 +740,8 @@ namespace UnityEngine
             if (s_PendingLoad >= 0)
             {
                 int level = s_PendingLoad;
-                AsyncOperation operation = s_PendingOperation;
                 s_PendingLoad = -1;
-                s_PendingOperation = null;
                 LoadScene(level);
-                if (operation != null)
-                {
-                    operation.m_Done = true;
-                }
             }
             // The step as written (0.02, not 0.0199999996), so game time adds up evenly.
             s_Time += (double)(decimal)EngineHost.FixedStep;
@@ -910,9 +805,7 @@ namespace UnityEngine
             s_Time = 0;
             s_Frame = 0;
             s_PendingLoad = -1;
-            s_PendingOperation = null;
             Application.s_LoadedLevel = 0;
-            Application.s_LoadedLevelName = "";
             Input.Clear();
             Physics.Clear();
             AudioListener.volume = 1f;

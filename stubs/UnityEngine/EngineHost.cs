@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        private static string s_PlayerPrefsPath;
-
         // Game time per frame: Time.deltaTime and Time.fixedDeltaTime.
         public static float FixedStep = 0.02f;
         // Every Debug line and scene-load line.
@@ -19,14 +17,10 @@ namespace UnityEngine
         public static string StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static string DataPath = Path.Combine(Directory.GetCurrentDirectory(), "Assets");
 
+        // The file PlayerPrefs are loaded from and saved to (null: memory only).
         public static string PlayerPrefsPath
         {
-            get { return s_PlayerPrefsPath; }
-            set
-            {
-                s_PlayerPrefsPath = value;
-                PlayerPrefs.UseFile(value);
-            }
+            set { PlayerPrefs.UseFile(value); }
         }
 
         public static void RegisterScene(int index, string name, Action build)
@@ -44,15 +38,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Engine.Frame();
-        }
-
-        public static void RunFor(float seconds)
-        {
-            double end = Engine.s_Time + seconds - 1e-6;
-            while (Engine.s_Time < end && !QuitRequested)
-            {
-                Engine.Frame();
-            }
         }
 
         // Everything made inside build() is an asset: never live, no lifecycle, not found by Find.

@@ -85,17 +85,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type componentType)
-        {
-            Component c = AddComponentQuiet(componentType);
+            Component c = AddComponentQuiet(typeof(T));
             if (Engine.CanWake(this))
             {
                 Engine.WakeComponent(c);
             }
-            return c;
+            return (T)c;
         }
 
         // Adds without Awake/OnEnable (scene building and cloning wake objects themselves).
@@ -160,34 +155,17 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
-            return found.Length > 0 ? found[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        // Active objects only.
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> result = new List<T>();
-            CollectInChildren(this, includeInactive, result);
+            CollectInChildren(this, result);
             return result.ToArray();
         }
 
-        private static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> result)
+        private static void CollectInChildren<T>(GameObject go, List<T> result)
         {
-            if (!includeInactive && !go.activeInHierarchy)
+            if (!go.activeInHierarchy)
             {
                 return;
             }
@@ -200,7 +178,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.m_Transform.m_Children)
             {
-                CollectInChildren(child.gameObject, includeInactive, result);
+                CollectInChildren(child.gameObject, result);
             }
         }
 
@@ -228,25 +206,20 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             string[] parts = name.Split('/');
-            bool fromRoot = name.StartsWith("/");
             foreach (GameObject go in Engine.s_Live)
             {
                 if (go.m_Destroyed || !go.activeInHierarchy || go.name != parts[parts.Length - 1])
                 {
                     continue;
                 }
-                Transform t = go.transform;
+                Transform t = go.m_Transform;
                 int i = parts.Length - 2;
-                for (; i >= 0 && parts[i].Length > 0; i--)
+                while (i >= 0 && t.m_Parent != null && t.m_Parent.gameObject.name == parts[i])
                 {
                     t = t.m_Parent;
-                    if (t == null || t.gameObject.name != parts[i])
-                    {
-                        break;
-                    }
+                    i--;
                 }
-                bool matched = i < 0 || (parts[i].Length == 0 && t.m_Parent == null);
-                if (matched && (!fromRoot || i >= 0))
+                if (i < 0)
                 {
                     return go;
                 }
@@ -261,21 +234,14 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            GameObject[] found = FindGameObjectsWithTag(tag);
-            return found.Length > 0 ? found[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
             foreach (GameObject go in Engine.s_Live)
             {
                 if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy)
                 {
-                    result.Add(go);
+                    return go;
                 }
             }
-            return result.ToArray();
+            return null;
         }
     }
 

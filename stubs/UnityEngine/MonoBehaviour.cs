@@ -1,7 +1,6 @@
 // Stand-in for Unity's MonoBehaviour: scripts with coroutines and timed Invoke calls.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -11,44 +10,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartCoroutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Engine.FindMessage(GetType(), methodName, value != null, value);
-            IEnumerator routine = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value }) as IEnumerator;
-            if (routine == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return Engine.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.m_Routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.m_MethodName == methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, c => true);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public void Invoke(string methodName, float time)
@@ -61,19 +23,9 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            Engine.s_Invokes.RemoveAll(i => i.Owner == this);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Engine.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.s_Invokes.Exists(i => i.Owner == this);
         }
 
         public bool IsInvoking(string methodName)
@@ -82,18 +34,11 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    // A running coroutine: a stack of enumerators (a nested IEnumerator is run inside its caller).
-    public sealed class Coroutine : YieldInstruction
+    // A running coroutine and what it waits for: the frame it last ran in, and a game time.
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
-        internal readonly System.Collections.Generic.Stack<IEnumerator> m_Stack = new System.Collections.Generic.Stack<IEnumerator>();
-        internal object m_Wait;
         internal double m_WaitUntil;
         internal int m_StepFrame;
         internal bool m_Done;
@@ -103,7 +48,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
 
@@ -114,18 +59,7 @@ namespace UnityEngine
     }
 
     // A level load that happens at the end of the frame.
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
-        internal bool m_Done;
-
-        public bool isDone
-        {
-            get { return m_Done; }
-        }
-
-        public float progress
-        {
-            get { return m_Done ? 1f : 0f; }
-        }
     }
 }

@@ -8,12 +8,6 @@ namespace UnityEngine
         [System.NonSerialized] private bool m_HasPath;
         [System.NonSerialized] private bool m_Stopped;
 
-        public Vector3 destination
-        {
-            get { return m_Destination; }
-            set { SetDestination(value); }
-        }
-
         public bool SetDestination(Vector3 target)
         {
             m_Destination = target;

@@ -19,11 +19,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         public override bool Equals(object other)
         {
             Object o = other as Object;
@@ -69,13 +64,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        internal Object ShallowCopy()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.m_InstanceID = ++s_NextId;
-            return copy;
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
@@ -91,15 +79,10 @@ namespace UnityEngine
             return (T)Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
         }
 
-        // Destroyed at the end of the frame (or once t seconds have passed).
+        // Destroyed at the end of the frame.
         public static void Destroy(Object obj)
         {
-            Engine.QueueDestroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.QueueDestroy(obj, t);
+            Engine.QueueDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -107,7 +90,7 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
-        // Components (or objects) of that type on active live objects, in creation order.
+        // Components of that type on active live objects, in creation order.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             System.Collections.Generic.List<T> result = new System.Collections.Generic.List<T>();
@@ -116,10 +99,6 @@ namespace UnityEngine
                 if (go.m_Destroyed || !go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T)
-                {
-                    result.Add((T)(Object)go);
                 }
                 foreach (Component c in go.m_Components)
                 {
@@ -140,15 +119,8 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
-            if (go != null)
-            {
-                go.transform.root.gameObject.m_DontDestroy = true;
-            }
+            GameObject go = target as GameObject ?? ((Component)target).gameObject;
+            go.transform.root.gameObject.m_DontDestroy = true;
         }
     }
 }

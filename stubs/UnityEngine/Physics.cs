@@ -110,8 +110,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public struct RaycastHit
@@ -134,11 +132,6 @@ namespace UnityEngine
         {
             get { return m_Distance; }
         }
-
-        public Transform transform
-        {
-            get { return m_Collider == null ? null : m_Collider.transform; }
-        }
     }
 
     public class Collision
@@ -150,19 +143,9 @@ namespace UnityEngine
             m_Collider = other;
         }
 
-        public Collider collider
-        {
-            get { return m_Collider; }
-        }
-
         public GameObject gameObject
         {
             get { return m_Collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return m_Collider.transform; }
         }
     }
 
@@ -174,10 +157,10 @@ namespace UnityEngine
         private static Dictionary<long, bool> s_Touching = new Dictionary<long, bool>();
         private static readonly Dictionary<long, KeyValuePair<Collider, Collider>> s_PairColliders = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            s_IgnoreLayers[layer1, layer2] = ignore;
-            s_IgnoreLayers[layer2, layer1] = ignore;
+            s_IgnoreLayers[layer1, layer2] = true;
+            s_IgnoreLayers[layer2, layer1] = true;
         }
 
         // Enabled colliders on active live objects.
@@ -204,7 +187,7 @@ namespace UnityEngine
 
         // The nearest collider the ray enters within maxDistance (triggers too; not the one it starts in,
         // nor the "Ignore Raycast" layer).
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
             Vector3 d = direction.normalized;
@@ -254,8 +237,8 @@ namespace UnityEngine
             if (sphere)
             {
                 Vector3 m = o - center;
-                float b = Dot(m, d);
-                float k = Dot(m, m) - r * r;
+                float b = Vector3.Dot(m, d);
+                float k = Vector3.Dot(m, m) - r * r;
                 float disc = b * b - k;
                 if (k <= 0f || disc < 0f)
                 {
@@ -293,14 +276,9 @@ namespace UnityEngine
             return near <= far;
         }
 
-        private static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
         private static bool SphereSphere(Vector3 a, float ra, Vector3 b, float rb)
         {
-            return Dot(a - b, a - b) <= (ra + rb) * (ra + rb);
+            return Vector3.Dot(a - b, a - b) <= (ra + rb) * (ra + rb);
         }
 
         private static bool SphereBox(Vector3 c, float r, Vector3 center, Vector3 half)

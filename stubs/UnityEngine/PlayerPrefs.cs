@@ -8,13 +8,13 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Values are int, float or string; the file holds one "type<TAB>key<TAB>value" line per key.
+        // Values are int or string; the file holds one "type<TAB>key<TAB>value" line per key.
         private static readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
         private static string m_Path;
 
         // Loads the given file (if it exists) in place of the current values; every change is then
         // written to it. null keeps values in memory only.
-        public static void UseFile(string path)
+        internal static void UseFile(string path)
         {
             m_Path = path;
             m_Values.Clear();
@@ -35,10 +35,6 @@ namespace UnityEngine
                 {
                     m_Values[key] = int.Parse(text, CultureInfo.InvariantCulture);
                 }
-                else if (parts[0] == "f")
-                {
-                    m_Values[key] = float.Parse(text, CultureInfo.InvariantCulture);
-                }
                 else
                 {
                     m_Values[key] = text;
@@ -51,46 +47,21 @@ namespace UnityEngine
             return m_Values.ContainsKey(key);
         }
 
+        // 0 for a key that is missing or not an int.
         public static int GetInt(string key)
         {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
             object value;
-            return m_Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+            return m_Values.TryGetValue(key, out value) && value is int ? (int)value : 0;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object value;
-            return m_Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-        }
-
+        // "" for a key that is missing or not a string.
         public static string GetString(string key)
         {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
             object value;
-            return m_Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+            return m_Values.TryGetValue(key, out value) && value is string ? (string)value : "";
         }
 
         public static void SetInt(string key, int value)
-        {
-            m_Values[key] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
         {
             m_Values[key] = value;
             Save();
@@ -108,13 +79,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            m_Values.Clear();
-            Save();
-        }
-
-        public static void Save()
+        private static void Save()
         {
             if (m_Path == null)
             {
@@ -123,9 +88,8 @@ namespace UnityEngine
             StringBuilder text = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in m_Values)
             {
-                string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-                string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture)
-                    : System.Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                string type = pair.Value is int ? "i" : "s";
+                string value = System.Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
             File.WriteAllText(m_Path, text.ToString());

@@ -26,29 +26,28 @@ namespace UnityEngine
         {
             get
             {
-                // Rotation matrix entries of R = Ry * Rx * Rz.
-                float m12 = 2f * (y * z - w * x);
-                float ex;
-                float ey;
-                float ez;
-                if (Math.Abs(m12) < 0.9999999f)
+                // Rotation matrix entries of R = Ry * Rx * Rz (times the squared norm), in double so
+                // that they agree with each other when the pitch is near straight up or down.
+                double qx = x, qy = y, qz = z, qw = w;
+                double n = qx * qx + qy * qy + qz * qz + qw * qw;
+                double m12 = 2.0 * (qy * qz - qw * qx) / n;
+                double ex;
+                double ey;
+                double ez;
+                if (Math.Abs(m12) < 0.9999999)
                 {
-                    ex = (float)Math.Asin(-m12);
-                    ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
+                    ex = Math.Asin(-m12);
+                    ey = Math.Atan2(2.0 * (qx * qz + qw * qy), n - 2.0 * (qx * qx + qy * qy));
+                    ez = Math.Atan2(2.0 * (qx * qy + qw * qz), n - 2.0 * (qx * qx + qz * qz));
                 }
                 else
                 {
                     // Looking straight up or down: Y and Z turn about the same axis; put it all in Y.
-                    ex = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
-                    ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-                    ez = 0f;
+                    ex = m12 < 0.0 ? Math.PI / 2.0 : -Math.PI / 2.0;
+                    ey = Math.Atan2(-2.0 * (qx * qz - qw * qy), n - 2.0 * (qy * qy + qz * qz));
+                    ez = 0.0;
                 }
-                return new Vector3(To360(ex * Mathf.Rad2Deg), To360(ey * Mathf.Rad2Deg), To360(ez * Mathf.Rad2Deg));
-            }
-            set
-            {
-                this = Euler(value);
+                return new Vector3(To360((float)(ex * Mathf.Rad2Deg)), To360((float)(ey * Mathf.Rad2Deg)), To360((float)(ez * Mathf.Rad2Deg)));
             }
         }
 
@@ -66,14 +65,9 @@ namespace UnityEngine
             return angle;
         }
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        }
-
         public static Quaternion Euler(Vector3 euler)
         {
-            return Euler(euler.x, euler.y, euler.z);
+            return AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, Vector3.right) * AngleAxis(euler.z, Vector3.forward);
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -88,20 +82,15 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
+        // The rotation whose forward is the given direction and whose up is as near world up as can be.
         public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
-        // The rotation whose forward is the given direction and whose up is as near the given up as can be.
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
             if (f == Vector3.zero)
             {
                 return identity;
             }
-            Vector3 r = Vector3.Cross(upwards, f);
+            Vector3 r = Vector3.Cross(Vector3.up, f);
             if (r.sqrMagnitude < 1E-10f)
             {
                 // Forward along up: turn the shortest way from Vector3.forward.
@@ -158,13 +147,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        // Angle in degrees between two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 0.999999f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
         // Normalized linear blend along the shorter way; t clamped to 0..1.
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
@@ -176,27 +158,6 @@ namespace UnityEngine
                 a.z + (sign * b.z - a.z) * t,
                 a.w + (sign * b.w - a.w) * t);
             return Normalize(q);
-        }
-
-        // Spherical blend along the shorter way; t clamped to 0..1.
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float dot = Dot(a, b);
-            if (dot < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            if (dot > 0.9995f)
-            {
-                return Lerp(a, b, t);
-            }
-            double theta = Math.Acos(dot);
-            double sinTheta = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1.0 - t) * theta) / sinTheta);
-            float wb = (float)(Math.Sin(t * theta) / sinTheta);
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
         }
 
         private static Quaternion Normalize(Quaternion q)
@@ -225,11 +186,6 @@ namespace UnityEngine
             Vector3 q = new Vector3(rotation.x, rotation.y, rotation.z);
             Vector3 t = 2f * Vector3.Cross(q, point);
             return point + rotation.w * t + Vector3.Cross(q, t);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }

@@ -1,19 +1,9 @@
-// Stand-in for Unity's Rect: a rectangle by position and size.
+// Stand-in for Unity's Rect: the size of a rectangle (the game reads only the size).
 namespace UnityEngine
 {
     public struct Rect
     {
-        public float x;
-        public float y;
         public float width;
         public float height;
-
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
-        }
     }
 }

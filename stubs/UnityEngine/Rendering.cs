@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering pieces: lights, renderers, particles, materials, shaders, textures and
-// sprites hold their settings; nothing is drawn (Graphics.Blit does nothing).
+// sprites hold the settings the game reads back; nothing is drawn (Graphics.Blit does nothing).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +11,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
     }
 
@@ -48,8 +47,6 @@ namespace UnityEngine
 
     public sealed class Shader : Object
     {
-        private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-
         private Shader()
         {
         }
@@ -61,38 +58,24 @@ namespace UnityEngine
 
         public static Shader Find(string name)
         {
-            Shader shader;
-            if (!s_Shaders.TryGetValue(name, out shader))
-            {
-                shader = new Shader();
-                shader.name = name;
-                s_Shaders[name] = shader;
-            }
+            Shader shader = new Shader();
+            shader.name = name;
             return shader;
         }
     }
 
     public class Material : Object
     {
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        public Shader shader;
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader == null ? "" : shader.name;
         }
 
+        // Nothing is drawn, so no float setting is read back.
         public void SetFloat(string name, float value)
         {
-            m_Floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            return m_Floats.TryGetValue(name, out value) ? value : 0f;
         }
 
         public void SetTexture(string name, Texture value)
@@ -109,10 +92,6 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest)
-        {
-        }
-
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
         }

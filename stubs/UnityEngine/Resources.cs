@@ -18,7 +18,7 @@ namespace UnityEngine
                 return (T)asset;
             }
             GameObject go = asset as GameObject;
-            return go != null && typeof(Component).IsAssignableFrom(typeof(T)) ? (T)(object)go.GetComponent(typeof(T)) : null;
+            return go != null ? go.GetComponent<T>() : null;
         }
     }
 }

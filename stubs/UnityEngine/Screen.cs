@@ -3,14 +3,13 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
+        public static int sleepTimeout { get; set; }
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 }

@@ -12,11 +12,5 @@ namespace UnityEngine
         {
             get { return EngineHost.FixedStep; }
         }
-
-        // Game time at the start of this frame.
-        public static float time
-        {
-            get { return (float)Engine.s_Time; }
-        }
     }
 }

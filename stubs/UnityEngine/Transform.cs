@@ -22,12 +22,6 @@ namespace UnityEngine
             set { m_LocalPosition = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
-
         public Vector3 localScale
         {
             get { return m_LocalScale; }
@@ -67,11 +61,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Vector3 up
@@ -248,22 +237,10 @@ namespace UnityEngine
             Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
         }
 
+        // About a local axis.
         public void Rotate(Vector3 axis, float angle)
         {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         // Turns about a world axis through a world point, moving the position with it.
@@ -282,25 +259,15 @@ namespace UnityEngine
 
         public void LookAt(Transform target)
         {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
+            LookAt(target.position);
         }
 
         public void LookAt(Vector3 worldPosition)
         {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
             Vector3 direction = worldPosition - position;
             if (direction != Vector3.zero)
             {
-                rotation = Quaternion.LookRotation(direction, worldUp);
+                rotation = Quaternion.LookRotation(direction);
             }
         }
     }

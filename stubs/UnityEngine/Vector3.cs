@@ -16,46 +16,30 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        public Vector3 normalized { get { return Normalize(this); } }
+
+        // Length 1, or zero for a vector too short to have a direction.
+        public Vector3 normalized
+        {
+            get
+            {
+                float mag = magnitude;
+                return mag > 1E-05f ? this / mag : zero;
+            }
+        }
 
         public void Set(float new_x, float new_y, float new_z)
         {
             x = new_x;
             y = new_y;
             z = new_z;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
-        public static Vector3 Normalize(Vector3 value)
-        {
-            float mag = value.magnitude;
-            if (mag > 1E-05f)
-            {
-                return value / mag;
-            }
-            return zero;
         }
 
         public static float Dot(Vector3 lhs, Vector3 rhs)
@@ -66,11 +50,6 @@ namespace UnityEngine
         public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
         {
             return new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
-        }
-
-        public static Vector3 Scale(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
         public static float Distance(Vector3 a, Vector3 b)

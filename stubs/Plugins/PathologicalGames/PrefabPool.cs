@@ -9,7 +9,6 @@ namespace PathologicalGames
     /// Only preloadAmount is acted on; the cull options are kept as set (despawned instances are
     /// never culled).
     /// </summary>
-    [System.Serializable]
     public class PrefabPool
     {
         public Transform prefab;
@@ -22,10 +21,6 @@ namespace PathologicalGames
         // Instances out in the game, and instances kept inactive under the pool for reuse.
         internal readonly List<Transform> m_spawned = new List<Transform>();
         internal readonly List<Transform> m_despawned = new List<Transform>();
-
-        public PrefabPool()
-        {
-        }
 
         public PrefabPool(Transform prefab)
         {

@@ -11,11 +11,6 @@ namespace PathologicalGames
     {
         private readonly Dictionary<string, Transform> m_prefabs = new Dictionary<string, Transform>();
 
-        public Transform this[string prefabName]
-        {
-            get { return m_prefabs[prefabName]; }
-        }
-
         public bool ContainsKey(string prefabName)
         {
             return m_prefabs.ContainsKey(prefabName);

@@ -10,10 +10,6 @@ namespace PathologicalGames
     {
         private readonly Dictionary<string, SpawnPool> m_pools = new Dictionary<string, SpawnPool>();
 
-        public SpawnPoolsDict()
-        {
-        }
-
         public SpawnPool this[string key]
         {
             get
@@ -25,11 +21,6 @@ namespace PathologicalGames
                 }
                 return pool;
             }
-        }
-
-        public bool ContainsKey(string poolName)
-        {
-            return m_pools.ContainsKey(poolName);
         }
 
         // A pool of the same name (e.g. from the previous scene) is replaced.

@@ -85,7 +85,7 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves to "position" (Vector3 or Transform), to the "x"/"y"/"z" values, or along "path".
+    /// Moves to "position", to the "x"/"y"/"z" values, or along "path".
     /// </summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
@@ -176,8 +176,9 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.m_kind = kind;
         tween.m_args = named;
-        tween.m_easeType = named.Contains("easetype") ? ToEaseType(named["easetype"]) : EaseType.easeOutExpo;
-        tween.m_pingPong = named.Contains("looptype") && ToLoopType(named["looptype"]) == LoopType.pingPong;
+        tween.m_easeType = named.Contains("easetype") ? (EaseType)named["easetype"] : EaseType.easeOutExpo;
+        // pingPong is the only loop type.
+        tween.m_pingPong = named.Contains("looptype");
         tween.m_delayLeft = tween.ArgFloat("delay", 0f);
         bool allAxes = named.Contains("position") || named.Contains("path") || named.Contains("rotation");
         tween.m_axisX = allAxes || named.Contains("x");
@@ -404,14 +405,12 @@ public class iTween : MonoBehaviour
         Destroy(this);
     }
 
-    // "position" (Vector3 or Transform), else the "x"/"y"/"z" values over the given position.
+    // "position", else the "x"/"y"/"z" values over the given position.
     private Vector3 TargetPosition(Vector3 current)
     {
         if (m_args.Contains("position"))
         {
-            object value = m_args["position"];
-            Transform place = value as Transform;
-            return place != null ? place.position : (Vector3)value;
+            return (Vector3)m_args["position"];
         }
         return new Vector3(ArgFloat("x", current.x), ArgFloat("y", current.y), ArgFloat("z", current.z));
     }
@@ -428,31 +427,13 @@ public class iTween : MonoBehaviour
 
     private bool ArgBool(string name, bool fallback)
     {
-        return m_args.Contains(name) ? Convert.ToBoolean(m_args[name], CultureInfo.InvariantCulture) : fallback;
+        return m_args.Contains(name) ? (bool)m_args[name] : fallback;
     }
 
     private string ArgString(string name)
     {
         object value = m_args[name];
         return value != null ? value.ToString() : null;
-    }
-
-    private static EaseType ToEaseType(object value)
-    {
-        if (value is EaseType)
-        {
-            return (EaseType)value;
-        }
-        return (EaseType)Enum.Parse(typeof(EaseType), value.ToString(), true);
-    }
-
-    private static LoopType ToLoopType(object value)
-    {
-        if (value is LoopType)
-        {
-            return (LoopType)value;
-        }
-        return (LoopType)Enum.Parse(typeof(LoopType), value.ToString(), true);
     }
 
     private static float ShortestTurn(float from, float to)
