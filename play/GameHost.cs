@@ -94,7 +94,7 @@ namespace Play
             EngineHost.StreamingAssetsPath = language == null ? DefaultStreamingAssets() : StreamingAssetsIn(language);
             if (Editor)
             {
-                ItemWriter.UseEditorAssets();
+                ItemWriter.UseEditorAssets(language != null);
             }
             EngineHost.PlayerPrefsPath = PrefsPath;
             if (hasSeed)
@@ -135,10 +135,15 @@ namespace Play
         public string Run(string command)
         {
             m_Capture = new StringBuilder();
+            bool running = !EngineHost.QuitRequested;
             string[] words = (command ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length > 0)
             {
                 Execute(words[0], Rest(words));
+            }
+            if (running && EngineHost.QuitRequested)
+            {
+                Print("-- Application.Quit --");
             }
             return m_Capture.ToString();
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Play
 {
@@ -57,15 +58,10 @@ namespace Play
             }
 
             GazeTarget next = null;
-            RaycastHit hit;
-            if (Physics.Raycast(head.position, head.forward, out hit, MaxDistance) && hit.collider != null)
+            m_Hit = Cast(head.position, head.forward);
+            if (m_Hit != null)
             {
-                m_Hit = hit.collider.gameObject;
-                next = FindTarget(hit.collider.transform);
-            }
-            else
-            {
-                m_Hit = null;
+                next = FindTarget(m_Hit.transform);
             }
 
             if (!ReferenceEquals(next, m_Current))
@@ -112,6 +108,38 @@ namespace Play
                 }
             }
             return best;
+        }
+
+        // What the gaze ray meets first. UI whose canvas has its GraphicRaycaster switched off takes
+        // no gaze (a message box switches off the screen behind it): the ray goes on through it.
+        private GameObject Cast(Vector3 origin, Vector3 direction)
+        {
+            float left = MaxDistance;
+            RaycastHit hit;
+            for (int i = 0; i < 16 && Physics.Raycast(origin, direction, out hit, left) && hit.collider != null; i++)
+            {
+                if (!RaycasterOff(hit.collider.transform))
+                {
+                    return hit.collider.gameObject;
+                }
+                // On from just inside the collider passed (a ray skips the one it starts in).
+                origin = hit.point + direction.normalized * 0.0001f;
+                left -= hit.distance;
+            }
+            return null;
+        }
+
+        private static bool RaycasterOff(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                GraphicRaycaster raycaster = t.GetComponent<GraphicRaycaster>();
+                if (raycaster != null)
+                {
+                    return !raycaster.enabled;
+                }
+            }
+            return false;
         }
 
         private static GazeTarget FindTarget(Transform t)

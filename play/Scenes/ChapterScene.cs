@@ -178,7 +178,8 @@ namespace Play
             return panel != null ? panel.GetComponent<UIJalbeTecTest>() : null;
         }
 
-        // Which stage buttons show open and which locked (grey).
+        // Which stage buttons show open and which locked (grey), and the ones the gaze has grown or
+        // a click has turned.
         private static string Status()
         {
             if (SeletChapterManager.Instance == null)
@@ -199,7 +200,9 @@ namespace Play
                     }
                 }
             }
-            return "stages open:" + (open.Length == 0 ? " -" : open.ToString()) + " | locked:" + (locked.Length == 0 ? " -" : locked.ToString());
+            string items = ModeUi.Items();
+            return "stages open:" + (open.Length == 0 ? " -" : open.ToString()) + " | locked:" + (locked.Length == 0 ? " -" : locked.ToString())
+                + (items != null ? "\n" + items : "");
         }
     }
 }

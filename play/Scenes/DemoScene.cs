@@ -162,6 +162,15 @@ namespace Play
                 return null;
             }
             StringBuilder sb = new StringBuilder("player " + Where(player.transform.position));
+            // The ending shown in front of the eyes, fading in.
+            foreach (string name in new string[] { "GameOver", "Win" })
+            {
+                GameObject ending = GameObject.Find(PlayerName + "/Main Camera/" + name);
+                if (ending != null)
+                {
+                    sb.Append(" | " + name + " " + ending.GetComponent<SpriteRenderer>().color.a.ToString("0.##", CultureInfo.InvariantCulture));
+                }
+            }
             foreach (Enermy enemy in Object.FindObjectsOfType<Enermy>())
             {
                 sb.Append("\nenemy state " + enemy.state + " at " + Where(enemy.transform.position));

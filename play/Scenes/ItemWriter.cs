@@ -46,8 +46,9 @@ namespace Play
 
         // Running as the editor: Application.dataPath is the project's Assets folder in the working
         // directory and streamingAssetsPath is its StreamingAssets, where the writer writes and the
-        // readers read. The data files the game ships are put there where missing.
-        public static void UseEditorAssets()
+        // readers read. The data files the game ships are put there where missing; a language
+        // chosen at the start (--language) replaces the Language.xml there.
+        public static void UseEditorAssets(bool languageChosen)
         {
             string shipped = EngineHost.StreamingAssetsPath;
             EngineHost.DataPath = Path.Combine(Directory.GetCurrentDirectory(), "Assets");
@@ -55,10 +56,10 @@ namespace Play
             foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
             {
                 string target = Path.Combine(editor, Path.GetRelativePath(shipped, file));
-                if (!File.Exists(target))
+                if (!File.Exists(target) || (languageChosen && Path.GetFileName(file) == "Language.xml"))
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(target));
-                    File.Copy(file, target);
+                    File.Copy(file, target, true);
                 }
             }
             EngineHost.StreamingAssetsPath = editor;

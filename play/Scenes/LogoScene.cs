@@ -15,6 +15,11 @@ namespace Play
 
         public static void Build()
         {
+            if (!GameHost.StatusParts.Contains(Status))
+            {
+                GameHost.StatusParts.Add(Status);
+            }
+
             new GameObject("LanguageManager").AddComponent<LanguageManager>();
             new GameObject("TakingGameInitial").AddComponent<TakingGameInitial>();
 
@@ -72,6 +77,27 @@ namespace Play
                 guidSec.Finger = finger;
                 guidSec.Arrow = arrow;
             }
+        }
+
+        // `status` on the logo: the company logo's alpha, the height of the hint (it bobs) and the
+        // fader's alpha.
+        private static string Status()
+        {
+            GameObject guide = GameObject.Find("Canvas/Guide");
+            if (Application.loadedLevel != Scenes.Logo || guide == null)
+            {
+                return null;
+            }
+            GameObject logo = GameObject.Find("Canvas/CompanyLogo");
+            Transform hint = logo != null ? guide.transform.Find("Finger") : guide.transform;
+            return (logo != null ? "logo " + F(logo.GetComponent<CanvasGroup>().alpha) + " | " : "")
+                + "hint y " + F(hint.localPosition.y)
+                + " | fade " + F(GameObject.Find("Canvas/Fade").GetComponent<CanvasGroup>().alpha);
+        }
+
+        private static string F(float value)
+        {
+            return value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private static GameObject Child(GameObject parent, string name, Vector3 localPosition)

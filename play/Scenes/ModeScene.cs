@@ -50,16 +50,19 @@ namespace Play
             Stars(camera);
         }
 
-        // The sound settings the mode screen changes (the engine's master output).
+        // The sound settings the mode screen changes (the engine's master output), and the items
+        // the gaze has grown or a click has turned.
         private static string Status()
         {
             if (SelectModeManager.Instance == null)
             {
                 return null;
             }
+            string items = ModeUi.Items();
             return "sound volume " + AudioDataSingleton.Instance._nVolume + "/10 " + AudioDataSingleton.Instance._audioOutputMode
                 + " (listener volume " + AudioListener.volume.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture)
-                + (AudioListener.pause ? ", paused" : "") + ")";
+                + (AudioListener.pause ? ", paused" : "") + ")"
+                + (items != null ? "\n" + items : "");
         }
 
         private static void Title(Transform ui)

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -113,6 +115,33 @@ namespace Play
             target.OnEnter = enter;
             target.OnExit = exit;
             return target;
+        }
+
+        // For `status`: the gaze targets grown by the gaze or turned by a click (the image that
+        // shows it: the item itself, or its "BG"), or null when none is.
+        public static string Items()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GazeTarget target in UnityEngine.Object.FindObjectsOfType<GazeTarget>())
+            {
+                Transform shown = target.transform.Find("BG");
+                if (shown == null)
+                {
+                    shown = target.transform;
+                }
+                float scale = shown.localScale.x;
+                float turn = shown.localEulerAngles.x;
+                if (Mathf.Abs(scale - 1f) > 0.001f || turn > 0.5f)
+                {
+                    sb.Append(" " + target.name + " x" + F(scale) + (turn > 0.5f ? " turned " + F(turn) : ""));
+                }
+            }
+            return sb.Length == 0 ? null : "items:" + sb;
+        }
+
+        private static string F(float value)
+        {
+            return value.ToString("0.##", CultureInfo.InvariantCulture);
         }
 
         // The gunshot every menu click plays (art and sound are blank placeholders).
