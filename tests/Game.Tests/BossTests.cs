@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using Play;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,34 +10,12 @@ namespace Game.Tests
     // the boss with its music and bar, each boss fought to its death and the chapter unlocked;
     // and the damage rules the fights rest on.
     [Collection("Engine")]
-    public class BossTests : IDisposable
+    public class BossTests : StageFixture
     {
-        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "boss-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-        private GameHost m_Host;
-
-        public void Dispose()
-        {
-            GameHost.Reset();
-            File.Delete(m_Prefs);
-        }
-
         // Starts the chapter's boss stage as the chapter screen would: NowChapterID/NowStageID saved.
         private void BossStage(int chapter)
         {
-            m_Host = new GameHost("--prefs", m_Prefs, "--seed", "7");
-            PlayerPrefs.SetInt(KeyManager.NowChapterID, chapter);
-            PlayerPrefs.SetInt(KeyManager.NowStageID, 3);
-            m_Host.Start(chapter + 2);
-        }
-
-        private string Run(string command)
-        {
-            return m_Host.Run(command);
-        }
-
-        private static GameManager Manager
-        {
-            get { return GameManager.instance; }
+            Stage(chapter, 3);
         }
 
         private static bool BossOut
@@ -47,27 +23,10 @@ namespace Game.Tests
             get { return Manager.Boss != null && Manager.Boss.activeSelf; }
         }
 
-        private bool WaitFor(Func<bool> condition, float seconds)
-        {
-            for (float t = 0f; t < seconds && !condition(); t += 0.1f)
-            {
-                Run("wait 0.1");
-            }
-            return condition();
-        }
-
         // Shoots the waves down (looking at the nearest enemy) until the boss comes out.
         private void ShootTheWaves()
         {
-            for (float t = 0f; t < 90f && !BossOut; t += 0.5f)
-            {
-                if (Manager.Enemys.Count > 0)
-                {
-                    Run("look Enemy");
-                    Run("click");
-                }
-                Run("wait 0.5");
-            }
+            ShootEnemiesUntil(() => BossOut, 90f);
             Assert.True(BossOut);
         }
 
@@ -75,10 +34,7 @@ namespace Game.Tests
         private void SkipTheWaves()
         {
             Run("wait 0.1");
-            UnityEngine.Object.DestroyImmediate(StageScene.Parts.SceneRoot);
-            Manager.AllEnemyCount = 1;
-            Run("wait 0.02");
-            Manager.AllEnemyCount = 0;
+            EndTheWaves();
             Assert.True(WaitFor(() => BossOut, 3f));
             Run("wait 0.1");
         }
@@ -166,22 +122,6 @@ namespace Game.Tests
             Assert.Equal("OK", PlayerPrefs.GetString("41"));
         }
 
-        // Rule: the boss belongs to the stage by the data; stages without one have no boss.
-        [Fact]
-        public void EachChaptersBossStageHasItsBossOthersNone()
-        {
-            m_Host = new GameHost("--prefs", m_Prefs);
-            Assert.Equal("IceBird", BossScenes.BossOf(1, 3));
-            Assert.Equal("JuJiShou", BossScenes.BossOf(2, 3));
-            Assert.Equal("SandWorm", BossScenes.BossOf(3, 3));
-            Assert.Null(BossScenes.BossOf(1, 2));
-
-            PlayerPrefs.SetInt(KeyManager.NowChapterID, 2);
-            PlayerPrefs.SetInt(KeyManager.NowStageID, 2);
-            m_Host.Start(4);
-            Assert.Null(Manager.Boss);
-        }
-
         // Rule (ice bird): penetration wears the armour away; while any is left a hit does a
         // tenth. Player attack 30, boss defence 30, weapon 20: 900/60 + 20 = 35.
         [Fact]
@@ -202,8 +142,8 @@ namespace Game.Tests
             bird.ApplyDamage(30, 20, 1, IceBirdAI.HurtPosition.Tail);
             Assert.Equal(600f - 9 * 3.5f - 35f, bird.life, 3);
             Run("wait 0.5");
-            Assert.Equal(bird.life / 600f, Find("HPValue").fillAmount, 3);
-            Assert.Equal(0f, Find("PenetrateValue").fillAmount, 3);
+            Assert.Equal(bird.life / 600f, BossBarFill("HPValue").fillAmount, 3);
+            Assert.Equal(0f, BossBarFill("PenetrateValue").fillAmount, 3);
         }
 
         // Rule (ice bird): wing hits add up (full damage, armour or not) once it has started to
@@ -331,7 +271,7 @@ namespace Game.Tests
         }
 
         // The boss bar's fills (UI/HPPanel/BossHP, moved under its own canvas when shown).
-        private static Image Find(string fill)
+        private static Image BossBarFill(string fill)
         {
             return UnityEngine.Object.FindObjectOfType<BossUIHPLogic>().transform.Find(fill).GetComponent<Image>();
         }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -9,21 +7,12 @@ namespace Game.Tests
     // The Cardboard demo level (scene 6) through the host's commands: the player walks; enemies
     // listen, chase and attack; either ending fades and goes back to the logo.
     [Collection("Engine")]
-    public class DemoLevelTests : IDisposable
+    public class DemoLevelTests : GameFixture
     {
-        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "demo-level-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-        private readonly GameHost m_Host;
-
         public DemoLevelTests()
         {
             m_Host = new GameHost("--demo", "--prefs", m_Prefs);
             Assert.Contains("-- scene 6 CardboardDemo --", m_Host.Start());
-        }
-
-        public void Dispose()
-        {
-            GameHost.Reset();
-            File.Delete(m_Prefs);
         }
 
         private static GameObject Ending(string name)
@@ -31,6 +20,7 @@ namespace Game.Tests
             return GameObject.Find(DemoScene.PlayerName + "/Main Camera/" + name);
         }
 
+        // Job 23: reaching GameSuccess wins; the ending fades and scene 0 is loaded again.
         [Fact]
         public void ReachingGameSuccessWinsAndGoesBackToTheLogo()
         {
@@ -49,6 +39,7 @@ namespace Game.Tests
             Assert.Equal(0, Application.loadedLevel);
         }
 
+        // Job 23, the other ending: enemies listen, chase and attack; caught, the player loses.
         [Fact]
         public void AnEnemyThatReachesThePlayerEndsTheGame()
         {

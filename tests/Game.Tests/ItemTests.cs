@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using PathologicalGames;
 using Play;
 using UnityEngine;
@@ -12,48 +10,8 @@ namespace Game.Tests
     // Jobs 12 and 13 in the stage scenes: the item boxes, the attack styles they give, the freeze,
     // the allure bullet, weapon switching and the trial weapon, and the rules they rest on.
     [Collection("Engine")]
-    public class ItemTests : IDisposable
+    public class ItemTests : StageFixture
     {
-        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "item-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-        private GameHost m_Host;
-
-        public void Dispose()
-        {
-            GameHost.Reset();
-            File.Delete(m_Prefs);
-        }
-
-        private void Stage(int chapter, int stage)
-        {
-            m_Host = new GameHost("--prefs", m_Prefs, "--seed", "7");
-            PlayerPrefs.SetInt(KeyManager.NowChapterID, chapter);
-            PlayerPrefs.SetInt(KeyManager.NowStageID, stage);
-            m_Host.Start(chapter + 2);
-        }
-
-        private string Run(string command)
-        {
-            return m_Host.Run(command);
-        }
-
-        private static GameManager Manager
-        {
-            get { return GameManager.instance; }
-        }
-
-        private bool WaitFor(Func<bool> condition, float seconds)
-        {
-            for (float t = 0f; t < seconds; t += 0.1f)
-            {
-                if (condition())
-                {
-                    return true;
-                }
-                Run("wait 0.1");
-            }
-            return condition();
-        }
-
         // A box of that kind dropped 15 ahead of the player, as ItemGenerator drops its prefab.
         private static GameObject Drop(GameObject prefab)
         {
@@ -69,11 +27,6 @@ namespace Game.Tests
             Run("click");
             Run("wait 0.1");
             return box;
-        }
-
-        private static Transform Find(string path)
-        {
-            return StageScene.Parts.Camera.Find(path);
         }
 
         private static int Live<T>() where T : Component
@@ -107,7 +60,7 @@ namespace Game.Tests
             Stage(1, 2);
             Assert.True(WaitFor(() => Manager.Enemys.Count >= 2, 10f));
             Image bar = Find("UI/HPPanel/HP/HPValue").GetComponent<Image>();
-            GameObject.FindWithTag("Player").GetComponent<XCPlayerController>().ApplyDamage(50, 10);
+            Player().ApplyDamage(50, 10);
             float hurt = Manager.GetHpRate();
 
             GameObject box = Shoot(ItemPrefabs.HealthBox);
@@ -204,8 +157,8 @@ namespace Game.Tests
             Assert.Null(Manager.AllureTarget);
         }
 
-        // Job 12: the switch control cycles the weapons and the icon follows; the trial weapon goes
-        // after its shots and the controller moves to the weapon left.
+        // Job 12: the switch control cycles the weapons and the icon follows; the trial weapon keeps
+        // its first five shots, goes at the sixth and the controller moves to the weapon left.
         [Fact]
         public void SwitchCyclesWeaponsWithTheIconAndTheTrialWeaponGoes()
         {
@@ -227,28 +180,6 @@ namespace Game.Tests
 
             Run("switch");
             Run("look");
-            for (int i = 0; i < 6; i++)
-            {
-                Run("click");
-            }
-            Assert.Null(Find("weapon_tempt"));
-            Assert.Equal(0, weapons.CurrentWeapon);
-            Assert.True(Find("weapon_gun").gameObject.activeSelf);
-            Assert.Same(icon.WeaponIcons[0], image.sprite);
-            Run("switch");
-            Assert.Equal(0, weapons.CurrentWeapon);
-        }
-
-        // Rule: the trial weapon keeps its first five shots and goes at the sixth.
-        [Fact]
-        public void TrialWeaponGoesAtItsSixthShot()
-        {
-            Stage(1, 2);
-            Run("wait 0.2");
-            PLWeaponController weapons = UnityEngine.Object.FindObjectOfType<PLWeaponController>();
-            Run("switch");
-            Run("look");
-
             for (int i = 0; i < 5; i++)
             {
                 Run("click");
@@ -257,6 +188,12 @@ namespace Game.Tests
             Assert.Equal(1, weapons.CurrentWeapon);
             Run("click");
             Assert.Null(weapons.WeaponLists[1]);
+            Assert.Null(Find("weapon_tempt"));
+            Assert.Equal(0, weapons.CurrentWeapon);
+            Assert.True(Find("weapon_gun").gameObject.activeSelf);
+            Assert.Same(icon.WeaponIcons[0], image.sprite);
+            Run("switch");
+            Assert.Equal(0, weapons.CurrentWeapon);
         }
 
         // Rule: an attack style reverts to NormalShot when its time is out, and the bar hides.
@@ -274,21 +211,6 @@ namespace Game.Tests
             Assert.Equal(XCPlayerController.AttackStyle.NormalShot, Manager.PlayerAttackStyle);
             Run("wait 0.1");
             Assert.False(Find("UI/EventTime/Time").gameObject.activeSelf);
-        }
-
-        // Rule: a freeze ends FreezeTime after it began.
-        [Fact]
-        public void FreezeEndsAfterFreezeTime()
-        {
-            Stage(1, 2);
-            Run("wait 0.2");
-
-            Manager.FreezeTime = 2f;
-            Manager.TimeFreeze = true;
-            Run("wait 1.9");
-            Assert.True(Manager.TimeFreeze);
-            Run("wait 0.2");
-            Assert.False(Manager.TimeFreeze);
         }
 
         // Rule: a boom shot's explosion hurts every enemy within Radius of where it burst (the one

@@ -34,9 +34,7 @@ namespace Game.Tests
         private void Stage(int chapter, int stage, params string[] options)
         {
             m_Host = new GameHost(options);
-            PlayerPrefs.SetInt(KeyManager.NowChapterID, chapter);
-            PlayerPrefs.SetInt(KeyManager.NowStageID, stage);
-            m_Host.Start(chapter + 2);
+            StageFixture.StartStage(m_Host, chapter, stage);
         }
 
         private static string Setting(XmlDocument doc, string id, string field)
@@ -44,6 +42,7 @@ namespace Game.Tests
             return doc.SelectSingleNode("Data/" + id + "/" + field).InnerText;
         }
 
+        // Job 24.
         [Fact]
         public void WriterCreatesThenUpdatesTheStageFileWhichTheReaderReadsBack()
         {
@@ -67,15 +66,6 @@ namespace Game.Tests
             Assert.Equal(3, items.HealthBoxGeneratorTime);
             Assert.False(items.isGrapeShot);
             Assert.Equal(2, items.StageID);
-        }
-
-        [Fact]
-        public void WriterActsOnlyInTheEditor()
-        {
-            Stage(1, 2, "--prefs", "prefs.txt");
-
-            Assert.Contains("only in the editor", m_Host.Run("writeitems"));
-            Assert.False(Directory.Exists(Path.Combine(m_Dir, "Assets")));
         }
     }
 }

@@ -1,35 +1,27 @@
 using System;
-using System.IO;
 using Play;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     // The mode screen (scene 1), its quit box and the chapter screen (scene 2) with its unlock
-    // panel, played through the host's commands, in both languages.
+    // panel, played through the host's commands, and every screen's language from the logo on.
     [Collection("Engine")]
-    public class MenuTests : IDisposable
+    public class MenuTests : GameFixture
     {
-        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-        private GameHost m_Host;
-
-        public void Dispose()
+        // The logo (scene 0) with Language.xml naming that language.
+        private void Logo(string language)
         {
-            GameHost.Reset();
-            File.Delete(m_Prefs);
-        }
-
-        private string Run(string command)
-        {
-            return m_Host.Run(command);
+            m_Host = new GameHost("--prefs", m_Prefs, "--language", language);
+            m_Host.Start();
         }
 
         // From the logo to the mode screen, as the player gets there: wait for the logo, click.
         private void ModeScreen(string language = "English")
         {
-            m_Host = new GameHost("--prefs", m_Prefs, "--language", language);
-            m_Host.Start();
+            Logo(language);
             Run("wait 4.5");
             Run("click");
             WaitForScene(Scenes.SelectMode);
@@ -79,12 +71,24 @@ namespace Game.Tests
             return null;
         }
 
+        // Job 2: Language.xml picks the language; the logo's hint and title, the mode screen, its quit
+        // box and the chapter screen show its images.
         [Theory]
-        [InlineData("English", "EN", "CN")]
-        [InlineData("SimpleChinese", "CN", "EN")]
-        public void EveryMenuScreenShowsTheLanguageOfLanguageXml(string language, string shown, string hidden)
+        [InlineData("English", "EN", "CN", "tip_en")]
+        [InlineData("SimpleChinese", "CN", "EN", "tip_cn")]
+        public void EveryScreenFromTheLogoOnShowsTheLanguageOfLanguageXml(string language, string shown, string hidden, string tip)
         {
-            ModeScreen(language);
+            Logo(language);
+            Run("wait 0.1");
+            Assert.Equal(language == "English", LanguageManager.instance.English);
+            Assert.Equal(language == "SimpleChinese", LanguageManager.instance.SimpleChinese);
+            Assert.Equal(tip, GameObject.Find("Canvas/Guide/Tip").GetComponent<Image>().sprite.name);
+            Assert.Equal(language == "English", GameObject.Find("Canvas/Guide/Title/English") != null);
+            Assert.Equal(language == "SimpleChinese", GameObject.Find("Canvas/Guide/Title/Chinese") != null);
+
+            Run("wait 4.4");
+            Run("click");
+            WaitForScene(Scenes.SelectMode);
             Assert.True(Shown("Title" + shown) && Shown("Start" + shown) && Shown("Leave" + shown));
             Assert.False(Shown("Title" + hidden) || Shown("Start" + hidden) || Shown("Leave" + hidden));
             Assert.True(Shown(shown == "EN" ? "EnMoveCrossHair" : "ZhMoveCrossHair"));
@@ -102,6 +106,8 @@ namespace Game.Tests
             Assert.False(Shown("Title" + hidden));
         }
 
+        // Job 4: gaze grows an item and swaps the hints; the sound buttons set AudioDataSingleton;
+        // Start turns and loads the chapter screen.
         [Fact]
         public void ModeScreenGazeGrowsItemsSwapsHintsSetsSoundAndStartLoadsChapterScreen()
         {
@@ -131,6 +137,7 @@ namespace Game.Tests
             Assert.Contains("-- scene 2 SelectChapter --", Run("wait 3"));
         }
 
+        // Rule: the volume stays within 0..10.
         [Fact]
         public void VolumeStaysWithinZeroToTen()
         {
@@ -142,18 +149,9 @@ namespace Game.Tests
             Assert.Equal(1f, AudioListener.volume, 3);
         }
 
+        // Job 5: Cancel closes the quit box and the game goes on; Confirm quits.
         [Fact]
-        public void QuitBoxConfirmQuits()
-        {
-            ModeScreen();
-            Press("LeaveGameItem");
-            Run("wait 0.2");
-            Press("ConfirmEN");
-            Assert.True(m_Host.Quit);
-        }
-
-        [Fact]
-        public void QuitBoxCancelClosesItAndTheGameGoesOn()
+        public void QuitBoxCancelClosesItAndConfirmQuits()
         {
             ModeScreen();
             Press("LeaveGameItem");
@@ -166,8 +164,12 @@ namespace Game.Tests
             Press("LeaveGameItem");
             Run("wait 0.2");
             Assert.True(Shown("CancelEN"));
+            Press("ConfirmEN");
+            Assert.True(m_Host.Quit);
         }
 
+        // Job 6: the stages open from the saved progress; an open one saves its ids and loads its
+        // chapter.
         [Fact]
         public void ChapterScreenOpenStageSavesItAndLoadsItsChapter()
         {
@@ -183,6 +185,7 @@ namespace Game.Tests
             Assert.Contains("NowChapterID=2 NowStageID=1", StatusLine("saved"));
         }
 
+        // Rule: a locked stage ignores the click.
         [Fact]
         public void LockedStageIgnoresTheClick()
         {
@@ -193,6 +196,7 @@ namespace Game.Tests
             Assert.DoesNotContain("NowStageID", StatusLine("saved"));
         }
 
+        // Job 7: the unlock panel unlocks and locks all or one stage and begins the game.
         [Fact]
         public void UnlockPanelUnlocksAndLocksStagesAndBeginsTheGame()
         {

@@ -1,36 +1,27 @@
 using System;
-using System.IO;
 using Play;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-    // Scene 0 through the host's commands: the logo and its guide screens, the analytics session
-    // and the language of the hint.
+    // Scene 0 through the host's commands: the logo and its guide screens, and the analytics
+    // session. (The hint's language is in MenuTests, with every other screen's.)
     [Collection("Engine")]
-    public class PlayLogoTests : IDisposable
+    public class PlayLogoTests : GameFixture
     {
-        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "play-logo-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-
-        public void Dispose()
-        {
-            GameHost.Reset();
-            File.Delete(m_Prefs);
-        }
-
         private GameHost Logo(params string[] options)
         {
             string[] args = new string[options.Length + 2];
             options.CopyTo(args, 0);
             args[options.Length] = "--prefs";
             args[options.Length + 1] = m_Prefs;
-            GameHost host = new GameHost(args);
+            GameHost host = m_Host = new GameHost(args);
             Assert.Contains("-- scene 0 Logo --", host.Start());
             return host;
         }
 
+        // Job 1: the logo shows and fades, the hint bobs; a click then fades out to the mode screen.
         [Fact]
         public void TheLogoFadesAndAClickLoadsTheModeScreen()
         {
@@ -56,6 +47,7 @@ namespace Game.Tests
             Assert.Contains("scene 1 SelectMode", host.Run("status"));
         }
 
+        // Rule: clicks are ignored until the logo has faded.
         [Fact]
         public void AClickBeforeTheLogoHasFadedIsIgnored()
         {
@@ -70,6 +62,7 @@ namespace Game.Tests
             Assert.Contains("-- scene 1 SelectMode --", host.Run("wait 1.5"));
         }
 
+        // Job 1 (UIGuid): the guide screen bobs, shows NoCan at a touch and goes on at a click.
         [Fact]
         public void TheUIGuidScreenShowsNoCanAtATouchAndAClickGoesOn()
         {
@@ -90,6 +83,7 @@ namespace Game.Tests
             Assert.Contains("-- scene 1 SelectMode --", host.Run("wait 1.5"));
         }
 
+        // Job 3: the session starts with the channel, ends at a pause and starts again at resume.
         [Fact]
         public void AnalyticsStartWithTheChannelAndFollowPauseAndResume()
         {
@@ -109,20 +103,6 @@ namespace Game.Tests
             host.Run("wait 1.5");
             Assert.Equal(1, Application.loadedLevel);
             Assert.Contains("TalkingData: OnEnd", host.Run("pause"));
-        }
-
-        [Theory]
-        [InlineData("English", "tip_en")]
-        [InlineData("SimpleChinese", "tip_cn")]
-        public void TheHintIsInTheChosenLanguage(string language, string tip)
-        {
-            GameHost host = Logo("--language", language);
-            host.Run("wait 0.1");
-            Assert.Equal(language == "English", LanguageManager.instance.English);
-            Assert.Equal(language == "SimpleChinese", LanguageManager.instance.SimpleChinese);
-            Assert.Equal(tip, GameObject.Find("Canvas/Guide/Tip").GetComponent<Image>().sprite.name);
-            Assert.Equal(language == "English", GameObject.Find("Canvas/Guide/Title/English") != null);
-            Assert.Equal(language == "SimpleChinese", GameObject.Find("Canvas/Guide/Title/Chinese") != null);
         }
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Play;
 using UnityEngine;
@@ -12,87 +10,25 @@ namespace Game.Tests
     // The stage scenes (3-5) played through the host's commands: start, tutorial, waves, shooting,
     // HP, completion, minimap, exit box, image effect, and the rules they rest on.
     [Collection("Engine")]
-    public class StageTests : IDisposable
+    public class StageTests : StageFixture
     {
-        private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), "stage-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-        private GameHost m_Host;
-
-        public void Dispose()
-        {
-            GameHost.Reset();
-            File.Delete(m_Prefs);
-        }
-
-        // Starts the chapter's scene on that saved stage; with a language, as if started from the
-        // logo (LanguageManager kept across loads).
-        private void Stage(int chapter, int stage, bool language = false)
-        {
-            m_Host = language
-                ? new GameHost("--prefs", m_Prefs, "--seed", "7", "--language", "English")
-                : new GameHost("--prefs", m_Prefs, "--seed", "7");
-            PlayerPrefs.SetInt(KeyManager.NowChapterID, chapter);
-            PlayerPrefs.SetInt(KeyManager.NowStageID, stage);
-            if (language)
-            {
-                GameObject go = new GameObject("LanguageManager");
-                go.AddComponent<LanguageManager>();
-                UnityEngine.Object.DontDestroyOnLoad(go);
-            }
-            m_Host.Start(chapter + 2);
-        }
-
-        private string Run(string command)
-        {
-            return m_Host.Run(command);
-        }
-
-        private static GameManager Manager
-        {
-            get { return GameManager.instance; }
-        }
-
         private static List<XCBaseEnemyController> Enemies()
         {
             return new List<XCBaseEnemyController>(GameManager.instance.Enemys);
-        }
-
-        // Waits (at most `seconds`) until the condition holds.
-        private bool WaitFor(Func<bool> condition, float seconds)
-        {
-            for (float t = 0f; t < seconds; t += 0.1f)
-            {
-                if (condition())
-                {
-                    return true;
-                }
-                Run("wait 0.1");
-            }
-            return condition();
         }
 
         // Looks at the nearest enemy and shoots until no enemy is left (or time runs out).
         private void ShootAll(float seconds)
         {
             Assert.True(WaitFor(() => Manager.AllEnemyCount > 0, 1f));
-            for (float t = 0f; t < seconds && Manager != null && Manager.AllEnemyCount > 0; t += 0.5f)
-            {
-                if (Manager.Enemys.Count > 0)
-                {
-                    Run("look Enemy");
-                    Run("click");
-                }
-                Run("wait 0.5");
-            }
+            ShootEnemiesUntil(() => Manager == null || Manager.AllEnemyCount <= 0, seconds);
         }
 
-        private static XCPlayerController Player()
+        // Ends the stage as its last kill would.
+        private void Complete()
         {
-            return GameObject.FindGameObjectWithTag("Player").GetComponent<XCPlayerController>();
-        }
-
-        private static Transform Find(string path)
-        {
-            return GameObject.Find(StageScene.RigPath + "/" + path).transform;
+            EndTheWaves();
+            Run("wait 0.1");
         }
 
         // Job 8: tables load, one generator per wave, GameStart turns on the weapon, icon and HUD.
@@ -105,6 +41,11 @@ namespace Game.Tests
             Assert.True(Manager.isLoadDataOK);
             Assert.True(Manager.isBegin);
             Assert.Equal(2, LoadXmlInitialManager.instance.EnemyRushDataList.Count);
+            // The stage's item settings come from 12.xml, read under the id they are written under.
+            ItemGenerator items = UnityEngine.Object.FindObjectOfType<ItemGenerator>();
+            Assert.Equal("S1", items.UniqueID);
+            Assert.Equal(5, items.HealthBoxGeneratorTime);
+            Assert.DoesNotContain("Exception", m_Host.Log);
             XCBaseGeneratorManager[] generators = GameObject.Find("Scene/PoolsInitialManager").GetComponentsInChildren<XCBaseGeneratorManager>();
             Assert.Equal(2, generators.Length);
             Assert.IsType<XcAllAirShipGenerator>(generators[0]);
@@ -193,11 +134,12 @@ namespace Game.Tests
             Assert.Contains("combo 2", Run("status"));
         }
 
-        // Job 14: hits lower HP and the bar; a heal raises them again.
+        // Job 14: hits lower HP and the bar, a heal raises them again; at HP 0 the weapon goes off,
+        // the game-over texts count down 5..1, then the chapter screen.
         [Fact]
-        public void HitsLowerTheHpBarAndHealRaisesIt()
+        public void HitsLowerTheHpBarHealRaisesItAndDeathCountsDownBackToTheChapterScreen()
         {
-            Stage(1, 2);
+            Stage(1, 2, true);
             Run("wait 0.2");
             Image bar = Find("UI/HPPanel/HP/HPValue").GetComponent<Image>();
 
@@ -210,6 +152,18 @@ namespace Game.Tests
             Run("wait 2.5");
             Assert.Equal(1f, Manager.GetHpRate(), 3);
             Assert.Equal(1f, bar.fillAmount, 3);
+
+            Player().ApplyDamage(1000, 10);
+            Run("wait 0.1");
+            Assert.True(Find("UIScore/GameOver").gameObject.activeSelf);
+            Assert.Equal("We will retreat in 5 seconds", Find("UIScore/TextTimer").GetComponent<Text>().text);
+            Assert.False(UnityEngine.Object.FindObjectOfType<PLWeaponController>().enabled);
+
+            Run("wait 3.5");
+            Assert.Equal(3, Application.loadedLevel);
+            Assert.Equal("We will retreat in 2 seconds", Find("UIScore/TextTimer").GetComponent<Text>().text);
+            Run("wait 0.6");
+            Assert.Equal(2, Application.loadedLevel);
         }
 
         // Job 15: the last kill shows the panel and saves the next stage; NextChapter goes on.
@@ -233,13 +187,18 @@ namespace Game.Tests
             Assert.False(Manager.isComplet);
         }
 
-        // Job 15: BackToSelect returns to the chapter screen.
+        // Job 15: a won stage saves the key chapter + (stage + 1); BackToSelect returns to the
+        // chapter screen.
         [Fact]
-        public void BackToSelectReturnsToTheChapterScreen()
+        public void CompletionSavesTheNextStageKeyAndBackToSelectReturnsToTheChapterScreen()
         {
-            Stage(1, 2);
+            Stage(2, 1);
             Run("wait 0.1");
             Complete();
+
+            Assert.True(Manager.isComplet);
+            Assert.Equal("OK", PlayerPrefs.GetString("22"));
+            Assert.False(PlayerPrefs.HasKey("21"));
 
             Assert.True(WaitFor(() => GameObject.Find("CompleteEN") != null, 2f));
             Run("look BackToSelect");
@@ -272,23 +231,30 @@ namespace Game.Tests
             Assert.True(Mathf.Abs(Mathf.Repeat(roll - yaw + 180f, 360f) - 180f) < 0.1f);
         }
 
-        // Job 21: the back key opens the exit box and pauses; Cancel resumes, Confirm leaves.
+        // Job 21: the back key opens the exit box and pauses (the enemies stop); Cancel resumes,
+        // Confirm leaves.
         [Fact]
-        public void BackKeyOpensTheExitBoxCancelResumesConfirmLeaves()
+        public void BackKeyOpensTheExitBoxAndPausesCancelResumesConfirmLeaves()
         {
-            Stage(1, 2);
-            Run("wait 0.5");
+            Stage(1, 1);
+            Assert.True(WaitFor(() => Enemies().Exists(e => e.name == "AirShip"), 15f));
+            XCBaseEnemyController ship = Enemies().Find(e => e.name == "AirShip");
 
             Run("back");
             Run("wait 0.1");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<InGameMessageBox>());
             Assert.True(Manager.isGamePause);
+            Vector3 before = ship.transform.position;
+            Run("wait 1");
+            Assert.Equal(before, ship.transform.position);
 
             Run("look CancelEN");
             Run("click");
             Run("wait 0.1");
             Assert.Null(UnityEngine.Object.FindObjectOfType<InGameMessageBox>());
             Assert.False(Manager.isGamePause);
+            Run("wait 0.1");
+            Assert.NotEqual(before, ship.transform.position);
 
             Run("back");
             Run("wait 0.1");
@@ -342,69 +308,6 @@ namespace Game.Tests
             Run("wait 0.2");
             Assert.Equal(0, Manager.HitCount);
             Assert.False(Manager.HitImage.GetComponentsInChildren<Image>()[1].enabled);
-        }
-
-        // Rule: a won stage saves the key chapter + (stage + 1).
-        [Fact]
-        public void CompletionSavesChapterAndNextStageKey()
-        {
-            Stage(2, 1);
-            Run("wait 0.1");
-            Complete();
-
-            Assert.True(Manager.isComplet);
-            Assert.Equal("OK", PlayerPrefs.GetString("22"));
-            Assert.False(PlayerPrefs.HasKey("21"));
-        }
-
-        // Rule: death shows the game-over texts and counts down 5..1, then the chapter screen.
-        [Fact]
-        public void DeathCountsDownBackToTheChapterScreen()
-        {
-            Stage(1, 2, true);
-            Run("wait 0.2");
-
-            Player().ApplyDamage(1000, 10);
-            Run("wait 0.1");
-            Assert.True(Find("UIScore/GameOver").gameObject.activeSelf);
-            Assert.Equal("We will retreat in 5 seconds", Find("UIScore/TextTimer").GetComponent<Text>().text);
-            Assert.False(UnityEngine.Object.FindObjectOfType<PLWeaponController>().enabled);
-
-            Run("wait 3.5");
-            Assert.Equal(3, Application.loadedLevel);
-            Assert.Equal("We will retreat in 2 seconds", Find("UIScore/TextTimer").GetComponent<Text>().text);
-            Run("wait 0.6");
-            Assert.Equal(2, Application.loadedLevel);
-        }
-
-        // Rule: the pause of the exit box stops the enemies.
-        [Fact]
-        public void PauseStopsEnemies()
-        {
-            Stage(1, 1);
-            Assert.True(WaitFor(() => Enemies().Exists(e => e.name == "AirShip"), 15f));
-            XCBaseEnemyController ship = Enemies().Find(e => e.name == "AirShip");
-
-            Run("back");
-            Run("wait 0.1");
-            Vector3 before = ship.transform.position;
-            Run("wait 1");
-            Assert.Equal(before, ship.transform.position);
-
-            Run("look CancelEN");
-            Run("click");
-            Run("wait 0.2");
-            Assert.NotEqual(before, ship.transform.position);
-        }
-
-        // Ends the stage as its last kill would: no waves, one enemy counted, then none.
-        private void Complete()
-        {
-            UnityEngine.Object.DestroyImmediate(StageScene.Parts.SceneRoot);
-            Manager.AllEnemyCount = 1;
-            Run("wait 0.02");
-            Manager.AllEnemyCount = 0;
-            Run("wait 0.1");
         }
     }
 }
