@@ -58,7 +58,9 @@ namespace Play
             GrapeBullet = PlayerBullet<XcPlayerGrapeBullet>("GrapeBullet", true);
             ExplosionBullet = PlayerBullet<XcPlayerExplosionBullet>("ExplosionBullet", true);
             // The allure bullet must fly into the enemy: its trigger does the work, not a hit ray.
+            // It flies slower (2 a frame), so it cannot step over a small enemy such as a spider.
             AllureBullet = PlayerBullet<XCPlayerAllureBullet>("AllureBullet", false);
+            AllureBullet.GetComponent<XCPlayerAllureBullet>().MoveSpeed = 100f;
 
             EngineHost.RegisterResource(AirShipGeneratorPath, AirShipGenerator("AirShipAllGenerator", 35f, 160f, 40f));
             EngineHost.RegisterResource(DashShipGeneratorPath, AirShipGenerator("DashShipGenerator", 15f, 120f, 30f));

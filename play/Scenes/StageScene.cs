@@ -132,7 +132,7 @@ namespace Play
             weapon.ExplosionBullet = StagePrefabs.ExplosionBullet;
 
             ColorCorrectionEffect effect = cam.AddComponent<ColorCorrectionEffect>();
-            effect.shader = Shader.Find("Hidden/Grayscale Effect");
+            effect.shader = Shader.Find("Hidden/Color Correction Effect");
             effect.textureRamp = new Texture();
 
             BuildUI(parts, cam.transform);
