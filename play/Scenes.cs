@@ -9,7 +9,7 @@ namespace Play
         public const int Logo = 0;
         public const int SelectMode = 1;
         public const int SelectChapter = 2;
-        public const int Demo = 6;
+        public const int Demo = 7;
 
         public static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
 
@@ -21,7 +21,9 @@ namespace Play
             Add(3, "Chapter1", () => StageScene.Build(1));
             Add(4, "Chapter2", () => StageScene.Build(2));
             Add(5, "Chapter3", () => StageScene.Build(3));
-            Add(6, "CardboardDemo", DemoScene.Build);
+            // The demo level is not reached from the game: after chapter 3 the next build index (6)
+            // holds no scene, as there is no fourth chapter.
+            Add(Demo, "CardboardDemo", DemoScene.Build);
         }
 
         public static string NameOf(int index)

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Play
 {
-    // Build index 6, the Cardboard demo level: the player walks from the start towards
+    // Build index 7, the Cardboard demo level: the player walks from the start towards
     // "GameSuccess" past enemies that listen, chase and attack (Enermy, EndGameTest).
     public static class DemoScene
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The Cardboard demo level (scene 6) through the host's commands: the player walks; enemies
+    // The Cardboard demo level (scene 7) through the host's commands: the player walks; enemies
     // listen, chase and attack; either ending fades and goes back to the logo.
     [Collection("Engine")]
     public class DemoLevelTests : GameFixture
@@ -12,7 +12,7 @@ namespace Game.Tests
         public DemoLevelTests()
         {
             m_Host = new GameHost("--demo", "--prefs", m_Prefs);
-            Assert.Contains("-- scene 6 CardboardDemo --", m_Host.Start());
+            Assert.Contains("-- scene 7 CardboardDemo --", m_Host.Start());
         }
 
         private static GameObject Ending(string name)
