@@ -40,45 +40,9 @@ namespace Play
         {
             GameObject button = ModeUi.Image(background, name, x, -110f, 200f, 80f, new Sprite(name)).gameObject;
             ModeUi.Gaze(button, null, null);
-            ModeQuitBoxButton trigger = button.AddComponent<ModeQuitBoxButton>();
-            trigger.Box = box;
+            MessageBoxButton trigger = button.AddComponent<MessageBoxButton>();
+            trigger.Box = box.gameObject;
             trigger.Confirm = confirm;
-        }
-    }
-
-    // The EventTrigger of a button of the quit box: gaze enter picks Confirm or Cancel, gaze exit
-    // resets the button.
-    public class ModeQuitBoxButton : MonoBehaviour
-    {
-        public SelectChapterMessageBox Box;
-        public bool Confirm;
-
-        void Awake()
-        {
-            RectTransform rect = GetComponent<RectTransform>();
-            GazeTarget target = GetComponent<GazeTarget>();
-            target.OnEnter = () =>
-            {
-                if (Box == null)
-                {
-                    return;
-                }
-                if (Confirm)
-                {
-                    Box.ConfirmCallBack(rect);
-                }
-                else
-                {
-                    Box.CancelCallBack(rect);
-                }
-            };
-            target.OnExit = () =>
-            {
-                if (Box != null)
-                {
-                    Box.ResetCallBack(rect);
-                }
-            };
         }
     }
 }

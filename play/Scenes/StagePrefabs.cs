@@ -192,8 +192,8 @@ namespace Play
             GameObject go = image.gameObject;
             StageObjects.Box(go, Vector3.zero, new Vector3(1f, 0.5f, 0.1f), false);
             go.AddComponent<GazeTarget>();
-            StageExitButton button = go.AddComponent<StageExitButton>();
-            button.Box = box;
+            MessageBoxButton button = go.AddComponent<MessageBoxButton>();
+            button.Box = box.gameObject;
             button.Confirm = confirm;
             return go;
         }
