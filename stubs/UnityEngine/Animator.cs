@@ -13,6 +13,12 @@ namespace UnityEngine
             public string Name;
             public float Length;
             public bool Loop;
+
+            // By full name ("Base Layer.Run") or short name ("Run").
+            public bool Is(string name)
+            {
+                return Name == name || Name.Substring(Name.LastIndexOf('.') + 1) == name;
+            }
         }
 
         internal sealed class Transition
@@ -66,12 +72,11 @@ namespace UnityEngine
             m_Events.Add(e);
         }
 
-        // By full name ("Base Layer.Run") or short name ("Run").
         private State Find(string name)
         {
             foreach (State s in m_States)
             {
-                if (s.Name == name || s.Name.EndsWith("." + name))
+                if (s.Is(name))
                 {
                     return s;
                 }
@@ -102,10 +107,9 @@ namespace UnityEngine
             get { return m_State == null ? 0 : Animator.StringToHash(m_State.Name); }
         }
 
-        // By full name ("Base Layer.Run") or short name ("Run").
         public bool IsName(string name)
         {
-            return m_State != null && (m_State.Name == name || m_State.Name.Substring(m_State.Name.LastIndexOf('.') + 1) == name);
+            return m_State != null && m_State.Is(name);
         }
     }
 
@@ -115,7 +119,8 @@ namespace UnityEngine
         public float speed = 1f;
         [NonSerialized] private readonly Dictionary<string, float> m_Parameters = new Dictionary<string, float>();
         [NonSerialized] private readonly HashSet<string> m_Triggers = new HashSet<string>();
-        [NonSerialized] private HashSet<string> m_TriggersRead;
+        // Triggers read by GetBool since the last transition test began.
+        [NonSerialized] private readonly HashSet<string> m_TriggersRead = new HashSet<string>();
         [NonSerialized] private AnimatorController.State m_State;
         [NonSerialized] private float m_StateTime;
         [NonSerialized] private bool m_Entered;
@@ -143,7 +148,7 @@ namespace UnityEngine
 
         public bool GetBool(string name)
         {
-            if (m_TriggersRead != null && m_Triggers.Contains(name))
+            if (m_Triggers.Contains(name))
             {
                 m_TriggersRead.Add(name);
             }
@@ -284,13 +289,11 @@ namespace UnityEngine
 
         private bool Fires(AnimatorController.Transition t)
         {
-            m_TriggersRead = new HashSet<string>();
+            m_TriggersRead.Clear();
             bool fire = t.When == null || t.When(this);
-            HashSet<string> read = m_TriggersRead;
-            m_TriggersRead = null;
             if (fire)
             {
-                foreach (string trigger in read)
+                foreach (string trigger in m_TriggersRead)
                 {
                     m_Parameters[trigger] = 0f;
                 }

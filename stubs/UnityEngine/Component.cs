@@ -65,7 +65,7 @@ namespace UnityEngine
                 {
                     Engine.DisableBehaviour(this);
                 }
-                else if (value && m_Awoken && Engine.CanWake(m_GameObject) && m_GameObject.activeInHierarchy)
+                else if (value && m_Awoken && Engine.CanWake(m_GameObject))
                 {
                     Engine.WakeComponent(this);
                 }

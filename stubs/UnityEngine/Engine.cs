@@ -26,6 +26,7 @@ namespace UnityEngine
         private static readonly List<Object> s_DestroyQueue = new List<Object>();
         private static readonly List<GameObject> s_Built = new List<GameObject>();
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
+        private static readonly Dictionary<Type, FieldInfo[]> s_SerializedFields = new Dictionary<Type, FieldInfo[]>();
         private static readonly RenderTexture s_Source = new RenderTexture();
         private static readonly RenderTexture s_Destination = new RenderTexture();
 
@@ -118,6 +119,21 @@ namespace UnityEngine
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
             {
                 Sleep(child.gameObject);
+            }
+        }
+
+        // After a change of the object's active flag or parent: it woke or slept if it entered or
+        // left the active hierarchy.
+        internal static void ActiveChanged(GameObject go, bool wasActive)
+        {
+            bool isActive = go.activeInHierarchy;
+            if (wasActive && !isActive)
+            {
+                Sleep(go);
+            }
+            else if (!wasActive && isActive && CanWake(go))
+            {
+                Wake(go);
             }
         }
 
@@ -579,24 +595,35 @@ namespace UnityEngine
         }
 
         // Serialized fields of the game's classes are public (not readonly, not [NonSerialized]);
-        // engine classes keep every field not marked [NonSerialized].
+        // engine classes keep every field not marked [NonSerialized]. Found once per component type.
+        private static FieldInfo[] SerializedFields(Type type)
+        {
+            FieldInfo[] found;
+            if (!s_SerializedFields.TryGetValue(type, out found))
+            {
+                List<FieldInfo> list = new List<FieldInfo>();
+                for (Type t = type; t != typeof(Component); t = t.BaseType)
+                {
+                    bool engine = IsEngineType(t);
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (engine || (f.IsPublic && IsSerializableType(f.FieldType))))
+                        {
+                            list.Add(f);
+                        }
+                    }
+                }
+                found = list.ToArray();
+                s_SerializedFields[type] = found;
+            }
+            return found;
+        }
+
         private static void CopyFields(Object source, Object target, Dictionary<Object, Object> map)
         {
-            for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
+            foreach (FieldInfo f in SerializedFields(source.GetType()))
             {
-                bool engine = IsEngineType(t);
-                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
-                    {
-                        continue;
-                    }
-                    if (!engine && (!f.IsPublic || !IsSerializableType(f.FieldType)))
-                    {
-                        continue;
-                    }
-                    f.SetValue(target, CopyValue(f.GetValue(source), map));
-                }
+                f.SetValue(target, CopyValue(f.GetValue(source), map));
             }
         }
 
@@ -676,9 +703,10 @@ namespace UnityEngine
 
         // ---- the frame ----
 
-        private static List<Behaviour> RunningBehaviours()
+        // Components of that type on active live objects that pass `keep`, in creation order.
+        internal static List<T> ActiveComponents<T>(Predicate<T> keep) where T : class
         {
-            List<Behaviour> list = new List<Behaviour>();
+            List<T> list = new List<T>();
             foreach (GameObject go in s_Live)
             {
                 if (go.m_Destroyed || !go.activeInHierarchy)
@@ -687,22 +715,27 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.m_Components)
                 {
-                    Behaviour b = c as Behaviour;
-                    if (b != null && b.m_EnableSent)
+                    T t = c as T;
+                    if (t != null && !c.m_Destroyed && (keep == null || keep(t)))
                     {
-                        list.Add(b);
+                        list.Add(t);
                     }
                 }
             }
             return list;
         }
 
+        // Scripts that got OnEnable (taken again before each step, as the steps change them).
+        private static List<MonoBehaviour> RunningScripts()
+        {
+            return ActiveComponents<MonoBehaviour>(mb => mb.m_EnableSent);
+        }
+
         private static void CallAll(string message)
         {
-            foreach (Behaviour b in RunningBehaviours())
+            foreach (MonoBehaviour mb in RunningScripts())
             {
-                MonoBehaviour mb = b as MonoBehaviour;
-                if (mb != null && mb.m_Started && mb.m_EnableSent && !mb.m_Destroyed)
+                if (mb.m_Started && mb.m_EnableSent && !mb.m_Destroyed)
                 {
                     Call(mb, message);
                 }
@@ -713,10 +746,9 @@ namespace UnityEngine
         {
             s_Frame++;
             Input.BeginFrame();
-            foreach (Behaviour b in RunningBehaviours())
+            foreach (MonoBehaviour mb in RunningScripts())
             {
-                MonoBehaviour mb = b as MonoBehaviour;
-                if (mb != null && !mb.m_Started && mb.m_EnableSent && !mb.m_Destroyed)
+                if (!mb.m_Started && mb.m_EnableSent && !mb.m_Destroyed)
                 {
                     mb.m_Started = true;
                     Call(mb, "Start");
@@ -727,9 +759,9 @@ namespace UnityEngine
             CallAll("Update");
             RunInvokes();
             RunCoroutines();
-            foreach (Behaviour b in RunningBehaviours())
+            foreach (Behaviour b in ActiveComponents<Behaviour>(running => running.m_EnableSent && !(running is MonoBehaviour)))
             {
-                if (!(b is MonoBehaviour) && b.m_EnableSent)
+                if (b.m_EnableSent)
                 {
                     b.OnEngineUpdate(EngineHost.FixedStep);
                 }
@@ -750,14 +782,13 @@ namespace UnityEngine
 
         private static void RenderImages()
         {
-            foreach (GameObject go in s_Live.ToArray())
+            foreach (Camera camera in ActiveComponents<Camera>(null))
             {
-                Camera camera = go.m_Destroyed ? null : go.GetComponent<Camera>();
-                if (camera == null || !camera.m_EnableSent)
+                if (!camera.m_EnableSent || camera.m_Destroyed)
                 {
                     continue;
                 }
-                foreach (Component c in go.m_Components.ToArray())
+                foreach (Component c in camera.m_GameObject.m_Components.ToArray())
                 {
                     if (c is MonoBehaviour && ((MonoBehaviour)c).m_EnableSent)
                     {
@@ -769,18 +800,11 @@ namespace UnityEngine
 
         internal static void Pause(bool paused)
         {
-            foreach (GameObject go in s_Live.ToArray())
+            foreach (MonoBehaviour mb in ActiveComponents<MonoBehaviour>(null))
             {
-                if (go.m_Destroyed || !go.activeInHierarchy)
+                if (mb.m_Awoken && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy)
                 {
-                    continue;
-                }
-                foreach (Component c in go.m_Components.ToArray())
-                {
-                    if (c is MonoBehaviour && c.m_Awoken && !c.m_Destroyed)
-                    {
-                        Call(c, "OnApplicationPause", paused);
-                    }
+                    Call(mb, "OnApplicationPause", paused);
                 }
             }
         }

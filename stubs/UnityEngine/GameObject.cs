@@ -72,15 +72,7 @@ namespace UnityEngine
             }
             bool before = activeInHierarchy;
             m_ActiveSelf = value;
-            bool after = activeInHierarchy;
-            if (before && !after)
-            {
-                Engine.Sleep(this);
-            }
-            else if (!before && after && Engine.CanWake(this))
-            {
-                Engine.Wake(this);
-            }
+            Engine.ActiveChanged(this, before);
         }
 
         public T AddComponent<T>() where T : Component
@@ -155,6 +147,25 @@ namespace UnityEngine
             return default(T);
         }
 
+        // This object's own, active or not.
+        public T[] GetComponents<T>()
+        {
+            List<T> result = new List<T>();
+            AddComponentsTo(result);
+            return result.ToArray();
+        }
+
+        private void AddComponentsTo<T>(List<T> result)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (c is T && !c.m_Destroyed)
+                {
+                    result.Add((T)(object)c);
+                }
+            }
+        }
+
         // Active objects only.
         public T[] GetComponentsInChildren<T>()
         {
@@ -169,13 +180,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Component c in go.m_Components)
-            {
-                if (c is T && !c.m_Destroyed)
-                {
-                    result.Add((T)(object)c);
-                }
-            }
+            go.AddComponentsTo(result);
             foreach (Transform child in go.m_Transform.m_Children)
             {
                 CollectInChildren(child.gameObject, result);

@@ -21,12 +21,11 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            Object o = other as Object;
-            if (o == null && other != null && !(other is Object))
+            if (other != null && !(other is Object))
             {
                 return false;
             }
-            return this == o;
+            return this == (Object)other;
         }
 
         public override int GetHashCode()
@@ -93,22 +92,7 @@ namespace UnityEngine
         // Components of that type on active live objects, in creation order.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            System.Collections.Generic.List<T> result = new System.Collections.Generic.List<T>();
-            foreach (GameObject go in Engine.s_Live)
-            {
-                if (go.m_Destroyed || !go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.m_Components)
-                {
-                    if (c is T && !c.m_Destroyed)
-                    {
-                        result.Add((T)(Object)c);
-                    }
-                }
-            }
-            return result.ToArray();
+            return Engine.ActiveComponents<T>(null).ToArray();
         }
 
         public static T FindObjectOfType<T>() where T : Object

@@ -10,13 +10,10 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        // The world shape: a sphere (center, radius) or a box (center, half extents).
-        internal virtual void GetShape(out bool sphere, out Vector3 center, out Vector3 half, out float radius)
+        // The world shape.
+        internal virtual Shape WorldShape()
         {
-            sphere = false;
-            center = transform.position;
-            half = Vector3.zero;
-            radius = 0f;
+            return new Shape { Center = transform.position };
         }
 
         public Rigidbody attachedRigidbody
@@ -42,12 +39,25 @@ namespace UnityEngine
         }
 
         // An upright capsule as a box.
-        internal void CapsuleShape(Vector3 localCenter, float r, float h, out Vector3 center, out Vector3 half)
+        internal Shape CapsuleShape(Vector3 localCenter, float r, float h)
         {
             Vector3 s = AbsScale(transform);
             float radial = r * Math.Max(s.x, s.z);
-            center = transform.TransformPoint(localCenter);
-            half = new Vector3(radial, Math.Max(h * 0.5f * s.y, radial), radial);
+            return new Shape { Center = transform.TransformPoint(localCenter), Half = new Vector3(radial, Math.Max(h * 0.5f * s.y, radial), radial) };
+        }
+    }
+
+    // A collider's world shape: a sphere (center, radius) or an axis-aligned box (center, half extents).
+    internal struct Shape
+    {
+        public bool Sphere;
+        public Vector3 Center;
+        public Vector3 Half;
+        public float Radius;
+
+        public static Shape Ball(Vector3 center, float radius)
+        {
+            return new Shape { Sphere = true, Center = center, Radius = radius };
         }
     }
 
@@ -56,13 +66,10 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
 
-        internal override void GetShape(out bool sphere, out Vector3 worldCenter, out Vector3 half, out float worldRadius)
+        internal override Shape WorldShape()
         {
             Vector3 s = AbsScale(transform);
-            sphere = true;
-            worldCenter = transform.TransformPoint(center);
-            half = Vector3.zero;
-            worldRadius = radius * Math.Max(s.x, Math.Max(s.y, s.z));
+            return Shape.Ball(transform.TransformPoint(center), radius * Math.Max(s.x, Math.Max(s.y, s.z)));
         }
     }
 
@@ -71,12 +78,9 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
-        internal override void GetShape(out bool sphere, out Vector3 worldCenter, out Vector3 half, out float worldRadius)
+        internal override Shape WorldShape()
         {
-            sphere = false;
-            worldCenter = transform.TransformPoint(center);
-            half = Transform.Multiply(size, AbsScale(transform)) * 0.5f;
-            worldRadius = 0f;
+            return new Shape { Center = transform.TransformPoint(center), Half = Transform.Multiply(size, AbsScale(transform)) * 0.5f };
         }
     }
 
@@ -86,11 +90,9 @@ namespace UnityEngine
         public float radius = 0.5f;
         public float height = 2f;
 
-        internal override void GetShape(out bool sphere, out Vector3 worldCenter, out Vector3 half, out float worldRadius)
+        internal override Shape WorldShape()
         {
-            sphere = false;
-            worldRadius = 0f;
-            CapsuleShape(center, radius, height, out worldCenter, out half);
+            return CapsuleShape(center, radius, height);
         }
     }
 
@@ -100,11 +102,9 @@ namespace UnityEngine
         public float radius = 0.5f;
         public float height = 2f;
 
-        internal override void GetShape(out bool sphere, out Vector3 worldCenter, out Vector3 half, out float worldRadius)
+        internal override Shape WorldShape()
         {
-            sphere = false;
-            worldRadius = 0f;
-            CapsuleShape(center, radius, height, out worldCenter, out half);
+            return CapsuleShape(center, radius, height);
         }
     }
 
@@ -153,9 +153,16 @@ namespace UnityEngine
     {
         private const int IgnoreRaycastLayer = 2;
         private static readonly bool[,] s_IgnoreLayers = new bool[32, 32];
-        // Pairs that touched at the last step: true for trigger pairs.
-        private static Dictionary<long, bool> s_Touching = new Dictionary<long, bool>();
-        private static readonly Dictionary<long, KeyValuePair<Collider, Collider>> s_PairColliders = new Dictionary<long, KeyValuePair<Collider, Collider>>();
+        // Pairs that touched at the last step, by the pair's instance ids.
+        private static Dictionary<long, Contact> s_Touching = new Dictionary<long, Contact>();
+
+        // Two colliders that touch; Trigger when one of them is a trigger.
+        private struct Contact
+        {
+            public Collider A;
+            public Collider B;
+            public bool Trigger;
+        }
 
         public static void IgnoreLayerCollision(int layer1, int layer2)
         {
@@ -166,23 +173,7 @@ namespace UnityEngine
         // Enabled colliders on active live objects.
         private static List<Collider> ActiveColliders()
         {
-            List<Collider> list = new List<Collider>();
-            foreach (GameObject go in Engine.s_Live)
-            {
-                if (go.m_Destroyed || !go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.m_Components)
-                {
-                    Collider col = c as Collider;
-                    if (col != null && col.enabled && !col.m_Destroyed)
-                    {
-                        list.Add(col);
-                    }
-                }
-            }
-            return list;
+            return Engine.ActiveComponents<Collider>(c => c.enabled);
         }
 
         // The nearest collider the ray enters within maxDistance (triggers too; not the one it starts in,
@@ -199,7 +190,7 @@ namespace UnityEngine
                     continue;
                 }
                 float t;
-                if (RayHits(c, origin, d, out t) && t <= maxDistance && t < best)
+                if (RayHits(c.WorldShape(), origin, d, out t) && t <= maxDistance && t < best)
                 {
                     best = t;
                     hitInfo.m_Collider = c;
@@ -212,33 +203,18 @@ namespace UnityEngine
 
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            List<Collider> result = new List<Collider>();
-            foreach (Collider c in ActiveColliders())
-            {
-                bool sphere;
-                Vector3 center, half;
-                float r;
-                c.GetShape(out sphere, out center, out half, out r);
-                if (sphere ? SphereSphere(position, radius, center, r) : SphereBox(position, radius, center, half))
-                {
-                    result.Add(c);
-                }
-            }
-            return result.ToArray();
+            Shape ball = Shape.Ball(position, radius);
+            return ActiveColliders().FindAll(c => Overlap(ball, c.WorldShape())).ToArray();
         }
 
-        private static bool RayHits(Collider c, Vector3 o, Vector3 d, out float t)
+        private static bool RayHits(Shape shape, Vector3 o, Vector3 d, out float t)
         {
-            bool sphere;
-            Vector3 center, half;
-            float r;
-            c.GetShape(out sphere, out center, out half, out r);
             t = 0f;
-            if (sphere)
+            if (shape.Sphere)
             {
-                Vector3 m = o - center;
+                Vector3 m = o - shape.Center;
                 float b = Vector3.Dot(m, d);
-                float k = Vector3.Dot(m, m) - r * r;
+                float k = Vector3.Dot(m, m) - shape.Radius * shape.Radius;
                 float disc = b * b - k;
                 if (k <= 0f || disc < 0f)
                 {
@@ -247,8 +223,8 @@ namespace UnityEngine
                 t = -b - (float)Math.Sqrt(disc);
                 return t >= 0f;
             }
-            Vector3 min = center - half;
-            Vector3 max = center + half;
+            Vector3 min = shape.Center - shape.Half;
+            Vector3 max = shape.Center + shape.Half;
             if (o.x >= min.x && o.x <= max.x && o.y >= min.y && o.y <= max.y && o.z >= min.z && o.z <= max.z)
             {
                 return false;
@@ -276,11 +252,6 @@ namespace UnityEngine
             return near <= far;
         }
 
-        private static bool SphereSphere(Vector3 a, float ra, Vector3 b, float rb)
-        {
-            return Vector3.Dot(a - b, a - b) <= (ra + rb) * (ra + rb);
-        }
-
         private static bool SphereBox(Vector3 c, float r, Vector3 center, Vector3 half)
         {
             float dx = Math.Max(Math.Abs(c.x - center.x) - half.x, 0f);
@@ -289,22 +260,11 @@ namespace UnityEngine
             return dx * dx + dy * dy + dz * dz <= r * r;
         }
 
-        // A collider's world shape and owners, taken once per step.
-        private struct Body
-        {
-            public Collider Collider;
-            public Rigidbody Rigidbody;
-            public bool Sphere;
-            public Vector3 Center;
-            public Vector3 Half;
-            public float Radius;
-        }
-
-        private static bool Overlap(Body a, Body b)
+        private static bool Overlap(Shape a, Shape b)
         {
             if (a.Sphere && b.Sphere)
             {
-                return SphereSphere(a.Center, a.Radius, b.Center, b.Radius);
+                return Vector3.Dot(a.Center - b.Center, a.Center - b.Center) <= (a.Radius + b.Radius) * (a.Radius + b.Radius);
             }
             if (a.Sphere)
             {
@@ -325,73 +285,66 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider> colliders = ActiveColliders();
-            HashSet<Collider> present = new HashSet<Collider>(colliders);
-            Body[] bodies = new Body[colliders.Count];
-            for (int i = 0; i < bodies.Length; i++)
+            Shape[] shapes = new Shape[colliders.Count];
+            Rigidbody[] bodies = new Rigidbody[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++)
             {
-                bodies[i].Collider = colliders[i];
-                bodies[i].Rigidbody = colliders[i].attachedRigidbody;
-                colliders[i].GetShape(out bodies[i].Sphere, out bodies[i].Center, out bodies[i].Half, out bodies[i].Radius);
+                shapes[i] = colliders[i].WorldShape();
+                bodies[i] = colliders[i].attachedRigidbody;
             }
-            Dictionary<long, bool> touching = new Dictionary<long, bool>();
-            List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
-            for (int i = 0; i < bodies.Length; i++)
+            Dictionary<long, Contact> touching = new Dictionary<long, Contact>();
+            List<Contact> entered = new List<Contact>();
+            for (int i = 0; i < colliders.Count; i++)
             {
-                Collider a = bodies[i].Collider;
-                for (int j = i + 1; j < bodies.Length; j++)
+                Collider a = colliders[i];
+                for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider b = bodies[j].Collider;
+                    Collider b = colliders[j];
                     if (a.m_GameObject == b.m_GameObject || s_IgnoreLayers[a.m_GameObject.layer, b.m_GameObject.layer])
                     {
                         continue;
                     }
-                    Rigidbody bodyA = bodies[i].Rigidbody;
-                    Rigidbody bodyB = bodies[j].Rigidbody;
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if ((bodyA != null && bodyA == bodyB) || (!trigger && bodyA == null && bodyB == null) || !Overlap(bodies[i], bodies[j]))
+                    if ((bodies[i] != null && bodies[i] == bodies[j]) || (!trigger && bodies[i] == null && bodies[j] == null) || !Overlap(shapes[i], shapes[j]))
                     {
                         continue;
                     }
                     long key = a.m_InstanceID < b.m_InstanceID ? ((long)a.m_InstanceID << 32) | (uint)b.m_InstanceID : ((long)b.m_InstanceID << 32) | (uint)a.m_InstanceID;
-                    touching[key] = trigger;
-                    s_PairColliders[key] = new KeyValuePair<Collider, Collider>(a, b);
+                    Contact contact = new Contact { A = a, B = b, Trigger = trigger };
+                    touching[key] = contact;
                     if (!s_Touching.ContainsKey(key))
                     {
-                        entered.Add(new KeyValuePair<Collider, Collider>(a, b));
+                        entered.Add(contact);
                     }
                 }
             }
-            List<KeyValuePair<Collider, Collider>> exited = new List<KeyValuePair<Collider, Collider>>();
-            foreach (KeyValuePair<long, bool> old in s_Touching)
+            HashSet<Collider> present = new HashSet<Collider>(colliders);
+            List<Contact> exited = new List<Contact>();
+            foreach (KeyValuePair<long, Contact> old in s_Touching)
             {
-                if (!touching.ContainsKey(old.Key))
+                if (!touching.ContainsKey(old.Key) && old.Value.Trigger && present.Contains(old.Value.A) && present.Contains(old.Value.B))
                 {
-                    KeyValuePair<Collider, Collider> pair = s_PairColliders[old.Key];
-                    s_PairColliders.Remove(old.Key);
-                    if (old.Value && present.Contains(pair.Key) && present.Contains(pair.Value))
-                    {
-                        exited.Add(pair);
-                    }
+                    exited.Add(old.Value);
                 }
             }
             s_Touching = touching;
-            foreach (KeyValuePair<Collider, Collider> pair in entered)
+            foreach (Contact contact in entered)
             {
-                if (pair.Key.isTrigger || pair.Value.isTrigger)
+                if (contact.Trigger)
                 {
-                    Deliver(pair.Key, "OnTriggerEnter", pair.Value);
-                    Deliver(pair.Value, "OnTriggerEnter", pair.Key);
+                    Deliver(contact.A, "OnTriggerEnter", contact.B);
+                    Deliver(contact.B, "OnTriggerEnter", contact.A);
                 }
                 else
                 {
-                    Deliver(pair.Key, "OnCollisionEnter", new Collision(pair.Value));
-                    Deliver(pair.Value, "OnCollisionEnter", new Collision(pair.Key));
+                    Deliver(contact.A, "OnCollisionEnter", new Collision(contact.B));
+                    Deliver(contact.B, "OnCollisionEnter", new Collision(contact.A));
                 }
             }
-            foreach (KeyValuePair<Collider, Collider> pair in exited)
+            foreach (Contact contact in exited)
             {
-                Deliver(pair.Key, "OnTriggerExit", pair.Value);
-                Deliver(pair.Value, "OnTriggerExit", pair.Key);
+                Deliver(contact.A, "OnTriggerExit", contact.B);
+                Deliver(contact.B, "OnTriggerExit", contact.A);
             }
         }
 
@@ -412,8 +365,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            s_Touching = new Dictionary<long, bool>();
-            s_PairColliders.Clear();
+            s_Touching = new Dictionary<long, Contact>();
         }
     }
 }

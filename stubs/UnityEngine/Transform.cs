@@ -121,15 +121,7 @@ namespace UnityEngine
                 Vector3 parentScale = parent == null ? Vector3.one : parent.lossyScale;
                 m_LocalScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
             }
-            bool isActive = gameObject.activeInHierarchy;
-            if (wasActive && !isActive)
-            {
-                Engine.Sleep(gameObject);
-            }
-            else if (!wasActive && isActive && Engine.CanWake(gameObject))
-            {
-                Engine.Wake(gameObject);
-            }
+            Engine.ActiveChanged(gameObject, wasActive);
         }
 
         internal static Vector3 Multiply(Vector3 a, Vector3 b)

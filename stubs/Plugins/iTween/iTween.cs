@@ -37,9 +37,6 @@ public class iTween : MonoBehaviour
         RotateTo
     }
 
-    // Every tween not yet ended, so Stop, Pause and Resume find the ones on a target.
-    private static readonly List<iTween> s_tweens = new List<iTween>();
-
     private TweenKind m_kind;
     private Hashtable m_args;
     private EaseType m_easeType;
@@ -127,7 +124,7 @@ public class iTween : MonoBehaviour
     /// </summary>
     public static void Stop(GameObject target)
     {
-        foreach (iTween tween in TweensOn(target))
+        foreach (iTween tween in target.GetComponents<iTween>())
         {
             tween.End();
         }
@@ -138,7 +135,7 @@ public class iTween : MonoBehaviour
     /// </summary>
     public static void Pause(GameObject target)
     {
-        foreach (iTween tween in TweensOn(target))
+        foreach (iTween tween in target.GetComponents<iTween>())
         {
             tween.m_paused = true;
         }
@@ -146,7 +143,7 @@ public class iTween : MonoBehaviour
 
     public static void Resume(GameObject target)
     {
-        foreach (iTween tween in TweensOn(target))
+        foreach (iTween tween in target.GetComponents<iTween>())
         {
             tween.m_paused = false;
         }
@@ -157,12 +154,6 @@ public class iTween : MonoBehaviour
     /// </summary>
     public static void DrawPath(Vector3[] path)
     {
-    }
-
-    private static List<iTween> TweensOn(GameObject target)
-    {
-        s_tweens.RemoveAll(tween => tween == null);
-        return s_tweens.FindAll(tween => tween.gameObject == target);
     }
 
     private static void Launch(GameObject target, TweenKind kind, Hashtable args)
@@ -184,7 +175,6 @@ public class iTween : MonoBehaviour
         tween.m_axisX = allAxes || named.Contains("x");
         tween.m_axisY = allAxes || named.Contains("y");
         tween.m_axisZ = allAxes || named.Contains("z");
-        s_tweens.Add(tween);
 
         if (kind == TweenKind.MoveFrom)
         {
@@ -241,11 +231,6 @@ public class iTween : MonoBehaviour
             }
             receiver.SendMessage(method, SendMessageOptions.DontRequireReceiver);
         }
-    }
-
-    void OnDestroy()
-    {
-        s_tweens.Remove(this);
     }
 
     /// <summary>
@@ -401,7 +386,6 @@ public class iTween : MonoBehaviour
     private void End()
     {
         m_ended = true;
-        s_tweens.Remove(this);
         Destroy(this);
     }
 
