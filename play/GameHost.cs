@@ -89,7 +89,7 @@ namespace Play
 
             Reset();
             Current = this;
-            EngineHost.Output = Write;
+            EngineHost.Output = Print;
             EngineHost.Platform = Editor ? RuntimePlatform.WindowsEditor : RuntimePlatform.LinuxPlayer;
             EngineHost.StreamingAssetsPath = language == null ? DefaultStreamingAssets() : StreamingAssetsIn(language);
             if (Editor)
@@ -168,7 +168,21 @@ namespace Play
         // Prints a line (captured for Run, and to the console when Echo is on).
         public void Print(string line)
         {
-            Write(line);
+            m_Capture.AppendLine(line);
+            m_Log.AppendLine(line);
+            if (Echo)
+            {
+                Console.WriteLine(line);
+            }
+        }
+
+        // Adds a line to `status`, once however often the scene is built.
+        public static void AddStatus(Func<string> part)
+        {
+            if (!StatusParts.Contains(part))
+            {
+                StatusParts.Add(part);
+            }
         }
 
         // Clears what would leak from one run into the next: the engine's objects, the saved values
@@ -188,16 +202,6 @@ namespace Play
         private static void SetStatic(Type type, string field)
         {
             type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
-        }
-
-        private void Write(string line)
-        {
-            m_Capture.AppendLine(line);
-            m_Log.AppendLine(line);
-            if (Echo)
-            {
-                Console.WriteLine(line);
-            }
         }
 
         private static string[] Rest(string[] words)
@@ -359,7 +363,8 @@ namespace Play
             return sb.Length == 0 ? " -" : sb.ToString();
         }
 
-        private static string F(float value)
+        // A value as `status` prints it.
+        public static string F(float value)
         {
             return value.ToString("0.##", CultureInfo.InvariantCulture);
         }

@@ -25,14 +25,14 @@ namespace Play
                 go.AddComponent<IceBirdDaBian>();
             });
             BossScenes.AddToPool("EnemyPool", iceCone, daBian);
-            BossScenes.AddToPool("FX", BossScenes.PooledEffect("Effect_ice", 1f), BossScenes.PooledEffect("Effect_feces", 1f));
+            BossScenes.AddToPool("FX", StageObjects.PooledEffect("Effect_ice", 1f), StageObjects.PooledEffect("Effect_feces", 1f));
             BossScenes.AddToPool("Audio", BossScenes.Sound("IceBirdIsAttackedFanKui", 0.5f), BossScenes.Sound("IceConeCrash", 0.5f));
 
             // The way in: from far behind the hills to 150 in front of the player, 60 up.
             Transform path = BossScenes.Points("DengChangPath",
                 new Vector3(-300f, 90f, 300f), new Vector3(-120f, 80f, 260f), new Vector3(60f, 70f, 200f), new Vector3(120f, 60f, 90f));
 
-            GameObject bird = StageObjects.Obj("IceBird", null, path.GetChild(0).position);
+            GameObject bird = StageObjects.Child("IceBird", null, path.GetChild(0).position);
             bird.tag = "Boss";
             bird.AddComponent<Animator>().runtimeAnimatorController = Controller();
             bird.AddComponent<BossClipEvents>();
@@ -48,14 +48,14 @@ namespace Play
 
             IceBirdAI ai = bird.AddComponent<IceBirdAI>();
             ai.DengChangPath = path;
-            ai.BossHpPosition = StageObjects.Obj("BossHpPosition", bird.transform, new Vector3(0f, 16f, 0f)).transform;
+            ai.BossHpPosition = StageObjects.Child("BossHpPosition", bird.transform, new Vector3(0f, 16f, 0f)).transform;
             ai.iceCone = iceCone;
-            ai.iceConeCenterPostion = StageObjects.Obj("IceConeCenter", bird.transform, new Vector3(0f, 0f, 28f)).transform;
+            ai.iceConeCenterPostion = StageObjects.Child("IceConeCenter", bird.transform, new Vector3(0f, 0f, 28f)).transform;
             ai.iceConeCount = 3;
             ai.ShotIceConeRate = 4f;
             ai.IceConeRunDelayTime = 1f;
             ai.DaBian = daBian;
-            ai.FenBianPoint = StageObjects.Obj("FenBianPoint", bird.transform, new Vector3(0f, -12f, -4f)).transform;
+            ai.FenBianPoint = StageObjects.Child("FenBianPoint", bird.transform, new Vector3(0f, -12f, -4f)).transform;
 
             // The frost the droppings leave on the view: two overlays in front of the camera.
             ai.Shihu1 = Overlay("Shihu1", parts.Camera);
@@ -66,8 +66,8 @@ namespace Play
             ai.ZheYiAudio = StageObjects.Clip("IceBirdWingBreak", 1f);
             ai.DeadToGroundAudio = StageObjects.Clip("IceBirdFallToGround", 2f);
             ai.BoomDeadAudio = StageObjects.Clip("IceBirdExplosion", 2f);
-            ai.BoomDeadEffectFront = BossScenes.Effect("IceBirdBoomFront", 2f);
-            ai.BoomDeadEffectBack = BossScenes.Effect("IceBirdBoomBack", 2f);
+            ai.BoomDeadEffectFront = StageObjects.Effect("IceBirdBoomFront", 2f);
+            ai.BoomDeadEffectBack = StageObjects.Effect("IceBirdBoomBack", 2f);
             return bird;
         }
 
@@ -79,7 +79,7 @@ namespace Play
 
         private static Image Overlay(string name, Transform camera)
         {
-            Image image = StageObjects.Img(name, camera, new Vector3(0f, 0f, 3f));
+            Image image = StageObjects.Image(name, camera, new Vector3(0f, 0f, 3f));
             image.color = new Color(1f, 1f, 1f, 0f);
             image.gameObject.SetActive(false);
             return image;

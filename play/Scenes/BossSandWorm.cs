@@ -11,10 +11,10 @@ namespace Play
     {
         public static GameObject Build(StageParts parts)
         {
-            BossScenes.AddToPool("FX", BossScenes.PooledEffect("Effect_sprak", 0.5f));
+            BossScenes.AddToPool("FX", StageObjects.PooledEffect("Effect_sprak", 0.5f));
             BossScenes.AddToPool("Audio", BossScenes.Sound("BossIsAttacked", 0.5f), BossScenes.Sound("BossInvicinble", 0.5f));
 
-            GameObject worm = StageObjects.Obj("SandWorm", null, new Vector3(0f, 0f, 120f), new Vector3(0f, 180f, 0f));
+            GameObject worm = StageObjects.Child("SandWorm", null, new Vector3(0f, 0f, 120f), new Vector3(0f, 180f, 0f));
             worm.tag = "Boss";
             worm.AddComponent<Animator>().runtimeAnimatorController = Controller();
             AudioSource run = worm.AddComponent<AudioSource>();
@@ -41,12 +41,12 @@ namespace Play
             BossScenes.PartNames = new string[] { "Bone02", "Body", "Tail" };
 
             ai.attackDetecter = detect;
-            ai.BossHpPosition = StageObjects.Obj("BossHpPosition", worm.transform, new Vector3(0f, 16f, 0f)).transform;
+            ai.BossHpPosition = StageObjects.Child("BossHpPosition", worm.transform, new Vector3(0f, 16f, 0f)).transform;
             ai.AttackPoint = Points("AttackPoint", new Vector3(0f, 0f, 30f), new Vector3(25f, 0f, 22f), new Vector3(-25f, 0f, 22f));
             ai.RunAwayPath1 = Points("RunAwayPath1", new Vector3(60f, 0f, 60f), new Vector3(110f, 0f, 120f), new Vector3(40f, 0f, 160f));
             ai.RunAwayPath2 = Points("RunAwayPath2", new Vector3(-60f, 0f, 60f), new Vector3(-110f, 0f, 120f), new Vector3(-40f, 0f, 160f));
             ai.HurtAwayPoint = Points("HurtAwayPoint", new Vector3(0f, 0f, 120f), new Vector3(90f, 0f, 100f), new Vector3(-90f, 0f, 100f));
-            ai.BloodFly = BossScenes.Effect("BloodFly", 1f);
+            ai.BloodFly = StageObjects.Effect("BloodFly", 1f);
             ai.BossPaoXiaoAudio = StageObjects.Clip("SandWormRoar", 2f);
             ai.BossRunAudio = StageObjects.Clip("SandWormRun", 2f);
             ai.BossDeadAudio = StageObjects.Clip("SandWormDeath", 3f);
@@ -71,7 +71,7 @@ namespace Play
 
         private static GameObject Sand(string name, Transform worm, Vector3 place)
         {
-            GameObject sand = StageObjects.Obj(name, worm, place);
+            GameObject sand = StageObjects.Child(name, worm, place);
             sand.SetActive(false);
             return sand;
         }

@@ -28,8 +28,6 @@ namespace Play
         public static string BossName;
         public static string[] PartNames = new string[0];
 
-        private static bool s_Registered;
-
         // The short state names of each boss controller (for `status`).
         private static readonly Dictionary<AnimatorController, List<string>> s_StateNames = new Dictionary<AnimatorController, List<string>>();
 
@@ -39,7 +37,7 @@ namespace Play
             BossName = BossOf(parts.Chapter, parts.Stage);
             PartNames = new string[0];
             s_StateNames.Clear();
-            RegisterStatus();
+            GameHost.AddStatus(Status);
 
             GameObject boss;
             switch (BossName)
@@ -96,7 +94,8 @@ namespace Play
             return null;
         }
 
-        private static List<XmlElement> Load(string path, string root)
+        // The rows of a data table: the elements under its root.
+        public static List<XmlElement> Load(string path, string root)
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
@@ -139,28 +138,10 @@ namespace Play
             });
         }
 
-        // A pooled effect ("FX"), back to the pool after its time.
-        public static GameObject PooledEffect(string name, float liveTime)
-        {
-            return EngineHost.Prefab(name, go =>
-            {
-                go.AddComponent<DespawnByTime>().LiveTime = liveTime;
-            });
-        }
-
-        // An effect made with Instantiate, removed after its time.
-        public static GameObject Effect(string name, float liveTime)
-        {
-            return EngineHost.Prefab(name, go =>
-            {
-                go.AddComponent<DestroyByTime>().LiveTime = liveTime;
-            });
-        }
-
         // A hit part: a box centred on the part's own place, so `look PART` aims at its middle.
         public static GameObject Part(string name, Transform parent, Vector3 localPosition, Vector3 size, bool trigger)
         {
-            GameObject go = StageObjects.Obj(name, parent, localPosition);
+            GameObject go = StageObjects.Child(name, parent, localPosition);
             StageObjects.Box(go, Vector3.zero, size, trigger);
             return go;
         }
@@ -168,25 +149,15 @@ namespace Play
         // An empty holder of points (a path, jump or fly points) at world places, in order.
         public static Transform Points(string name, params Vector3[] places)
         {
-            GameObject holder = StageObjects.Obj(name, null, Vector3.zero);
+            GameObject holder = StageObjects.Child(name, null, Vector3.zero);
             for (int i = 0; i < places.Length; i++)
             {
-                StageObjects.Obj(name + (i + 1), holder.transform, places[i]);
+                StageObjects.Child(name + (i + 1), holder.transform, places[i]);
             }
             return holder.transform;
         }
 
         // `status`: the boss's state, animation, armour, its bar on the HUD, the music, the parts.
-        private static void RegisterStatus()
-        {
-            if (s_Registered)
-            {
-                return;
-            }
-            s_Registered = true;
-            GameHost.StatusParts.Add(Status);
-        }
-
         private static string Status()
         {
             GameManager gm = GameManager.instance;
@@ -202,18 +173,18 @@ namespace Play
                 Animator animator = Boss.GetComponent<Animator>();
                 AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
                 sb.Append(", anim " + AnimName(animator, info));
-                sb.Append(", armour " + F(boss.arm));
+                sb.Append(", armour " + GameHost.F(boss.arm));
             }
             else
             {
                 sb.Append(gm.bossIsKilled || gm.isComplet ? ": gone" : ": not out");
             }
-            Transform bar = gm.Boss != null ? FindBar() : null;
+            Transform bar = FindBar();
             if (bar != null && bar.GetComponent<BossUIHPLogic>() != null)
             {
                 CanvasGroup group = bar.GetComponent<CanvasGroup>();
-                sb.Append(", bar life " + F(bar.Find("HPValue").GetComponent<Image>().fillAmount)
-                    + " armour " + F(bar.Find("PenetrateValue").GetComponent<Image>().fillAmount)
+                sb.Append(", bar life " + GameHost.F(bar.Find("HPValue").GetComponent<Image>().fillAmount)
+                    + " armour " + GameHost.F(bar.Find("PenetrateValue").GetComponent<Image>().fillAmount)
                     + (group != null && group.alpha > 0f ? " shown" : " hidden"));
             }
             if (gm.bossAudio != null)
@@ -278,11 +249,6 @@ namespace Play
                 s_StateNames[controller] = names;
             }
             names.Add(name);
-        }
-
-        private static string F(float value)
-        {
-            return value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

@@ -13,12 +13,12 @@ namespace Play
     {
         public static GameObject Build(StageParts parts)
         {
-            GameObject boom = BossScenes.PooledEffect("ShouLeiBoom", 0.5f);
+            GameObject boom = StageObjects.PooledEffect("ShouLeiBoom", 0.5f);
             GameObject shouLei = EngineHost.Prefab("ShouLei", go =>
             {
                 go.tag = "Enemy";
                 StageObjects.Sphere(go, Vector3.zero, 1f, true);
-                StageObjects.Obj("Spin", go.transform, Vector3.zero);
+                StageObjects.Child("Spin", go.transform, Vector3.zero);
                 go.AddComponent<JuJiShouSingleShouLei>().DeadEffect = boom;
             });
             // The cluster: its own trigger (for the player; rays pass it) around a spinning axis
@@ -27,11 +27,11 @@ namespace Play
             {
                 go.layer = 2;
                 StageObjects.Sphere(go, Vector3.zero, 3f, true);
-                GameObject axis = StageObjects.Obj("RotateAxis", go.transform, Vector3.zero);
+                GameObject axis = StageObjects.Child("RotateAxis", go.transform, Vector3.zero);
                 Vector3[] places = { new Vector3(1.8f, 0f, 0f), new Vector3(-1.8f, 0f, 0f), new Vector3(0f, 1.8f, 0f) };
                 for (int i = 0; i < places.Length; i++)
                 {
-                    GameObject bomb = StageObjects.Obj("ShouLei" + (i + 1), axis.transform, places[i]);
+                    GameObject bomb = StageObjects.Child("ShouLei" + (i + 1), axis.transform, places[i]);
                     bomb.tag = "Enemy";
                     StageObjects.Sphere(bomb, Vector3.zero, 0.8f, true);
                     bomb.AddComponent<JuJiShouBombGroupSon>();
@@ -42,7 +42,7 @@ namespace Play
             Transform runPath = BossScenes.Points("DengChangRunPath",
                 new Vector3(-140f, 0f, 160f), new Vector3(-90f, 0f, 140f), new Vector3(-50f, 0f, 110f));
 
-            GameObject sniper = StageObjects.Obj("JuJiShou", null, runPath.GetChild(0).position);
+            GameObject sniper = StageObjects.Child("JuJiShou", null, runPath.GetChild(0).position);
             sniper.tag = "Boss";
             sniper.AddComponent<Animator>().runtimeAnimatorController = Controller();
             CanYing canYing = sniper.AddComponent<CanYing>();
@@ -54,16 +54,16 @@ namespace Play
             BossScenes.PartNames = new string[] { "Head", "Body" };
 
             JuJiShouAI ai = sniper.AddComponent<JuJiShouAI>();
-            ai.BossHpPosition = StageObjects.Obj("BossHpPosition", sniper.transform, new Vector3(0f, 9f, 0f)).transform;
+            ai.BossHpPosition = StageObjects.Child("BossHpPosition", sniper.transform, new Vector3(0f, 9f, 0f)).transform;
             ai.DengChangRunPath = runPath;
-            ai.ErDuanToCarPoint1 = StageObjects.Obj("ErDuanToCarPoint1", null, new Vector3(-15f, 3f, 70f)).transform;
-            ai.ErDuanTOCarPoint2 = StageObjects.Obj("ErDuanTOCarPoint2", null, new Vector3(0f, 6f, 70f)).transform;
-            ai.JumpContainer = StageObjects.Obj("JumpContainer", null, Vector3.zero);
+            ai.ErDuanToCarPoint1 = StageObjects.Child("ErDuanToCarPoint1", null, new Vector3(-15f, 3f, 70f)).transform;
+            ai.ErDuanTOCarPoint2 = StageObjects.Child("ErDuanTOCarPoint2", null, new Vector3(0f, 6f, 70f)).transform;
+            ai.JumpContainer = StageObjects.Child("JumpContainer", null, Vector3.zero);
             ai.JuJiPoints = BossScenes.Points("JuJiPoints",
                 new Vector3(-35f, 0f, 75f), new Vector3(35f, 0f, 80f), new Vector3(0f, 6f, 70f));
             ai.FlyPoints = BossScenes.Points("FlyPoints",
                 new Vector3(-40f, 40f, 80f), new Vector3(40f, 40f, 80f), new Vector3(0f, 45f, 100f));
-            ai.DeadPoint = StageObjects.Obj("DeadPoint", null, new Vector3(0f, 0f, 90f)).transform;
+            ai.DeadPoint = StageObjects.Child("DeadPoint", null, new Vector3(0f, 0f, 90f)).transform;
             ai.Ground = GameObject.Find("Ground").transform;
             ai.ShouLei = shouLei;
             ai.ShouLeiHP = 40;
@@ -72,21 +72,20 @@ namespace Play
             ai.ShouLeiGroup = group;
             ai.ShouLeiGroupSingleDamage = 30;
             ai.ShouLeiGroupSingleHP = 40;
-            ai.ShouLeiGroupPosition = StageObjects.Obj("ShouLeiGroupPosition", sniper.transform, new Vector3(0f, 4f, 2f)).transform;
-            GameObject bomb = StageObjects.Obj("ZiBaoLeiGuan", sniper.transform, new Vector3(0f, 3f, -1.5f));
+            ai.ShouLeiGroupPosition = StageObjects.Child("ShouLeiGroupPosition", sniper.transform, new Vector3(0f, 4f, 2f)).transform;
+            GameObject bomb = StageObjects.Child("ZiBaoLeiGuan", sniper.transform, new Vector3(0f, 3f, -1.5f));
             bomb.SetActive(false);
             ai.ZiBaoLeiGuan = bomb;
             ai.AttackedAudio = BossScenes.Sound("JuJiShouIsAttacked", 0.3f);
             ai.ShangTangAudio = StageObjects.Clip("SniperReload", 1f);
             ai.ShotAudio = StageObjects.Clip("SniperShot", 1f);
-            ai.DeadEffect = BossScenes.Effect("JuJiShouDeadEffect", 2f);
+            ai.DeadEffect = StageObjects.Effect("JuJiShouDeadEffect", 2f);
             return sniper;
         }
 
         private static void Part(GameObject sniper, string name, Vector3 place, Vector3 size, JuJiShouAI.HurtPosition position)
         {
-            GameObject part = BossScenes.Part(name, sniper.transform, place, size, false);
-            part.tag = "Enemy";
+            GameObject part = StageObjects.Target(name, "Enemy", sniper.transform, place, size);
             part.AddComponent<JuJiShouAttackDetecter>().HurtPosition = position;
         }
 

@@ -128,10 +128,7 @@ namespace Play
                 test.BeginGame();
                 return null;
             };
-            if (!GameHost.StatusParts.Contains(Status))
-            {
-                GameHost.StatusParts.Add(Status);
-            }
+            GameHost.AddStatus(Status);
         }
 
         // `unlock all`, `unlock CHAPTER STAGE`, `lock all`, `lock CHAPTER STAGE`.

@@ -16,10 +16,7 @@ namespace Play
         public static void Build()
         {
             GameHost.Commands["walk"] = Walk;
-            if (!GameHost.StatusParts.Contains(Status))
-            {
-                GameHost.StatusParts.Add(Status);
-            }
+            GameHost.AddStatus(Status);
 
             // The player: the headset's camera, a lamp, and the two ending images in front of the eyes.
             GameObject player = new GameObject(PlayerName);
@@ -28,11 +25,11 @@ namespace Play
             body.radius = 0.5f;
             body.height = 2;
 
-            GameObject head = Child(player, "Main Camera", new Vector3(0, 1.6f, 0));
+            GameObject head = StageObjects.Child("Main Camera", player.transform, new Vector3(0, 1.6f, 0));
             head.tag = "MainCamera";
             head.AddComponent<Camera>();
 
-            GameObject lamp = Child(player, "Light", new Vector3(0, 3, 0));
+            GameObject lamp = StageObjects.Child("Light", player.transform, new Vector3(0, 3, 0));
             Light light = lamp.AddComponent<Light>();
 
             GameObject endImage = EndingImage(head, "GameOver", "gameover");
@@ -49,10 +46,7 @@ namespace Play
             // The goal: reaching within 2 units of its collider ends the level as won.
             GameObject goal = new GameObject("GameSuccess");
             goal.transform.position = new Vector3(0, 0, 40);
-            BoxCollider goalBox = goal.AddComponent<BoxCollider>();
-            goalBox.center = new Vector3(0, 1, 0);
-            goalBox.size = new Vector3(2, 2, 2);
-            goalBox.isTrigger = true;
+            StageObjects.Box(goal, new Vector3(0, 1, 0), new Vector3(2, 2, 2), true);
 
             AnimatorController controller = EnemyController();
             Enemy(controller, new Vector3(-15, 0, 20));
@@ -99,17 +93,9 @@ namespace Play
             enemy.audio_die = new AudioClip("die", 1.5f);
         }
 
-        private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            go.transform.localPosition = localPosition;
-            return go;
-        }
-
         private static GameObject EndingImage(GameObject head, string name, string sprite)
         {
-            GameObject go = Child(head, name, new Vector3(0, 0, 0.3f));
+            GameObject go = StageObjects.Child(name, head.transform, new Vector3(0, 0, 0.3f));
             SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
             renderer.sprite = new Sprite(sprite);
             go.SetActive(false);
@@ -168,7 +154,7 @@ namespace Play
                 GameObject ending = GameObject.Find(PlayerName + "/Main Camera/" + name);
                 if (ending != null)
                 {
-                    sb.Append(" | " + name + " " + ending.GetComponent<SpriteRenderer>().color.a.ToString("0.##", CultureInfo.InvariantCulture));
+                    sb.Append(" | " + name + " " + GameHost.F(ending.GetComponent<SpriteRenderer>().color.a));
                 }
             }
             foreach (Enermy enemy in Object.FindObjectsOfType<Enermy>())

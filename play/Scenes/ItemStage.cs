@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 namespace Play
@@ -9,8 +8,6 @@ namespace Play
     // tag `look` finds them by).
     public static partial class StageScene
     {
-        private static bool s_ItemStatusAdded;
-
         static partial void AddItems(StageParts parts)
         {
             ItemPrefabs.Build();
@@ -20,11 +17,7 @@ namespace Play
             parts.Items.BoomShotBox = ItemPrefabs.BoomShotBox;
             parts.Items.HealthBox = ItemPrefabs.HealthBox;
             GameHost.Commands["writeitems"] = ItemWriter.Write;
-            if (!s_ItemStatusAdded)
-            {
-                s_ItemStatusAdded = true;
-                GameHost.StatusParts.Add(ItemStatus);
-            }
+            GameHost.AddStatus(ItemStatus);
         }
 
         private static string ItemStatus()
@@ -43,7 +36,7 @@ namespace Play
             }
             if (gm.GetEventTimeRate() > 0f)
             {
-                line += " | event time " + gm.GetEventTimeRate().ToString("0.##", CultureInfo.InvariantCulture);
+                line += " | event time " + GameHost.F(gm.GetEventTimeRate());
             }
             if (gm.AllureTarget != null)
             {

@@ -15,17 +15,14 @@ namespace Play
 
         public static void Build()
         {
-            if (!GameHost.StatusParts.Contains(Status))
-            {
-                GameHost.StatusParts.Add(Status);
-            }
+            GameHost.AddStatus(Status);
 
             new GameObject("LanguageManager").AddComponent<LanguageManager>();
             new GameObject("TakingGameInitial").AddComponent<TakingGameInitial>();
 
             GameObject rig = new GameObject("Camera Rig");
             rig.AddComponent<HeadsetInput>();
-            GameObject head = Child(rig, "Main Camera", Vector3.zero);
+            GameObject head = StageObjects.Child("Main Camera", rig.transform, Vector3.zero);
             head.tag = "MainCamera";
             head.AddComponent<Camera>();
 
@@ -37,33 +34,32 @@ namespace Play
             CanvasGroup companyLogo = null;
             if (!UseGuide)
             {
-                GameObject logo = Child(canvasObject, "CompanyLogo", Vector3.zero);
-                logo.AddComponent<Image>().sprite = new Sprite("company_logo");
+                GameObject logo = StageObjects.Image("CompanyLogo", canvasObject.transform, Vector3.zero, new Sprite("company_logo")).gameObject;
                 companyLogo = logo.AddComponent<CanvasGroup>();
             }
 
-            GameObject guide = Child(canvasObject, "Guide", new Vector3(0, -100, 0));
-            Image finger = Image(guide, "Finger", new Vector3(0, -40, 0), "finger");
-            Image arrow = Image(guide, "Arrow", new Vector3(0, 40, 0), "arrow");
+            GameObject guide = StageObjects.Child("Guide", canvasObject.transform, new Vector3(0, -100, 0));
+            Image finger = StageObjects.Image("Finger", guide.transform, new Vector3(0, -40, 0), new Sprite("finger"));
+            Image arrow = StageObjects.Image("Arrow", guide.transform, new Vector3(0, 40, 0), new Sprite("arrow"));
 
             // The hint in the player's language: an image and a title.
-            SpriteSwitchByLanguage tip = Image(guide, "Tip", new Vector3(0, 120, 0), null).gameObject.AddComponent<SpriteSwitchByLanguage>();
+            SpriteSwitchByLanguage tip = StageObjects.Image("Tip", guide.transform, new Vector3(0, 120, 0), null).gameObject.AddComponent<SpriteSwitchByLanguage>();
             tip.EnglisSprite = new Sprite("tip_en");
             tip.ChineseSprite = new Sprite("tip_cn");
-            GameObject title = Child(guide, "Title", new Vector3(0, 200, 0));
+            GameObject title = StageObjects.Child("Title", guide.transform, new Vector3(0, 200, 0));
             TitleSwitchByLanguage titles = title.AddComponent<TitleSwitchByLanguage>();
-            titles.EnlgishTitle = Text(title, "English", "Pull the trigger to start");
-            titles.ChineseTitle = Text(title, "Chinese", "扣动扳机开始");
+            titles.EnlgishTitle = StageObjects.Text("English", title.transform, Vector3.zero, "Pull the trigger to start").gameObject;
+            titles.ChineseTitle = StageObjects.Text("Chinese", title.transform, Vector3.zero, "扣动扳机开始").gameObject;
 
-            GameObject fade = Child(canvasObject, "Fade", Vector3.zero);
-            fade.AddComponent<Image>().color = new Color(0, 0, 0, 1);
+            GameObject fade = StageObjects.Image("Fade", canvasObject.transform, Vector3.zero, null).gameObject;
+            fade.GetComponent<Image>().color = new Color(0, 0, 0, 1);
             fade.AddComponent<CanvasGroup>();
             UISceneFadeInOut fader = fade.AddComponent<UISceneFadeInOut>();
 
             if (UseGuide)
             {
                 // NoCan: the hint that the screen is not to be touched, shown at the first touch.
-                GameObject noCan = Image(guide, "NoCan", new Vector3(0, 0, 0), "no_touch").gameObject;
+                GameObject noCan = StageObjects.Image("NoCan", guide.transform, new Vector3(0, 0, 0), new Sprite("no_touch")).gameObject;
                 noCan.SetActive(false);
                 UIGuid guid = guide.AddComponent<UIGuid>();
                 guid.NoCan = noCan;
@@ -90,39 +86,9 @@ namespace Play
             }
             GameObject logo = GameObject.Find("Canvas/CompanyLogo");
             Transform hint = logo != null ? guide.transform.Find("Finger") : guide.transform;
-            return (logo != null ? "logo " + F(logo.GetComponent<CanvasGroup>().alpha) + " | " : "")
-                + "hint y " + F(hint.localPosition.y)
-                + " | fade " + F(GameObject.Find("Canvas/Fade").GetComponent<CanvasGroup>().alpha);
-        }
-
-        private static string F(float value)
-        {
-            return value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            go.transform.localPosition = localPosition;
-            return go;
-        }
-
-        private static Image Image(GameObject parent, string name, Vector3 localPosition, string sprite)
-        {
-            Image image = Child(parent, name, localPosition).AddComponent<Image>();
-            if (sprite != null)
-            {
-                image.sprite = new Sprite(sprite);
-            }
-            return image;
-        }
-
-        private static GameObject Text(GameObject parent, string name, string text)
-        {
-            GameObject go = Child(parent, name, Vector3.zero);
-            go.AddComponent<Text>().text = text;
-            return go;
+            return (logo != null ? "logo " + GameHost.F(logo.GetComponent<CanvasGroup>().alpha) + " | " : "")
+                + "hint y " + GameHost.F(hint.localPosition.y)
+                + " | fade " + GameHost.F(GameObject.Find("Canvas/Fade").GetComponent<CanvasGroup>().alpha);
         }
     }
 }

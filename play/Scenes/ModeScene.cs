@@ -13,10 +13,7 @@ namespace Play
         public static void Build()
         {
             ModeQuitBox.Register();
-            if (!GameHost.StatusParts.Contains(Status))
-            {
-                GameHost.StatusParts.Add(Status);
-            }
+            GameHost.AddStatus(Status);
 
             Camera camera = ModeUi.CameraRig();
             UISceneFadeInOut fader = ModeUi.Fader(camera);
@@ -156,7 +153,7 @@ namespace Play
                 root.AddComponent<UILiuXing>();
             });
 
-            GameObject poolObject = ModeUi.Child("LiuXingPool", sky.transform);
+            GameObject poolObject = StageObjects.Child("LiuXingPool", sky.transform, Vector3.zero);
             SpawnPool pool = poolObject.AddComponent<SpawnPool>();
             pool.poolName = "LiuXingPool";
             PrefabPool stars = new PrefabPool(star.transform);

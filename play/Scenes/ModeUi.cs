@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -19,8 +18,8 @@ namespace Play
         {
             GameObject rig = new GameObject("CardboardMain");
             rig.AddComponent<HeadsetInput>();
-            GameObject head = Child("Head", rig.transform);
-            GameObject cameraObject = Child("Main Camera", head.transform);
+            GameObject head = StageObjects.Child("Head", rig.transform, Vector3.zero);
+            GameObject cameraObject = StageObjects.Child("Main Camera", head.transform, Vector3.zero);
             cameraObject.tag = "MainCamera";
             Camera camera = cameraObject.AddComponent<Camera>();
             cameraObject.AddComponent<AudioListener>();
@@ -39,7 +38,7 @@ namespace Play
         // switches it on in Awake).
         public static UISceneFadeInOut Fader(Camera camera)
         {
-            GameObject go = Child("SceneFade", camera.transform);
+            GameObject go = StageObjects.Child("SceneFade", camera.transform, Vector3.zero);
             go.AddComponent<RectTransform>();
             go.transform.localPosition = new Vector3(0f, 0f, 0.3f);
             go.transform.localScale = Vector3.one * 0.001f;
@@ -70,20 +69,10 @@ namespace Play
             return go;
         }
 
-        public static GameObject Child(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name);
-            if (parent != null)
-            {
-                go.transform.SetParent(parent, false);
-            }
-            return go;
-        }
-
         // A UI object at an anchored position, with a size.
         public static GameObject Rect(Transform parent, string name, float x, float y, float width, float height)
         {
-            GameObject go = Child(name, parent);
+            GameObject go = StageObjects.Child(name, parent, Vector3.zero);
             RectTransform rect = go.AddComponent<RectTransform>();
             rect.anchoredPosition = new Vector2(x, y);
             rect.sizeDelta = new Vector2(width, height);
@@ -109,8 +98,7 @@ namespace Play
         public static GazeTarget Gaze(GameObject go, Action enter, Action exit)
         {
             RectTransform rect = go.GetComponent<RectTransform>();
-            BoxCollider box = go.AddComponent<BoxCollider>();
-            box.size = new Vector3(rect.sizeDelta.x, rect.sizeDelta.y, 10f);
+            StageObjects.Box(go, Vector3.zero, new Vector3(rect.sizeDelta.x, rect.sizeDelta.y, 10f), false);
             GazeTarget target = go.AddComponent<GazeTarget>();
             target.OnEnter = enter;
             target.OnExit = exit;
@@ -133,15 +121,10 @@ namespace Play
                 float turn = shown.localEulerAngles.x;
                 if (Mathf.Abs(scale - 1f) > 0.001f || turn > 0.5f)
                 {
-                    sb.Append(" " + target.name + " x" + F(scale) + (turn > 0.5f ? " turned " + F(turn) : ""));
+                    sb.Append(" " + target.name + " x" + GameHost.F(scale) + (turn > 0.5f ? " turned " + GameHost.F(turn) : ""));
                 }
             }
             return sb.Length == 0 ? null : "items:" + sb;
-        }
-
-        private static string F(float value)
-        {
-            return value.ToString("0.##", CultureInfo.InvariantCulture);
         }
 
         // The gunshot every menu click plays (art and sound are blank placeholders).

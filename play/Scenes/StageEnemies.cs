@@ -40,15 +40,12 @@ namespace Play
                 StageObjects.Sphere(go, Vector3.zero, 0.05f, false);
                 go.AddComponent<MinNiMapIcon>();
             });
-            Explosion = Effect("Explosion", 1f);
-            BulletBoom = Effect("BulletBoom", 0.5f);
-            MuzzleFlash = Effect("MuzzleFlash", 0.2f);
-            TankSpark = Effect("TankSpark", 0.5f);
+            Explosion = StageObjects.PooledEffect("Explosion", 1f);
+            BulletBoom = StageObjects.PooledEffect("BulletBoom", 0.5f);
+            MuzzleFlash = StageObjects.PooledEffect("MuzzleFlash", 0.2f);
+            TankSpark = StageObjects.PooledEffect("TankSpark", 0.5f);
             TankSmoke = EngineHost.Prefab("TankSmoke", go => { });
-            SpiderBornEffect = EngineHost.Prefab("SpiderBornEffect", go =>
-            {
-                go.AddComponent<DestroyByTime>().LiveTime = 1f;
-            });
+            SpiderBornEffect = StageObjects.Effect("SpiderBornEffect", 1f);
             AirShipBullet = EngineHost.Prefab("AirShipBullet", go =>
             {
                 StageObjects.Sphere(go, Vector3.zero, 0.5f, true);
@@ -76,26 +73,14 @@ namespace Play
         private static void RegisterByCreatureTable()
         {
             string path = Path.Combine(EngineHost.StreamingAssetsPath, "GameMathLogicData", "xml", "Creature.xml");
-            XmlDocument xml = new XmlDocument();
-            xml.XmlResolver = null;
-            xml.Load(path);
-            foreach (XmlNode node in xml.SelectSingleNode("Creature").ChildNodes)
+            foreach (XmlElement row in BossScenes.Load(path, "Creature"))
             {
-                XmlElement row = node as XmlElement;
                 GameObject prefab;
-                if (row != null && ByName.TryGetValue(row.GetAttribute("Name"), out prefab))
+                if (ByName.TryGetValue(row.GetAttribute("Name"), out prefab))
                 {
                     EngineHost.RegisterResource(row.GetAttribute("files"), prefab);
                 }
             }
-        }
-
-        private static GameObject Effect(string name, float liveTime)
-        {
-            return EngineHost.Prefab(name, go =>
-            {
-                go.AddComponent<DespawnByTime>().LiveTime = liveTime;
-            });
         }
 
         // What every enemy carries: the Enemy tag, a collider, death effect, icon, no hit sounds.
@@ -113,7 +98,7 @@ namespace Play
             return EngineHost.Prefab("AirShip", go =>
             {
                 StageObjects.Sphere(go, Vector3.zero, 4f, false);
-                GameObject canno = StageObjects.Obj("polySurface1", go.transform, new Vector3(0f, -1f, 0f));
+                GameObject canno = StageObjects.Child("polySurface1", go.transform, new Vector3(0f, -1f, 0f));
                 XCAirShipController ship = go.AddComponent<XCAirShipController>();
                 Enemy(go, ship, 8f);
                 ship.RotateSpeed = 1f;
@@ -127,9 +112,9 @@ namespace Play
             return EngineHost.Prefab("MediumAirShip", go =>
             {
                 StageObjects.Sphere(go, Vector3.zero, 5f, false);
-                GameObject canno = StageObjects.Obj("polySurface1", go.transform, new Vector3(0f, -1.5f, 0f));
-                GameObject fire1 = StageObjects.Obj("FirePoint1", go.transform, new Vector3(-2f, -1.5f, 1f));
-                GameObject fire2 = StageObjects.Obj("FirePoint2", go.transform, new Vector3(2f, -1.5f, 1f));
+                GameObject canno = StageObjects.Child("polySurface1", go.transform, new Vector3(0f, -1.5f, 0f));
+                GameObject fire1 = StageObjects.Child("FirePoint1", go.transform, new Vector3(-2f, -1.5f, 1f));
+                GameObject fire2 = StageObjects.Child("FirePoint2", go.transform, new Vector3(2f, -1.5f, 1f));
                 XcMediumAirShipController ship = go.AddComponent<XcMediumAirShipController>();
                 Enemy(go, ship, 8f);
                 ship.RotateSpeed = 1f;
@@ -155,8 +140,8 @@ namespace Play
             return EngineHost.Prefab("FuChongAirShip", go =>
             {
                 StageObjects.Sphere(go, Vector3.zero, 3f, false);
-                GameObject fire1 = StageObjects.Obj("FirePosition1", go.transform, new Vector3(-1.5f, -1f, 2f));
-                GameObject fire2 = StageObjects.Obj("FirePosition2", go.transform, new Vector3(1.5f, -1f, 2f));
+                GameObject fire1 = StageObjects.Child("FirePosition1", go.transform, new Vector3(-1.5f, -1f, 2f));
+                GameObject fire2 = StageObjects.Child("FirePosition2", go.transform, new Vector3(1.5f, -1f, 2f));
                 XCFuChongAirShip ship = go.AddComponent<XCFuChongAirShip>();
                 Enemy(go, ship, 20f);
                 ship.RotateSpeed = 2f;
@@ -171,8 +156,8 @@ namespace Play
             return EngineHost.Prefab("FuChongJiQiangAirShip", go =>
             {
                 StageObjects.Sphere(go, Vector3.zero, 3f, false);
-                GameObject fire1 = StageObjects.Obj("FirePosition1", go.transform, new Vector3(-1.5f, -1f, 2f));
-                GameObject fire2 = StageObjects.Obj("FirePosition2", go.transform, new Vector3(1.5f, -1f, 2f));
+                GameObject fire1 = StageObjects.Child("FirePosition1", go.transform, new Vector3(-1.5f, -1f, 2f));
+                GameObject fire2 = StageObjects.Child("FirePosition2", go.transform, new Vector3(1.5f, -1f, 2f));
                 XCFuChongJiQiangAirShip ship = go.AddComponent<XCFuChongJiQiangAirShip>();
                 Enemy(go, ship, 20f);
                 ship.RotateSpeed = 2f;
@@ -200,12 +185,12 @@ namespace Play
             return EngineHost.Prefab("Tank", go =>
             {
                 StageObjects.Box(go, new Vector3(0f, 1f, 0f), new Vector3(4f, 2f, 6f), false);
-                GameObject paoTai = StageObjects.Obj("PaoTai", go.transform, new Vector3(0f, 2f, 0f));
-                GameObject fire = StageObjects.Obj("FirePosition", paoTai.transform, new Vector3(0f, 0f, 3f));
+                GameObject paoTai = StageObjects.Child("PaoTai", go.transform, new Vector3(0f, 2f, 0f));
+                GameObject fire = StageObjects.Child("FirePosition", paoTai.transform, new Vector3(0f, 0f, 3f));
                 Transform[] smoke = new Transform[3];
                 for (int i = 0; i < smoke.Length; i++)
                 {
-                    smoke[i] = StageObjects.Obj("Smoke" + (i + 1), go.transform, new Vector3(i - 1f, 2f, -2f)).transform;
+                    smoke[i] = StageObjects.Child("Smoke" + (i + 1), go.transform, new Vector3(i - 1f, 2f, -2f)).transform;
                 }
                 go.AddComponent<Animator>().runtimeAnimatorController = StageAnimators.Tank();
                 XCTank tank = go.AddComponent<XCTank>();

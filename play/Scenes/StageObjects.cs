@@ -3,24 +3,24 @@ using UnityEngine.UI;
 
 namespace Play
 {
-    // Small makers for the stage's scene objects and prefabs: a child at a local place, UI pieces,
-    // colliders, blank art and sound.
+    // Small makers for the scenes' objects and prefabs: a child at a local place, UI pieces,
+    // colliders, effects, blank art and sound.
     public static class StageObjects
     {
         // Layers of the project settings: the player's body and the player's bullets never touch.
         public const int PlayerLayer = 8;
         public const int PlayerBulletLayer = 9;
 
-        public static GameObject Obj(string name, Transform parent, Vector3 localPosition)
+        public static GameObject Child(string name, Transform parent, Vector3 localPosition)
         {
             GameObject go = new GameObject(name);
             Place(go.transform, parent, localPosition);
             return go;
         }
 
-        public static GameObject Obj(string name, Transform parent, Vector3 localPosition, Vector3 localEuler)
+        public static GameObject Child(string name, Transform parent, Vector3 localPosition, Vector3 localEuler)
         {
-            GameObject go = Obj(name, parent, localPosition);
+            GameObject go = Child(name, parent, localPosition);
             go.transform.localEulerAngles = localEuler;
             return go;
         }
@@ -34,22 +34,28 @@ namespace Play
             return go;
         }
 
-        public static Image Img(string name, Transform parent, Vector3 localPosition)
+        // An image showing the blank sprite of its own name.
+        public static Image Image(string name, Transform parent, Vector3 localPosition)
+        {
+            return Image(name, parent, localPosition, Blank(name));
+        }
+
+        public static Image Image(string name, Transform parent, Vector3 localPosition, Sprite sprite)
         {
             GameObject go = UIObj(name, parent, localPosition);
             Image image = go.AddComponent<Image>();
-            image.sprite = Blank(name);
+            image.sprite = sprite;
             return image;
         }
 
         public static Image Bar(string name, Transform parent, Vector3 localPosition)
         {
-            Image image = Img(name, parent, localPosition);
+            Image image = Image(name, parent, localPosition);
             image.fillAmount = 1f;
             return image;
         }
 
-        public static Text Txt(string name, Transform parent, Vector3 localPosition, string text)
+        public static Text Text(string name, Transform parent, Vector3 localPosition, string text)
         {
             GameObject go = UIObj(name, parent, localPosition);
             Text t = go.AddComponent<Text>();
@@ -78,7 +84,7 @@ namespace Play
         // A gaze/shooting target: a box collider with a tag.
         public static GameObject Target(string name, string tag, Transform parent, Vector3 localPosition, Vector3 size)
         {
-            GameObject go = Obj(name, parent, localPosition);
+            GameObject go = Child(name, parent, localPosition);
             go.tag = tag;
             Box(go, Vector3.zero, size, false);
             return go;
@@ -103,6 +109,24 @@ namespace Play
         public static AudioClip Clip(string name, float length)
         {
             return new AudioClip(name, length);
+        }
+
+        // A pooled effect ("FX"), back to the pool after its time.
+        public static GameObject PooledEffect(string name, float liveTime)
+        {
+            return EngineHost.Prefab(name, go =>
+            {
+                go.AddComponent<DespawnByTime>().LiveTime = liveTime;
+            });
+        }
+
+        // An effect made with Instantiate, removed after its time.
+        public static GameObject Effect(string name, float liveTime)
+        {
+            return EngineHost.Prefab(name, go =>
+            {
+                go.AddComponent<DestroyByTime>().LiveTime = liveTime;
+            });
         }
 
         private static void Place(Transform t, Transform parent, Vector3 localPosition)

@@ -15,16 +15,9 @@ namespace Play
 
         // "Scene": holds the wave generators (the tutorial switches it off and on).
         public GameObject SceneRoot;
-        // The player rig's camera and the object tagged Player.
+        // The player rig's camera.
         public Transform Camera;
-        public Transform Player;
-        // Under the camera: "UI" (HP, boss HP, event time, minimap) and "UIScore".
+        // Under the camera: "UI" (HP, boss HP, event time, minimap).
         public Transform UI;
-        public Transform UIScore;
-        // UI/HPPanel/BossHP, the boss HP/armour bar (hidden until the boss comes).
-        public GameObject BossHP;
-        // The boss warning (GameManager.BossWaring) and the music (GameManager.bossAudio).
-        public WaringAlarm BossWarning;
-        public SandWormChangeAudio Music;
     }
 }

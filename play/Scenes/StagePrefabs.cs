@@ -41,18 +41,9 @@ namespace Play
             HitNumberImage = UIImage("HitNumberImage");
             HitTextImage = UIImage("HitTextImage");
             ScoreNumberImage = UIImage("ScoreNumberImage");
-            GroundHit = EngineHost.Prefab("GroundHit", go =>
-            {
-                go.AddComponent<DespawnByTime>().LiveTime = 0.5f;
-            });
-            HealEffect = EngineHost.Prefab("HealEffect", go =>
-            {
-                go.AddComponent<DestroyByTime>().LiveTime = 1f;
-            });
-            BulletHit = EngineHost.Prefab("BulletHit", go =>
-            {
-                go.AddComponent<DestroyByTime>().LiveTime = 0.3f;
-            });
+            GroundHit = StageObjects.PooledEffect("GroundHit", 0.5f);
+            HealEffect = StageObjects.Effect("HealEffect", 1f);
+            BulletHit = StageObjects.Effect("BulletHit", 0.3f);
 
             NormalBullet = PlayerBullet<XcPlayerNoramalBullet>("NormalBullet", true);
             GrapeBullet = PlayerBullet<XcPlayerGrapeBullet>("GrapeBullet", true);
@@ -106,10 +97,10 @@ namespace Play
             {
                 Transform[] born =
                 {
-                    StageObjects.Obj("BornPosition1", go.transform, new Vector3(side, height, distance), new Vector3(0f, 180f, 0f)).transform,
-                    StageObjects.Obj("BornPosition2", go.transform, new Vector3(-side, height, -distance), new Vector3(0f, 0f, 0f)).transform,
-                    StageObjects.Obj("BornPosition3", go.transform, new Vector3(distance, height, -side), new Vector3(0f, 270f, 0f)).transform,
-                    StageObjects.Obj("BornPosition4", go.transform, new Vector3(-distance, height, side), new Vector3(0f, 90f, 0f)).transform,
+                    StageObjects.Child("BornPosition1", go.transform, new Vector3(side, height, distance), new Vector3(0f, 180f, 0f)).transform,
+                    StageObjects.Child("BornPosition2", go.transform, new Vector3(-side, height, -distance), new Vector3(0f, 0f, 0f)).transform,
+                    StageObjects.Child("BornPosition3", go.transform, new Vector3(distance, height, -side), new Vector3(0f, 270f, 0f)).transform,
+                    StageObjects.Child("BornPosition4", go.transform, new Vector3(-distance, height, side), new Vector3(0f, 90f, 0f)).transform,
                 };
                 XcAllAirShipGenerator generator = go.AddComponent<XcAllAirShipGenerator>();
                 generator.BornPosition = born;
@@ -139,9 +130,9 @@ namespace Play
             {
                 Transform[] born =
                 {
-                    StageObjects.Obj("BornPosition1", go.transform, new Vector3(-60f, 0f, 50f), new Vector3(0f, 90f, 0f)).transform,
-                    StageObjects.Obj("BornPosition2", go.transform, new Vector3(60f, 0f, -50f), new Vector3(0f, 270f, 0f)).transform,
-                    StageObjects.Obj("BornPosition3", go.transform, new Vector3(50f, 0f, 60f), new Vector3(0f, 180f, 0f)).transform,
+                    StageObjects.Child("BornPosition1", go.transform, new Vector3(-60f, 0f, 50f), new Vector3(0f, 90f, 0f)).transform,
+                    StageObjects.Child("BornPosition2", go.transform, new Vector3(60f, 0f, -50f), new Vector3(0f, 270f, 0f)).transform,
+                    StageObjects.Child("BornPosition3", go.transform, new Vector3(50f, 0f, 60f), new Vector3(0f, 180f, 0f)).transform,
                 };
                 go.AddComponent<XCTankGenerator>().BornPosition = born;
             });
@@ -175,10 +166,10 @@ namespace Play
                 go.AddComponent<RectTransform>();
                 InGameMessageBox box = go.AddComponent<InGameMessageBox>();
                 GameObject panel = StageObjects.UIObj("Panel", go.transform, Vector3.zero);
-                Image background = StageObjects.Img("Background", panel.transform, Vector3.zero);
+                Image background = StageObjects.Image("Background", panel.transform, Vector3.zero);
                 Transform bg = background.transform;
-                StageObjects.Txt("DescripeCN", bg, new Vector3(0f, 0.5f, 0f), "确定要退出战斗吗？").gameObject.SetActive(false);
-                StageObjects.Txt("DescripeEN", bg, new Vector3(0f, 0.5f, 0f), "Leave the battle?");
+                StageObjects.Text("DescripeCN", bg, new Vector3(0f, 0.5f, 0f), "确定要退出战斗吗？").gameObject.SetActive(false);
+                StageObjects.Text("DescripeEN", bg, new Vector3(0f, 0.5f, 0f), "Leave the battle?");
                 ExitButton("ConfirmCN", bg, box, true).SetActive(false);
                 ExitButton("ConfirmEN", bg, box, true);
                 ExitButton("CancelCN", bg, box, false).SetActive(false);
@@ -188,7 +179,7 @@ namespace Play
 
         private static GameObject ExitButton(string name, Transform parent, InGameMessageBox box, bool confirm)
         {
-            Image image = StageObjects.Img(name, parent, new Vector3(confirm ? -0.7f : 0.7f, 0f, 0f));
+            Image image = StageObjects.Image(name, parent, new Vector3(confirm ? -0.7f : 0.7f, 0f, 0f));
             GameObject go = image.gameObject;
             StageObjects.Box(go, Vector3.zero, new Vector3(1f, 0.5f, 0.1f), false);
             go.AddComponent<GazeTarget>();

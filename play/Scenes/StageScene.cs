@@ -17,14 +17,12 @@ namespace Play
         // The parts of the scene built last.
         public static StageParts Parts;
 
-        private static bool s_Registered;
-
         public static void Build(int chapter)
         {
             StagePrefabs.Build();
             // The layer matrix: the player's bullets pass through the player's body.
             Physics.IgnoreLayerCollision(StageObjects.PlayerLayer, StageObjects.PlayerBulletLayer);
-            RegisterStatus();
+            GameHost.AddStatus(Status);
 
             StageParts parts = new StageParts();
             parts.Chapter = chapter;
@@ -55,16 +53,16 @@ namespace Play
             AudioSource source = music.AddComponent<AudioSource>();
             source.clip = StageObjects.Clip("StageMusic", 120f);
             source.loop = true;
-            parts.Music = music.AddComponent<SandWormChangeAudio>();
-            parts.Music.BossAudio = StageObjects.Clip("BossMusic", 120f);
-            parts.Music.VictoryAudio = StageObjects.Clip("Victory", 3f);
-            manager.bossAudio = parts.Music;
+            SandWormChangeAudio musicChange = music.AddComponent<SandWormChangeAudio>();
+            musicChange.BossAudio = StageObjects.Clip("BossMusic", 120f);
+            musicChange.VictoryAudio = StageObjects.Clip("Victory", 3f);
+            manager.bossAudio = musicChange;
 
             // "Scene": the wave generators are made under PoolsInitialManager; the tutorial
             // switches the whole object off while it runs.
             parts.SceneRoot = new GameObject("Scene");
-            StageObjects.Obj("PoolsInitialManager", parts.SceneRoot.transform, Vector3.zero).AddComponent<PoolsInitialManager>();
-            parts.Items = StageObjects.Obj("ItemGenerator", parts.SceneRoot.transform, Vector3.zero).AddComponent<ItemGenerator>();
+            StageObjects.Child("PoolsInitialManager", parts.SceneRoot.transform, Vector3.zero).AddComponent<PoolsInitialManager>();
+            parts.Items = StageObjects.Child("ItemGenerator", parts.SceneRoot.transform, Vector3.zero).AddComponent<ItemGenerator>();
 
             BuildRig(parts);
             BuildTutorial(parts);
@@ -80,7 +78,7 @@ namespace Play
         }
 
         // The boss of the chapter's boss stage: GameManager.Boss (inactive until the warning
-        // ends) and whatever it needs; parts.BossHP is the boss bar UIHPLogic shows.
+        // ends) and whatever it needs.
         static partial void AddBoss(StageParts parts);
 
         // The item boxes: parts.Items' LightingBox, TimeFreezeBox, GrapeShotBox, BoomShotBox,
@@ -103,26 +101,25 @@ namespace Play
         private static void BuildRig(StageParts parts)
         {
             GameObject root = new GameObject("VR Player for Google Cardboard");
-            GameObject tank = StageObjects.Obj("TankAI", root.transform, Vector3.zero);
-            GameObject head = StageObjects.Obj("HeadPart", tank.transform, new Vector3(0f, 1.2f, 0f));
-            GameObject gunBase = StageObjects.Obj("GunBase", head.transform, new Vector3(0f, 0.4f, 0f));
-            GameObject cam = StageObjects.Obj("Main Camera", gunBase.transform, new Vector3(0f, 0.4f, 0f));
+            GameObject tank = StageObjects.Child("TankAI", root.transform, Vector3.zero);
+            GameObject head = StageObjects.Child("HeadPart", tank.transform, new Vector3(0f, 1.2f, 0f));
+            GameObject gunBase = StageObjects.Child("GunBase", head.transform, new Vector3(0f, 0.4f, 0f));
+            GameObject cam = StageObjects.Child("Main Camera", gunBase.transform, new Vector3(0f, 0.4f, 0f));
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();
             parts.Camera = cam.transform;
 
             // The body enemies aim at and hit; its parent (the camera) gives the minimap its turn.
-            GameObject player = StageObjects.Obj("Player", cam.transform, Vector3.zero);
+            GameObject player = StageObjects.Child("Player", cam.transform, Vector3.zero);
             player.tag = "Player";
             player.layer = StageObjects.PlayerLayer;
             StageObjects.Sphere(player, Vector3.zero, 1f, true);
             player.AddComponent<XCPlayerController>();
-            parts.Player = player.transform;
 
             GameObject[] weapons = new GameObject[StagePrefabs.WeaponNames.Length];
             for (int i = 0; i < weapons.Length; i++)
             {
-                weapons[i] = StageObjects.Obj(StagePrefabs.WeaponNames[i], cam.transform, new Vector3(0f, 0f, 1.2f));
+                weapons[i] = StageObjects.Child(StagePrefabs.WeaponNames[i], cam.transform, new Vector3(0f, 0f, 1.2f));
             }
             cam.AddComponent<HeadsetInput>();
             PLWeaponController weapon = cam.AddComponent<PLWeaponController>();
@@ -140,20 +137,19 @@ namespace Play
             // GameMain puts the weapon icon under UIScore when it wakes.
             cam.AddComponent<GameMain>();
 
-            GameObject warning = StageObjects.Img("BossWaring", cam.transform, new Vector3(0f, 0f, 5f)).gameObject;
+            GameObject warning = StageObjects.Image("BossWaring", cam.transform, new Vector3(0f, 0f, 5f)).gameObject;
             warning.GetComponent<Image>().color = new Color(1f, 0f, 0f, 0f);
-            parts.BossWarning = warning.AddComponent<WaringAlarm>();
+            parts.Manager.BossWaring = warning.AddComponent<WaringAlarm>();
             warning.SetActive(false);
-            parts.Manager.BossWaring = parts.BossWarning;
 
             // The start button and logo: GameStart removes the whole "StartUI".
             // The logo listens before the start button announces UIGameStart.
             GameObject startUI = StageObjects.UIObj("StartUI", cam.transform, new Vector3(0f, 0f, 8f));
-            GameObject logo = StageObjects.Img("LOGOParent", startUI.transform, new Vector3(0f, 1f, 0f)).gameObject;
+            GameObject logo = StageObjects.Image("LOGOParent", startUI.transform, new Vector3(0f, 1f, 0f)).gameObject;
             logo.AddComponent<Animator>().runtimeAnimatorController = StageAnimators.Logo();
             logo.AddComponent<LogoAnimationListener>();
             GameObject start = StageObjects.UIObj("GameStart", startUI.transform, Vector3.zero);
-            GameObject button = StageObjects.Img("ButtonStart", start.transform, new Vector3(0f, -1f, 0f)).gameObject;
+            GameObject button = StageObjects.Image("ButtonStart", start.transform, new Vector3(0f, -1f, 0f)).gameObject;
             GameObject slider = StageObjects.UIObj("Slider", button.transform, Vector3.zero);
             slider.AddComponent<Slider>();
             slider.SetActive(false);
@@ -176,10 +172,9 @@ namespace Play
             StageObjects.Bar("PenetrateValue", bossHP.transform, Vector3.zero);
             StageObjects.Bar("HPCanYing", bossHP.transform, new Vector3(0f, -0.2f, 0f));
             StageObjects.Bar("HPValue", bossHP.transform, new Vector3(0f, -0.2f, 0f));
-            parts.BossHP = bossHP;
             UIHPLogic hpLogic = hpPanel.AddComponent<UIHPLogic>();
             hpLogic.HealthBoxEffect = StagePrefabs.HealEffect;
-            hpLogic.HealthBoxEffectPosition = StageObjects.Obj("HealthBoxEffectPosition", cam, new Vector3(0f, -0.5f, 2f)).transform;
+            hpLogic.HealthBoxEffectPosition = StageObjects.Child("HealthBoxEffectPosition", cam, new Vector3(0f, -0.5f, 2f)).transform;
             hpLogic.BloodAddAudio = StageObjects.Clip("BloodAdd", 1f);
             hpLogic.Level1Color = new Color(1f, 1f, 0f, 1f);
             hpLogic.Level2Color = new Color(1f, 0f, 0f, 1f);
@@ -192,14 +187,14 @@ namespace Play
             // The minimap sits behind the head, out of the way of the gaze and the bullets. Enemy
             // icons are put under MiNiMapBG and show only inside the boundary.
             GameObject map = StageObjects.UIObj("MiniMap", ui.transform, new Vector3(0f, -3f, -8f));
-            GameObject outline = StageObjects.Img("BGOutline", map.transform, Vector3.zero).gameObject;
-            GameObject bg = StageObjects.Img("MiNiMapBG", outline.transform, Vector3.zero).gameObject;
+            GameObject outline = StageObjects.Image("BGOutline", map.transform, Vector3.zero).gameObject;
+            GameObject bg = StageObjects.Image("MiNiMapBG", outline.transform, Vector3.zero).gameObject;
             bg.tag = "MiNiMapBG";
-            GameObject boundary = StageObjects.Obj("MiNiMapBoundary", bg.transform, Vector3.zero);
+            GameObject boundary = StageObjects.Child("MiNiMapBoundary", bg.transform, Vector3.zero);
             boundary.layer = 5;
             StageObjects.Sphere(boundary, Vector3.zero, 1.5f, true);
             boundary.AddComponent<MiNiMapBoundary>();
-            StageObjects.Img("PlayerIcon", map.transform, Vector3.zero);
+            StageObjects.Image("PlayerIcon", map.transform, Vector3.zero);
             map.AddComponent<UIMapLogic>();
         }
 
@@ -207,11 +202,10 @@ namespace Play
         private static void BuildScoreUI(StageParts parts, Transform cam)
         {
             GameObject uiScore = StageObjects.UIObj("UIScore", cam, new Vector3(0f, 0f, 10f));
-            parts.UIScore = uiScore.transform;
             parts.Manager.ScoreTransform = StageObjects.UIObj("Score", uiScore.transform, Vector3.zero).GetComponent<RectTransform>();
             parts.Manager.HitImage = StageObjects.UIObj("Hit", uiScore.transform, new Vector3(200f, 200f, 0f)).GetComponent<RectTransform>();
-            StageObjects.Img("GameOver", uiScore.transform, Vector3.zero).gameObject.SetActive(false);
-            StageObjects.Txt("TextTimer", uiScore.transform, new Vector3(0f, -50f, 0f), "").gameObject.SetActive(false);
+            StageObjects.Image("GameOver", uiScore.transform, Vector3.zero).gameObject.SetActive(false);
+            StageObjects.Text("TextTimer", uiScore.transform, new Vector3(0f, -50f, 0f), "").gameObject.SetActive(false);
             UIScoreLogic score = uiScore.AddComponent<UIScoreLogic>();
             score.GameOverBgEn = StageObjects.Blank("GameOverEN");
             score.GameOverBgSimpleCn = StageObjects.Blank("GameOverCN");
@@ -233,11 +227,11 @@ namespace Play
         // NewHandXX / BG / Frame / Text (TextArise) / SkipTip; the SkipNewHand target under the panel.
         private static GameObject TutorialPanel(string name, Transform parent, string text)
         {
-            GameObject panel = StageObjects.Obj(name, parent, new Vector3(0f, 4f, 25f));
-            Image bg = StageObjects.Img("BG", panel.transform, Vector3.zero);
-            Image frame = StageObjects.Img("Frame", bg.transform, Vector3.zero);
-            Text t = StageObjects.Txt("Text", frame.transform, Vector3.zero, text);
-            StageObjects.Img("SkipTip", t.transform, new Vector3(0f, -3f, 0f));
+            GameObject panel = StageObjects.Child(name, parent, new Vector3(0f, 4f, 25f));
+            Image bg = StageObjects.Image("BG", panel.transform, Vector3.zero);
+            Image frame = StageObjects.Image("Frame", bg.transform, Vector3.zero);
+            Text t = StageObjects.Text("Text", frame.transform, Vector3.zero, text);
+            StageObjects.Image("SkipTip", t.transform, new Vector3(0f, -3f, 0f));
             TextArise arise = t.gameObject.AddComponent<TextArise>();
             arise.fireTime = 0.1f;
             arise.HideSpeed = 0.5f;
@@ -250,7 +244,7 @@ namespace Play
         // CompleteCN and CompleteEN, each with the NextChapter and BackToSelect targets.
         private static void BuildCompletion(StageParts parts)
         {
-            GameObject inform = StageObjects.Img("Complete", parts.Camera, new Vector3(0f, 0f, 6f)).gameObject;
+            GameObject inform = StageObjects.Image("Complete", parts.Camera, new Vector3(0f, 0f, 6f)).gameObject;
             UICompleteInform ui = inform.AddComponent<UICompleteInform>();
             ui.CompleteUICN = CompletePanel("CompleteCN", "恭喜通关！");
             ui.CompleteUIEN = CompletePanel("CompleteEN", "Mission complete!");
@@ -261,52 +255,44 @@ namespace Play
         // The panel turns to the player's heading when shown; its content stands 30 ahead.
         private static GameObject CompletePanel(string name, string text)
         {
-            GameObject panel = StageObjects.Obj(name, null, new Vector3(0f, 2f, 0f));
-            Image bg = StageObjects.Img("BG", panel.transform, new Vector3(0f, 1f, 30f));
-            Image frame = StageObjects.Img("Frame", bg.transform, Vector3.zero);
-            Text t = StageObjects.Txt("Text", frame.transform, Vector3.zero, text);
+            GameObject panel = StageObjects.Child(name, null, new Vector3(0f, 2f, 0f));
+            Image bg = StageObjects.Image("BG", panel.transform, new Vector3(0f, 1f, 30f));
+            Image frame = StageObjects.Image("Frame", bg.transform, Vector3.zero);
+            Text t = StageObjects.Text("Text", frame.transform, Vector3.zero, text);
             ComPleteText complete = t.gameObject.AddComponent<ComPleteText>();
             complete.fireTime = 0.1f;
-            Image next = StageObjects.Img("NextTip", t.transform, new Vector3(-6f, -1f, 0f));
+            Image next = StageObjects.Image("NextTip", t.transform, new Vector3(-6f, -1f, 0f));
             StageObjects.Target("NextChapter", "NextChapter", next.transform, Vector3.zero, new Vector3(8f, 3f, 1f));
-            Image back = StageObjects.Img("ReturnTip", t.transform, new Vector3(6f, -1f, 0f));
+            Image back = StageObjects.Image("ReturnTip", t.transform, new Vector3(6f, -1f, 0f));
             StageObjects.Target("BackToSelect", "BackToSelect", back.transform, Vector3.zero, new Vector3(8f, 3f, 1f));
             panel.SetActive(false);
             return panel;
         }
 
         // `status` tells the stage and whether it is won, paused or in the tutorial.
-        private static void RegisterStatus()
+        private static string Status()
         {
-            if (s_Registered)
+            GameManager gm = GameManager.instance;
+            if (gm == null || Parts == null || Application.loadedLevel < 3 || Application.loadedLevel > 5)
             {
-                return;
+                return null;
             }
-            s_Registered = true;
-            GameHost.StatusParts.Add(() =>
+            string line = "stage " + Parts.Chapter + "-" + Parts.Stage;
+            if (gm.isComplet)
             {
-                GameManager gm = GameManager.instance;
-                if (gm == null || Parts == null || Application.loadedLevel < 3 || Application.loadedLevel > 5)
-                {
-                    return null;
-                }
-                string line = "stage " + Parts.Chapter + "-" + Parts.Stage;
-                if (gm.isComplet)
-                {
-                    line += " complete";
-                }
-                if (gm.isGamePause)
-                {
-                    line += " paused";
-                }
-                GameObject en = Parts.BossGenerator.NewHandEN;
-                GameObject cn = Parts.BossGenerator.NewHandCN;
-                if ((en != null && en.activeSelf) || (cn != null && cn.activeSelf))
-                {
-                    line += " tutorial";
-                }
-                return line;
-            });
+                line += " complete";
+            }
+            if (gm.isGamePause)
+            {
+                line += " paused";
+            }
+            GameObject en = Parts.BossGenerator.NewHandEN;
+            GameObject cn = Parts.BossGenerator.NewHandCN;
+            if ((en != null && en.activeSelf) || (cn != null && cn.activeSelf))
+            {
+                line += " tutorial";
+            }
+            return line;
         }
     }
 }
