@@ -33,7 +33,14 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
+        private float m_FillAmount = 1f;
+
+        // Kept in 0..1, as Unity keeps it.
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
     }
 
     public class Text : Graphic
