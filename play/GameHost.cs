@@ -221,6 +221,7 @@ namespace Play
                 case "click":
                     EngineHost.PressMouse(0);
                     Frame();
+                    Gaze.Click();
                     return;
                 case "back":
                     EngineHost.PressKey(KeyCode.Escape);

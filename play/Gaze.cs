@@ -78,6 +78,15 @@ namespace Play
             }
         }
 
+        // The pointer click on the target the gaze rests on, if it takes one.
+        public void Click()
+        {
+            if (m_Current != null && m_Current.OnClick != null)
+            {
+                m_Current.OnClick();
+            }
+        }
+
         // The exit call for the target the gaze rests on, also when that target has died.
         private void Leave()
         {

@@ -91,6 +91,8 @@ namespace Play
             enemy.audio_attack = new AudioClip("attack", 1f);
             enemy.audio_beattack = new AudioClip("beattack", 0.5f);
             enemy.audio_die = new AudioClip("die", 1.5f);
+            // The level's EventTrigger: a gaze click on the enemy hurts it.
+            go.AddComponent<GazeTarget>().OnClick = enemy.beAttack;
         }
 
         private static GameObject EndingImage(GameObject head, string name, string sprite)

@@ -65,5 +65,27 @@ namespace Game.Tests
 
             Assert.Contains("-- scene 0 Logo --", m_Host.Run("wait 5.5"));
         }
+
+        // Job 23: a click with the gaze on an enemy hurts it, a second kills it; a click on the
+        // dead one (the gaze passes through it) changes nothing.
+        [Fact]
+        public void TwoGazeClicksKillTheEnemyTheGazeRestsOn()
+        {
+            m_Host.Run("walk 0 10");
+            Enermy enemy = UnityEngine.Object.FindObjectsOfType<Enermy>()[0];
+            m_Host.Run("look Enermy");
+            m_Host.Run("wait 0.5");
+            m_Host.Run("click");
+            Assert.Equal(4, enemy.state);
+            m_Host.Run("wait 1.3");
+            Assert.Equal(2, enemy.state);
+
+            m_Host.Run("click");
+            m_Host.Run("wait 1.3");
+            Assert.Equal(5, enemy.state);
+            m_Host.Run("click");
+            Assert.Equal(0, enemy.blood);
+            Assert.Null(m_Host.Gaze.Hit);
+        }
     }
 }
