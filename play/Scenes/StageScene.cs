@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,6 +24,7 @@ namespace Play
             // The layer matrix: the player's bullets pass through the player's body.
             Physics.IgnoreLayerCollision(StageObjects.PlayerLayer, StageObjects.PlayerBulletLayer);
             GameHost.AddStatus(Status);
+            GameHost.AddStatus(MapStatus);
 
             StageParts parts = new StageParts();
             parts.Chapter = chapter;
@@ -293,6 +295,52 @@ namespace Play
                 line += " tutorial";
             }
             return line;
+        }
+
+        // `status` tells what the minimap shows: the outline's turn (UIMapLogic's roll), the icons
+        // shown on MiNiMapBG by their place from its centre, and how many are hidden (alpha 0,
+        // outside MiNiMapBoundary); or that PlayerDead has hidden the map.
+        private static string MapStatus()
+        {
+            if (Parts == null || Application.loadedLevel < 3 || Application.loadedLevel > 5)
+            {
+                return null;
+            }
+            Transform outline = Parts.UI.Find("MiniMap/BGOutline");
+            if (!outline.gameObject.activeSelf)
+            {
+                return "map hidden";
+            }
+            Transform bg = outline.Find("MiNiMapBG");
+            List<string> enemies = new List<string>();
+            List<string> items = new List<string>();
+            int hidden = 0;
+            for (int i = 0; i < bg.childCount; i++)
+            {
+                Transform icon = bg.GetChild(i);
+                Image image = icon.GetComponent<Image>();
+                if (image == null || !icon.gameObject.activeSelf)
+                {
+                    continue;
+                }
+                if (image.color.a <= 0f)
+                {
+                    hidden++;
+                    continue;
+                }
+                Vector3 place = icon.localPosition;
+                (icon.CompareTag("MiNiMapIcon") ? enemies : items).Add("(" + GameHost.F(place.x) + ", " + GameHost.F(place.y) + ")");
+            }
+            string line = "map turn " + GameHost.F(outline.eulerAngles.z);
+            if (enemies.Count > 0)
+            {
+                line += " | enemies " + string.Join(" ", enemies.ToArray());
+            }
+            if (items.Count > 0)
+            {
+                line += " | items " + string.Join(" ", items.ToArray());
+            }
+            return line + " | hidden " + hidden;
         }
     }
 }
