@@ -99,6 +99,8 @@ public class InGameMessageBox: MonoBehaviour
     public void ResetCallBack(RectTransform image)
     {
         mCurrentAction = null;
+        // A hover enlargement still waiting would otherwise land after this reset.
+        StopAllCoroutines();
 
         if (image != null)
             image.localScale = Vector3.one;

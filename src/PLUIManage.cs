@@ -21,7 +21,7 @@ public class PLUIManage {
 
     /// <summary>
     /// There is one window per path. A second open for the same path does nothing and does not call
-    /// the callback. A failed load records nothing.
+    /// the callback while that window lives. A failed load records nothing.
     /// </summary>
     public void OpenWindow(string path,Transform parent,OpenWindowCallback callback)
     {
@@ -30,7 +30,7 @@ public class PLUIManage {
         {
             return;
         }
-        if (mAllWindow.ContainsKey(path))
+        if (mAllWindow.ContainsKey(path) && mAllWindow[path] != null)
         {
             //windows is already exit
 
@@ -40,7 +40,7 @@ public class PLUIManage {
         GameObject obj = PLResourceManage.Instance.GetPrafab(path);
         if (obj != null)
         {
-            mAllWindow.Add(path, obj);
+            mAllWindow[path] = obj;
             if (parent != null)
             {
                 obj.transform.SetParent(parent);
@@ -54,7 +54,7 @@ public class PLUIManage {
 
     /// <summary>
     /// This overload leaves the path in mAllWindow, so that path cannot be reopened until
-    /// CloseWindow(path) is called.
+    /// CloseWindow(path) is called or the window is gone.
     /// </summary>
     public void CloseWindow(GameObject obj)
     {

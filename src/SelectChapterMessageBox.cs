@@ -112,6 +112,8 @@ public class SelectChapterMessageBox : MonoBehaviour
     public void ResetCallBack(RectTransform image)
     {
         mCurrentAction = null;
+        // A hover enlargement still waiting would otherwise land after this reset.
+        StopAllCoroutines();
 
         if (image != null)
             image.localScale = Vector3.one;

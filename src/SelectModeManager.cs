@@ -155,6 +155,10 @@ public class SelectModeManager : MonoBehaviour
         {
             AudioDataSingleton.Instance._audioOutputMode = AudioOutputMode.EarphonePlay;
         }
+        else
+        {
+            AudioDataSingleton.Instance._audioOutputMode = AudioOutputMode.Mute;
+        }
         AudioDataSingleton.Instance.InvokeChangeAudioMode(AudioDataSingleton.Instance._audioOutputMode);
     }
 

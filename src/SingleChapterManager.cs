@@ -33,10 +33,8 @@ public class SingleChapterManager : MonoBehaviour {
 
     void Start()
     {
-        // Reports the Inspector value of isLock, because IsLock() only recomputes it on the next
-        // line.
-        SeletChapterManager.Instance.Initial(ID, ChapterID, StageID, isLock, score, starLevel);
         IsLock();
+        SeletChapterManager.Instance.Initial(ID, ChapterID, StageID, isLock, score, starLevel);
         InitialBGSprite();
     }
 

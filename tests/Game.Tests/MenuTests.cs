@@ -126,6 +126,11 @@ namespace Game.Tests
             Assert.Equal(1f, start.localScale.x, 3);
             Assert.True(Shown("EnMoveCrossHair") && Shown("StartEffect"));
             Assert.Contains("EarphonePlay", StatusLine("sound"));
+            Press("AudioMode");
+            Assert.Contains("Mute", StatusLine("sound"));
+            Assert.True(AudioListener.pause);
+            Press("AudioMode");
+            Assert.Contains("SpeakerPlay", StatusLine("sound"));
             Press("AddVolume", 10);
             Press("ReduceVolume");
             Assert.StartsWith("sound volume 9/10", StatusLine("sound"));

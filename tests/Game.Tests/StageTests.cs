@@ -262,6 +262,19 @@ namespace Game.Tests
             Run("click");
             Run("wait 0.1");
             Assert.Equal(2, Application.loadedLevel);
+
+            // A box left open when the death countdown changes the scene opens again next time.
+            StartStage(m_Host, 1, 2);
+            Run("wait 0.1");
+            Player().ApplyDamage(1000, 10);
+            Run("back");
+            Run("wait 6");
+            Assert.Equal(2, Application.loadedLevel);
+            StartStage(m_Host, 1, 2);
+            Run("wait 0.1");
+            Run("back");
+            Run("wait 0.1");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<InGameMessageBox>());
         }
 
         // Job 22: the camera's image effect sets up its material and renders every frame.
