@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 using System.Reflection;
 
 //代码实现将UI编辑界面的文件保存成XML
@@ -82,7 +83,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
                     else
                     {
                         XmlElement xmlEle = xmlDoc.CreateElement(fi.Name);
-                        xmlEle.InnerText = fi.GetValue(this).ToString();
+                        xmlEle.InnerText = Convert.ToString(fi.GetValue(this), CultureInfo.InvariantCulture);
                         ElementID.AppendChild(xmlEle);
                     }
                 }
@@ -156,7 +157,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
             else
             {
                 XmlElement xmlEle = xmlDoc.CreateElement(fi.Name);
-                xmlEle.InnerText = fi.GetValue(this).ToString();
+                xmlEle.InnerText = Convert.ToString(fi.GetValue(this), CultureInfo.InvariantCulture);
                 ElementID.AppendChild(xmlEle);
             }
         }
@@ -173,7 +174,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
         {
             readPath = Application.streamingAssetsPath + "/" + ChapterID.ToString() + StageID.ToString() + (".xml");
         }
-        else if (Application.platform == RuntimePlatform.OSXPlayer)
+        else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             readPath = "file://" + Application.dataPath + "/Raw/" + ChapterID.ToString() + StageID.ToString() + (".xml");
         }
@@ -208,7 +209,8 @@ public class GeneratorXMLMessageBase : MonoBehaviour
         if (xn != null)
         {
             FieldInfo[] fieldInfoArray = this.GetType().GetFields();
-            for (int i = 0; i < fieldInfoArray.Length; i++)
+            // Fields added after the file was written keep their Inspector values.
+            for (int i = 0; i < fieldInfoArray.Length && Begin < xn.Count; i++)
             {
                 FieldInfo fi = fieldInfoArray[i];
                 if (fi.FieldType == typeof(GameObject) || fi.FieldType == typeof(Transform) || fi.FieldType == typeof(Transform[]) || fi.FieldType == typeof(GameObject[])) continue;
@@ -239,7 +241,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
         }
         if (type == typeof(float))
         {
-            fi.SetValue(this, float.Parse(inner));
+            fi.SetValue(this, float.Parse(inner, CultureInfo.InvariantCulture));
             return "float";
 
         }

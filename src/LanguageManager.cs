@@ -70,7 +70,7 @@ public class LanguageManager : MonoBehaviour {
         {
             path = Application.streamingAssetsPath + "/" + "Language" + (".xml");
         }
-        else if (Application.platform == RuntimePlatform.OSXPlayer)
+        else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             path = "file://" + Application.dataPath + "/Raw/" + "Language" + (".xml");
         }
@@ -111,7 +111,7 @@ public class LanguageManager : MonoBehaviour {
         {
             path = Application.streamingAssetsPath + "/" + "ChanelID" + (".xml");
         }
-        else if (Application.platform == RuntimePlatform.OSXPlayer)
+        else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             path = "file://" + Application.dataPath + "/Raw/" + "ChanelID" + (".xml");
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -229,20 +230,20 @@ public class LoadXmlInitialManager : MonoBehaviour
             temp.rushmod = xml1.GetAttribute("rushmod");
             temp.camp = xml1.GetAttribute("camp");
             temp.atttype = xml1.GetAttribute("atttype");
-            // float.Parse and int.Parse use the current culture and throw on a missing or empty
-            // attribute, aborting the rest of the load.
-            temp.life = float.Parse(xml1.GetAttribute("life"));
+            // Numbers are read with the tables' dot, whatever the device's culture; float.Parse and
+            // int.Parse throw on a missing or empty attribute, aborting the rest of the load.
+            temp.life = float.Parse(xml1.GetAttribute("life"), CultureInfo.InvariantCulture);
             temp.att = int.Parse(xml1.GetAttribute("att"));
             temp.def = int.Parse(xml1.GetAttribute("def"));
             temp.arm = int.Parse(xml1.GetAttribute("arm"));
-            temp.hitrate = float.Parse(xml1.GetAttribute("hitrate"));
-            temp.coolcd = float.Parse(xml1.GetAttribute("coolcd"));
+            temp.hitrate = float.Parse(xml1.GetAttribute("hitrate"), CultureInfo.InvariantCulture);
+            temp.coolcd = float.Parse(xml1.GetAttribute("coolcd"), CultureInfo.InvariantCulture);
             temp.mospeed = xml1.GetAttribute("mospeed");
             temp.playspeed = xml1.GetAttribute("playspeed");
             temp.dropid = xml1.GetAttribute("dropid");
             temp.points = xml1.GetAttribute("points");
             temp.skillid = xml1.GetAttribute("skillid");
-            temp.distance = float.Parse(xml1.GetAttribute("distance"));
+            temp.distance = float.Parse(xml1.GetAttribute("distance"), CultureInfo.InvariantCulture);
             allMonsterData.Add(temp.id, temp);
        
         }
@@ -325,7 +326,7 @@ public class LoadXmlInitialManager : MonoBehaviour
             SkillData temp = new SkillData();
             temp.Id = xml1.GetAttribute("Id");
             temp.hurt = int.Parse(xml1.GetAttribute("hurt"));
-            temp.frequency = float.Parse(xml1.GetAttribute("frequency"));
+            temp.frequency = float.Parse(xml1.GetAttribute("frequency"), CultureInfo.InvariantCulture);
             temp.attcd = int.Parse(xml1.GetAttribute("attcd"));
             allSkillData.Add(temp.Id, temp);
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using PathologicalGames;
 
 /// <summary>
@@ -68,8 +69,9 @@ public class PoolsInitialManager : MonoBehaviour {
                 filepath = instance.allCreatureData[instance.allMonsterData[rushdata.monsid].creature].files;
             }
             catch { Debug.Log("Have a Error Data is Skipped!~"); continue; }
-            // A files path that does not resolve to a prefab gives null and the next line throws.
+            // A files path that does not resolve to a prefab skips the wave in the same way.
             Transform tempTra = Resources.Load<Transform>(filepath);
+            if (tempTra == null) { Debug.Log("Have a Error Data is Skipped!~"); continue; }
             BelongToGenerator(rushdata, tempTra.name);
             if (m_EnemyPool.prefabs.ContainsKey(tempTra.name))
                 continue;
@@ -107,11 +109,11 @@ public class PoolsInitialManager : MonoBehaviour {
         XCBaseGeneratorManager genertorManager = generator.GetComponent<XCBaseGeneratorManager>();
         // Parsing throws on empty or non-numeric wave fields; generators created earlier in the
         // loop remain.
-        genertorManager.BornTime = float.Parse(rd.formattime);
+        genertorManager.BornTime = float.Parse(rd.formattime, CultureInfo.InvariantCulture);
         genertorManager.MonsterID = rd.monsid;
         genertorManager.TotalCount = int.Parse(rd.monsnum);
         genertorManager.OnceCount = int.Parse(rd.timenum);
-        genertorManager.GenerateTime = float.Parse(rd.rushtime);
+        genertorManager.GenerateTime = float.Parse(rd.rushtime, CultureInfo.InvariantCulture);
         genertorManager.GenerateObjName = MonsterName;
     }
 

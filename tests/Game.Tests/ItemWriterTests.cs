@@ -59,6 +59,10 @@ namespace Game.Tests
             doc.Load(file);
             Assert.Equal("3", Setting(doc, "S1", "HealthBoxGeneratorTime"));
             Assert.Equal("9", Setting(doc, "S2", "HealthBoxGeneratorTime"));
+            // As if the last field were added after the file was written.
+            XmlNode s1 = doc.SelectSingleNode("Data/S1");
+            s1.RemoveChild(s1.LastChild);
+            doc.Save(file);
 
             // The stage again: its ItemGenerator reads the file back.
             m_Host.Start(3);
@@ -66,6 +70,7 @@ namespace Game.Tests
             Assert.Equal(3, items.HealthBoxGeneratorTime);
             Assert.False(items.isGrapeShot);
             Assert.Equal(2, items.StageID);
+            Assert.DoesNotContain("Exception", m_Host.Log);
         }
     }
 }

@@ -83,6 +83,20 @@ namespace Game.Tests
             Assert.Contains("-- scene 1 SelectMode --", host.Run("wait 1.5"));
         }
 
+        // Rule: a macOS player reads Language.xml, ChanelID.xml and a stage's item settings from the
+        // streaming assets, as every player but the iPhone's does.
+        [Fact]
+        public void AMacPlayerReadsItsDataFromTheStreamingAssets()
+        {
+            GameHost host = m_Host = new GameHost("--prefs", m_Prefs, "--language", "SimpleChinese");
+            EngineHost.Platform = RuntimePlatform.OSXPlayer;
+            Assert.Contains("channel Default", host.Start() + host.Run("wait 0.1"));
+            Assert.True(LanguageManager.instance.SimpleChinese);
+
+            StageFixture.StartStage(host, 1, 2);
+            Assert.Equal(5, StageScene.Parts.Items.HealthBoxGeneratorTime);
+        }
+
         // Job 3: the session starts with the channel, ends at a pause and starts again at resume.
         [Fact]
         public void AnalyticsStartWithTheChannelAndFollowPauseAndResume()

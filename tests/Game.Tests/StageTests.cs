@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using Play;
 using UnityEngine;
@@ -305,6 +306,30 @@ namespace Game.Tests
             Assert.Equal(120f - 4.2f, tank.HP, 3);
             tank.ApplyDamage(20, 1);
             Assert.Equal(120f - 4.2f - 42f, tank.HP, 3);
+        }
+
+        // Rule: the tables' decimals read the same on a device whose culture writes a decimal comma.
+        [Fact]
+        public void TablesReadTheSameUnderADecimalCommaCulture()
+        {
+            CultureInfo old = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Stage(1, 2);
+                Run("wait 0.1");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = old;
+            }
+
+            Assert.True(Manager.isBegin);
+            Assert.Equal(0.3f, LoadXmlInitialManager.instance.allMonsterData["101"].hitrate);
+            Assert.Equal(1.5f, LoadXmlInitialManager.instance.allSkillData["1"].frequency);
         }
 
         // Rule: a combo ends HitContinuTime after the last hit.
