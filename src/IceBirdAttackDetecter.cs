@@ -17,7 +17,11 @@ public class IceBirdAttackDetecter : MonoBehaviour
     {
         // SureGetIBA repeats this lookup two seconds later in case the Boss object was not found
         // yet.
-        iba = GameObject.FindGameObjectWithTag("Boss").GetComponent<IceBirdAI>();
+        GameObject boss = GameObject.FindGameObjectWithTag("Boss");
+        if (boss != null)
+        {
+            iba = boss.GetComponent<IceBirdAI>();
+        }
         StartCoroutine(SureGetIBA());
         audioPool = PoolManager.Pools["Audio"];
         // Player attack comes from the loaded config string; int.Parse throws if it is not an

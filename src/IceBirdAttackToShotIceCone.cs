@@ -18,11 +18,11 @@ public class IceBirdAttackToShotIceCone : State<IceBirdAI>
 
     public override void Execute(IceBirdAI entityType)
     {
-        // There is no return here, so the rest of this frame still runs after the change to Dead.
         if (Target.HP <= 0f)
         {
             Target.m_animator.SetBool("Dead", true);
             Target.GetFSM().ChangeState(Target.GetState(IceBirdAI.BossState.Dead));
+            return;
         }
         distance = Vector3.Distance(Target.transform.position, Target.m_player.position);
         if (distance <= Target.AttackMinDistance)

@@ -92,9 +92,9 @@ public class IceBirdDaBian : MonoBehaviour
 
     public void ApplyDamage(int damage)
     {
-        // Once HP is negative further hits are ignored. At exactly zero Dead has already run from
-        // the check below.
-        if (HP < 0f)
+        // Once HP is zero or less Dead has already run from the check below, and further hits are
+        // ignored.
+        if (HP <= 0f)
         {
             return;
         }

@@ -87,7 +87,7 @@ public class IceBirdIceCone : MonoBehaviour
 
     public void ApplyDamage(int damage)
     {
-        if (HP < 0)
+        if (HP <= 0)
         {
             return;
         }

@@ -50,7 +50,7 @@ public class SandWormAttackRunToPlayer : State<SandWormBossAI>
                 // Disabling the detector after one hit keeps the player from being damaged every
                 // frame of contact.
                 Target.attackDetecter.enabled = false;
-                Target.attackDetecter.isAttacked = false;
+                Target.attackDetecter.isPlayer = false;
             }
         }
     }

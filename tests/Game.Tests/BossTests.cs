@@ -146,6 +146,26 @@ namespace Game.Tests
             Assert.Equal(0f, BossBarFill("PenetrateValue").fillAmount, 3);
         }
 
+        // Rule (ice bird): dying within range of its cone attack, it goes to its death and stops
+        // shooting cones there and then.
+        [Fact]
+        public void IceBirdDyingInItsConeAttackStopsShooting()
+        {
+            BossStage(1);
+            SkipTheWaves();
+            IceBirdAI bird = Boss<IceBirdAI>();
+            iTween.Stop(Manager.Boss);
+            bird.transform.position = bird.m_player.position + new Vector3(0f, 10f, 40f);
+            bird.GetFSM().ChangeState(bird.GetState(IceBirdAI.BossState.AttackToShotIceCone));
+            Run("wait 0.02");
+            Assert.True(Manager.Boss.GetComponent<Animator>().GetBool("ShouldShotIceCone"));
+
+            bird.HP = 0f;
+            Run("wait 0.02");
+            Assert.IsType<IceBirdDead>(bird.GetFSM().GetCurrentState());
+            Assert.False(Manager.Boss.GetComponent<Animator>().GetBool("ShouldShotIceCone"));
+        }
+
         // Rule (ice bird): wing hits add up (full damage, armour or not) once it has started to
         // circle; at BreakDownDamage (300) the last wing hit breaks and that wing then takes
         // double damage until the bird falls.
