@@ -158,7 +158,7 @@ public class ItemBase : MonoBehaviour {
 		// at rate 0.01 sits 1 unit from centre.
 		Vector3 tempPosition = this.transform.position - m_Player.transform.position;
 		
-		float temp_distance = tempPosition.magnitude;
+		float temp_distance = new Vector3(tempPosition.x, 0, tempPosition.z).magnitude;
 		
 		float temp_distanceX = tempPosition.x;
 		float temp_distanceZ = tempPosition.z;

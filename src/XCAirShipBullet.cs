@@ -84,18 +84,19 @@ public class XCAirShipBullet : XCEnemyBulletBase
     {
         base.Move();
 
+        float rotateSpeed = RotateSpeed;
         if (m_MaxLiveTimer < 7f)
         {
             // Once m_MaxLiveTimer drops under 7, the turn rate jumps so the shell homes much
             // harder.
-            RotateSpeed = 100f;
+            rotateSpeed = 100f;
         }
         Quaternion q = transform.rotation;
         transform.LookAt(m_lockPosition);
         Quaternion q2 = transform.rotation;
-        // The blend factor is deltaTime times RotateSpeed, so at 10 and 60 fps it is about 0.17
+        // The blend factor is deltaTime times the turn rate, so at 10 and 60 fps it is about 0.17
         // per frame.
-        transform.rotation = Quaternion.Lerp(q, q2, Time.deltaTime * RotateSpeed);
+        transform.rotation = Quaternion.Lerp(q, q2, Time.deltaTime * rotateSpeed);
     }
 
     public virtual void OnEnable()

@@ -116,6 +116,7 @@ public class XCBaseEnemyController : MonoBehaviour {
         //受到引力影响
         if (AllureEffect())
 		{
+			MiNiMapIconMove();
 			return;
 		}
 
@@ -175,6 +176,7 @@ public class XCBaseEnemyController : MonoBehaviour {
 	protected virtual void InitialMiNiMap()
 	{
 		//小地图
+		m_enemyIcon = null;
 		GameObject miniMap = GameObject.FindGameObjectWithTag ("MiNiMapBG");
 		// 小地图大背景
 		if(miniMap == null)
@@ -189,7 +191,7 @@ public class XCBaseEnemyController : MonoBehaviour {
 		}
 		//2d小地图中敌机位置
 		Vector3 distanceVector = transform.position - m_Player.transform.position;
-		float distance2D = distanceVector.magnitude;
+		float distance2D = new Vector3(distanceVector.x, 0, distanceVector.z).magnitude;
 		float tx = distanceVector.x;
 		float tz = distanceVector.z;
 		
@@ -229,10 +231,8 @@ public class XCBaseEnemyController : MonoBehaviour {
 			
 			transform.rotation = Quaternion.Lerp(transform.rotation,shouldLookAtQua, RotateSpeed * FrameTime);//旋转到应该看向引力中心的角度
 			
-			// Euler angles wrap at 360, so a real gap of 2 degrees across 0 can read as 358 and
-			// fail this test.
-			float xangle = Mathf.Abs(transform.eulerAngles.x - sER.x);
-			float yangle = Mathf.Abs(transform.eulerAngles.y - sER.y);
+			float xangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.x, sER.x));
+			float yangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, sER.y));
 			
 			if(xangle <= AllureAngle && yangle <= AllureAngle)
 			{
@@ -288,10 +288,13 @@ public class XCBaseEnemyController : MonoBehaviour {
 		GameManager.instance.AllEnemyCount --;//场景中敌机计数器
 		m_EnemyPool.Despawn(gameObject.transform);
 		// Alpha is zeroed before despawn so the pooled icon does not flash at its old spot when
-		// reused.
-		Color color = m_enemyIcon.GetComponent<Image>().color;
-		m_enemyIcon.GetComponent<Image>().color = new Color(color.r , color.g , color.b , 0);
-		m_EnemyPool.Despawn(m_enemyIcon.transform);
+		// reused. An enemy that spawned while the minimap was hidden has no icon.
+		if (m_enemyIcon != null)
+		{
+			Color color = m_enemyIcon.GetComponent<Image>().color;
+			m_enemyIcon.GetComponent<Image>().color = new Color(color.r , color.g , color.b , 0);
+			m_EnemyPool.Despawn(m_enemyIcon.transform);
+		}
 	}
 	
 	/// <summary>

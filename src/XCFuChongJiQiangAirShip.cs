@@ -103,7 +103,7 @@ public class XCFuChongJiQiangAirShip : XCBaseEnemyController {
             AudioSource.PlayClipAtPoint(FireSounds[UnityEngine.Random.Range(0, FireSounds.Length)], m_PlayerTransform.position);
 		}
 		//击中
-		if (HitRate * 100 >= hitrandom) 
+		if (HitRate * 100 > hitrandom) 
 		{
 			// Damage is dealt here directly; the spawned bullet only shows the shot.
 			m_Player.GetComponent<XCPlayerController> ().ApplyDamage (hurt, Attack);

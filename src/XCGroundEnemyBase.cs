@@ -34,6 +34,7 @@ public class XCGroundEnemyBase : XCBaseEnemyController {
 		//受到引力影响
 		if(AllureEffect())
 		{
+			MiNiMapIconMove();
 			return;
 		}
 
@@ -71,7 +72,7 @@ public class XCGroundEnemyBase : XCBaseEnemyController {
 			
 			transform.rotation = Quaternion.Lerp(transform.rotation,shouldLookAtQua, RotateSpeed * FrameTime);//旋转到应该看向引力中心的角度
 			
-			float yangle = Mathf.Abs(transform.eulerAngles.y - sER.y);
+			float yangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, sER.y));
 			
 			if( yangle <= AllureAngle)
 			{

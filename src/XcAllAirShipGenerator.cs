@@ -33,8 +33,8 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 	void Start () {
 		m_timer = BornTime;
 		
-		// Waves take OnceCount each, so a remainder would never spawn.
-		if (TotalCount % OnceCount != 0)
+		// Waves take OnceCount each, so a remainder would never spawn; the queue takes PerCount instead.
+		if (!isPerGenerate && TotalCount % OnceCount != 0)
 		{
 			Debug.LogError("Generator has some trouble");
 		}
@@ -183,8 +183,8 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 		int MiddeCount = temp_IsUneven == 0 ? PerCount[m_per] / 2 : (PerCount[m_per] - 1) / 2;	
 		
 		
-		// A group of 1 gives MiddeCount 0 and is rejected here, and m_per does not advance.
-		if (MiddeCount <= 0)
+		// A group of 1 gives MiddeCount 0: only the centre ship spawns.
+		if (PerCount[m_per] <= 0)
 		{
 			Debug.LogError("Wrong Number!~");
 			return;

@@ -53,13 +53,13 @@ public class XcSpiderRandomGenerator : XCBaseGeneratorManager {
 		}
 		m_timer -= Time.deltaTime;
 		
-		if (m_timer > 0 || TotalCount < OnceCount)
+		if (m_timer > 0 || TotalCount <= 0)
 		{
 			return ;
 		}
 		m_timer = GenerateTime;
 	
-		for (int i = 0; i < OnceCount; i++) {
+		for (int i = 0; i < OnceCount && TotalCount > 0; i++) {
 
 			int xDistanceSeed = Random.Range(0,2);
 

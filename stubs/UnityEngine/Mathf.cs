@@ -31,5 +31,12 @@ namespace UnityEngine
         {
             return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
         }
+
+        // The shortest turn from current to target, in degrees (-180..180).
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Repeat(target - current, 360f);
+            return delta > 180f ? delta - 360f : delta;
+        }
     }
 }

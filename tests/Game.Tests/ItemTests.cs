@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using PathologicalGames;
 using Play;
 using UnityEngine;
@@ -29,6 +30,13 @@ namespace Game.Tests
             return box;
         }
 
+        // The minimap icon of an enemy or a box.
+        private static Transform Icon(Component owner)
+        {
+            string field = owner is ItemBase ? "m_ItemIcon" : "m_enemyIcon";
+            return ((GameObject)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).transform;
+        }
+
         private static int Live<T>() where T : Component
         {
             return UnityEngine.Object.FindObjectsOfType<T>().Length;
@@ -44,6 +52,11 @@ namespace Game.Tests
             Assert.True(WaitFor(() => GameObject.FindWithTag("HealthBox") != null, 6f));
             HealthBox box = GameObject.FindWithTag("HealthBox").GetComponent<HealthBox>();
             Assert.True(box.transform.position.y > 10f);
+            // A box's minimap icon sits at its distance across the ground (20 here, at 0.01 a unit).
+            GameObject high = (GameObject)UnityEngine.Object.Instantiate(ItemPrefabs.HealthBox, Player().transform.position + new Vector3(0f, 60f, 20f), Quaternion.identity);
+            Run("wait 0.02");
+            Assert.Equal(0.2f, Icon(high.GetComponent<ItemBase>()).localPosition.magnitude, 3);
+            UnityEngine.Object.Destroy(high);
             Assert.True(WaitFor(() => box.isTimeToDie, 3f));
             Assert.True(box.transform.position.y < 1f);
 
@@ -149,9 +162,14 @@ namespace Game.Tests
             Transform target = Manager.AllureTarget;
             XCBaseEnemyController other = Manager.Enemys.Find(e => e.transform != target);
             float before = Vector3.Angle(other.transform.forward, target.position - other.transform.position);
+            Vector3 place = other.transform.position;
+            Vector3 icon = Icon(other).localPosition;
             Run("wait 1");
             float after = Vector3.Angle(other.transform.forward, target.position - other.transform.position);
             Assert.True(after < before, before + " -> " + after);
+            // Its minimap icon follows it as it steers.
+            Assert.NotEqual(place, other.transform.position);
+            Assert.NotEqual(icon, Icon(other).localPosition);
 
             Run("wait 4.1");
             Assert.Null(Manager.AllureTarget);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using PathologicalGames;
 using Play;
 using UnityEngine;
 using UnityEngine.UI;
@@ -157,6 +158,11 @@ namespace Game.Tests
             Player().ApplyDamage(1000, 10);
             Run("wait 0.1");
             Assert.True(Find("UIScore/GameOver").gameObject.activeSelf);
+            // An enemy that comes out while the minimap is hidden gets no icon and still dies.
+            XCBaseEnemyController spider = PoolManager.Pools["EnemyPool"].Spawn("Spider").GetComponent<XCBaseEnemyController>();
+            spider.Initial("106");
+            spider.ApplyDamage(1000, 1);
+            Assert.DoesNotContain(spider, Manager.Enemys);
             Assert.Equal("We will retreat in 5 seconds", Find("UIScore/TextTimer").GetComponent<Text>().text);
             Assert.False(UnityEngine.Object.FindObjectOfType<PLWeaponController>().enabled);
 
@@ -306,6 +312,66 @@ namespace Game.Tests
             Assert.Equal(120f - 4.2f, tank.HP, 3);
             tank.ApplyDamage(20, 1);
             Assert.Equal(120f - 4.2f - 42f, tank.HP, 3);
+        }
+
+        // Rule: the generators spawn every enemy they count: spiders whose total is not a multiple of
+        // the wave, and a queue of airship groups of one and two (its wave size unused).
+        [Fact]
+        public void GeneratorsSpawnEveryEnemyTheyCount()
+        {
+            Stage(1, 2);
+            Run("wait 0.1");
+            int counted = Manager.AllEnemyCount;
+            int dashShips = Enemies().FindAll(e => e.name == "DashShip").Count;
+            XcSpiderRandomGenerator spiders = Generator<XcSpiderRandomGenerator>(StagePrefabs.SpiderGeneratorPath, "106", "Spider", 3, 2);
+            XcAllAirShipGenerator ships = Generator<XcAllAirShipGenerator>(StagePrefabs.AirShipGeneratorPath, "103", "DashShip", 3, 0);
+            ships.isPerGenerate = true;
+            ships.PerCount = new int[] { 1, 2 };
+            ships.NextTime = new float[] { 1f, 1f };
+
+            Run("wait 0.1");
+            Assert.Equal(counted + 6, Manager.AllEnemyCount);
+            Run("wait 1.5");
+            Assert.Equal(0, spiders.TotalCount);
+            Assert.Equal(dashShips + 3, Enemies().FindAll(e => e.name == "DashShip").Count);
+        }
+
+        private static T Generator<T>(string path, string monster, string prefab, int total, int once) where T : XCBaseGeneratorManager
+        {
+            T generator = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path)).GetComponent<T>();
+            generator.MonsterID = monster;
+            generator.GenerateObjName = prefab;
+            generator.TotalCount = total;
+            generator.OnceCount = once;
+            generator.GenerateTime = 1f;
+            return generator;
+        }
+
+        // Rule: an airship shell turns toward its mark at its RotateSpeed and homes hard only in its
+        // last seven seconds; a shell used again from the pool turns gradually again.
+        [Fact]
+        public void AShellUsedAgainTurnsGraduallyAgain()
+        {
+            Stage(1, 1);
+            Run("wait 0.1");
+            Transform player = Player().transform;
+            XCAirShipBullet shell = Shell(player.position + new Vector3(0f, 0f, 1000f));
+            Run("wait 3.5");
+            shell.Dead();
+
+            Assert.Same(shell, Shell(player.position + new Vector3(50f, 0f, 0f)));
+            shell.transform.LookAt(shell.transform.position + Vector3.forward);
+            Run("wait 0.02");
+            Assert.True(Vector3.Angle(shell.transform.forward, player.position - shell.transform.position) > 45f);
+        }
+
+        // A shell as an airship fires it, locked on the player.
+        private static XCAirShipBullet Shell(Vector3 position)
+        {
+            Transform shell = PoolManager.Pools["EnemyPool"].Spawn("AirShipBullet");
+            shell.position = position;
+            shell.GetComponent<XCAirShipBullet>().Initial(10, 5, 1f);
+            return shell.GetComponent<XCAirShipBullet>();
         }
 
         // Rule: the tables' decimals read the same on a device whose culture writes a decimal comma.
