@@ -368,10 +368,10 @@ namespace Game.Tests
         // A shell as an airship fires it, locked on the player.
         private static XCAirShipBullet Shell(Vector3 position)
         {
-            Transform shell = PoolManager.Pools["EnemyPool"].Spawn("AirShipBullet");
-            shell.position = position;
-            shell.GetComponent<XCAirShipBullet>().Initial(10, 5, 1f);
-            return shell.GetComponent<XCAirShipBullet>();
+            XCAirShipBullet shell = PoolManager.Pools["EnemyPool"].Spawn("AirShipBullet").GetComponent<XCAirShipBullet>();
+            shell.transform.position = position;
+            shell.Initial(10, 5, 1f);
+            return shell;
         }
 
         // Rule: the tables' decimals read the same on a device whose culture writes a decimal comma.
