@@ -203,25 +203,25 @@ public class IceBirdAI : BossStateInitial
         m_IceConeDelayTimer = 0f;
         for (int i = 0; i < iceConeCount; i++)
         {
-            float num = iceConeCenterPostion.position.x + UnityEngine.Random.Range(-iceConeHorizontal, iceConeHorizontal);
-            float num2 = iceConeCenterPostion.position.y + UnityEngine.Random.Range(-iceConeVertical, iceConeVertical);
-            Vector3 vector = new Vector3(num, num2, iceConeCenterPostion.position.z);
+            float coneX = iceConeCenterPostion.position.x + UnityEngine.Random.Range(-iceConeHorizontal, iceConeHorizontal);
+            float coneY = iceConeCenterPostion.position.y + UnityEngine.Random.Range(-iceConeVertical, iceConeVertical);
+            Vector3 conePosition = new Vector3(coneX, coneY, iceConeCenterPostion.position.z);
             // Rerolls only an exact repeat of the previous spawn point, which compares with
             // Vector3 equality.
-            while (vector == lastIceConePosition)
+            while (conePosition == lastIceConePosition)
             {
-                num = iceConeCenterPostion.position.x + UnityEngine.Random.Range(-iceConeHorizontal, iceConeHorizontal);
-                num2 = iceConeCenterPostion.position.y + UnityEngine.Random.Range(-iceConeVertical, iceConeVertical);
-                vector = new Vector3(num, num2, iceConeCenterPostion.position.z);
+                coneX = iceConeCenterPostion.position.x + UnityEngine.Random.Range(-iceConeHorizontal, iceConeHorizontal);
+                coneY = iceConeCenterPostion.position.y + UnityEngine.Random.Range(-iceConeVertical, iceConeVertical);
+                conePosition = new Vector3(coneX, coneY, iceConeCenterPostion.position.z);
             }
-            lastIceConePosition = vector;
-            Transform transform = m_enemyPool.Spawn(iceCone.name);
-            transform.position = vector;
-            IceBirdIceCone component = transform.GetComponent<IceBirdIceCone>();
+            lastIceConePosition = conePosition;
+            Transform coneTransform = m_enemyPool.Spawn(iceCone.name);
+            coneTransform.position = conePosition;
+            IceBirdIceCone cone = coneTransform.GetComponent<IceBirdIceCone>();
             // Initial is called before the release coroutine, so the cone waits with isRun false
             // until its delay ends.
-            component.Initial(IceConeAcceleration, IceConeHP, IceConeDamage, IceConeRotateSpeed);
-            StartCoroutine(OneByOneShot(m_IceConeDelayTimer, component));
+            cone.Initial(IceConeAcceleration, IceConeHP, IceConeDamage, IceConeRotateSpeed);
+            StartCoroutine(OneByOneShot(m_IceConeDelayTimer, cone));
             m_IceConeDelayTimer += IceConeRunDelayTime;
         }
     }
@@ -233,11 +233,11 @@ public class IceBirdAI : BossStateInitial
     /// </summary>
     public void ThorwFenBian()
     {
-        Transform transform = m_enemyPool.Spawn(DaBian.name);
-        transform.position = FenBianPoint.position;
-        IceBirdDaBian component = transform.GetComponent<IceBirdDaBian>();
-        component.Initial(FenBianAcceleration, FenBianHp, FenBianDamage, FenBianRotateSpeed);
-        StartCoroutine(OneByOneShotFenBian(0f, component));
+        Transform daBianTransform = m_enemyPool.Spawn(DaBian.name);
+        daBianTransform.position = FenBianPoint.position;
+        IceBirdDaBian daBian = daBianTransform.GetComponent<IceBirdDaBian>();
+        daBian.Initial(FenBianAcceleration, FenBianHp, FenBianDamage, FenBianRotateSpeed);
+        StartCoroutine(OneByOneShotFenBian(0f, daBian));
     }
 
 
