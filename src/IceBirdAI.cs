@@ -372,8 +372,7 @@ public class IceBirdAI : BossStateInitial
     /// </summary>
     private int CaculateDamage(int m_playerAttack, int weapondamage)
     {
-        int num = m_playerAttack * m_playerAttack / (m_playerAttack + def) + weapondamage;
-        return num;
+        return m_playerAttack * m_playerAttack / (m_playerAttack + def) + weapondamage;
     }
 
 
@@ -383,15 +382,15 @@ public class IceBirdAI : BossStateInitial
     /// </summary>
     public void ApplyDamage(int PlayerAttack, int WeaponDamage, int Pentrate, HurtPosition hurtposition)
     {
-        int num = CaculateDamage(PlayerAttack, WeaponDamage);
+        int damage = CaculateDamage(PlayerAttack, WeaponDamage);
         arm -= Pentrate;
         if (arm > 0)
         {
-            HP -= (float)num * 0.1f;
+            HP -= damage * 0.1f;
         }
         else
         {
-            HP -= (float)num;
+            HP -= damage;
         }
         // Keeps the inherited life in step with HP, because Start reads HP from life.
         life = HP;
@@ -400,11 +399,11 @@ public class IceBirdAI : BossStateInitial
         // taken, and only while their flags are set by the states.
         if (isShouldAddDamage)
         {
-            m_breakDownDamage += num;
+            m_breakDownDamage += damage;
         }
         if (isShouldAddHitDamage)
         {
-            m_hitBackDamage += num;
+            m_hitBackDamage += damage;
         }
     }
 
