@@ -325,10 +325,10 @@ public class IceBirdAI : BossStateInitial
     {
         Shihu1.gameObject.SetActive(true);
         Shihu2.gameObject.SetActive(true);
-        Color color = Shihu1.color;
-        Color color2 = Shihu2.color;
-        Shihu1.color = new Color(color.r, color.g, color.b, 1f);
-        Shihu2.color = new Color(color2.r, color2.g, color2.b, 0.1f);
+        Color shihu1Color = Shihu1.color;
+        Color shihu2Color = Shihu2.color;
+        Shihu1.color = new Color(shihu1Color.r, shihu1Color.g, shihu1Color.b, 1f);
+        Shihu2.color = new Color(shihu2Color.r, shihu2Color.g, shihu2Color.b, 0.1f);
         isShiHuActive = true;
     }
 
