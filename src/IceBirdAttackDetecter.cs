@@ -34,18 +34,18 @@ public class IceBirdAttackDetecter : MonoBehaviour
     {
         if (other.gameObject.tag == "Bullet")
         {
-            XcPlayerBulletBase component = other.GetComponent<XcPlayerBulletBase>();
+            XcPlayerBulletBase bullet = other.GetComponent<XcPlayerBulletBase>();
             // Bullets striking the boss during either wing-hurt state bypass armour and deal
             // double damage.
             if (iba.GetFSM().GetCurrentState() == iba.GetState(IceBirdAI.BossState.HurtLeftWing) || iba.GetFSM().GetCurrentState() == iba.GetState(IceBirdAI.BossState.HurtRightWing))
             {
-                iba.ApplyPenetrateDoubleDamage(m_playerATT, component.Damage, AttackPosition);
+                iba.ApplyPenetrateDoubleDamage(m_playerATT, bullet.Damage, AttackPosition);
             }
             else
             {
-                iba.ApplyDamage(m_playerATT, component.Damage, component.Penetrate, AttackPosition);
+                iba.ApplyDamage(m_playerATT, bullet.Damage, bullet.Penetrate, AttackPosition);
             }
-            component.Dead();
+            bullet.Dead();
             audioPool.Spawn("IceBirdIsAttackedFanKui");
         }
         // isDamageToPlayer is cleared after one contact, so a dash can hurt the player only once.
