@@ -156,7 +156,7 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         //连击显示
-        GameObject go = GameObject.Instantiate(SpriteManager.instance.HitTextImage) as GameObject;
+        GameObject go = GameObject.Instantiate(SpriteManager.instance.HitTextImage);
         go.transform.SetParent(HitImage);
         RectTransform rt = go.GetComponent<RectTransform>();
         // Z scale is 0 for the combo header image.
@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
         oriHitScale = HitImage.localScale;
 
         //分数图片显示
-        GameObject go_sc = GameObject.Instantiate(SpriteManager.instance.ScoreNumberImage) as GameObject;
+        GameObject go_sc = GameObject.Instantiate(SpriteManager.instance.ScoreNumberImage);
         go_sc.transform.SetParent(ScoreTransform);
         RectTransform rt_sc = go_sc.GetComponent<RectTransform>();
         rt_sc.localScale = new Vector3(1, 1, 1);
@@ -474,7 +474,7 @@ public class GameManager : MonoBehaviour
                 //缺少连击图片，创建并激活
                 else
                 {
-                    GameObject go = GameObject.Instantiate(SpriteManager.instance.HitNumberImage) as GameObject;
+                    GameObject go = GameObject.Instantiate(SpriteManager.instance.HitNumberImage);
                     go.transform.SetParent(HitImage);
                     RectTransform rt = go.GetComponent<RectTransform>();
 
@@ -550,7 +550,7 @@ public class GameManager : MonoBehaviour
                 //显示一个新的图片
                 else
                 {
-                    GameObject go = GameObject.Instantiate(SpriteManager.instance.ScoreNumberImage) as GameObject;
+                    GameObject go = GameObject.Instantiate(SpriteManager.instance.ScoreNumberImage);
                     go.transform.SetParent(ScoreTransform);
                     RectTransform rt = go.GetComponent<RectTransform>();
                     rt.localScale = new Vector3(1, 1, 1);
