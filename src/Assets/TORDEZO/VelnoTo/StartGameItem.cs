@@ -26,8 +26,7 @@ namespace Assets.TORDEZO.VelnoTo
             SetUiPosition ();
         }
         void SetUiPosition(){
-            float fSetY = 0f;
-            fSetY = -235f;
+            float fSetY = -235f;
             YLCommonUtil.SetRectTransformY (fSetY, gameObject);
         }
 
