@@ -223,7 +223,7 @@ public class GeneratorXMLMessageBase : MonoBehaviour
                 else
                 {
                     // Child nodes are matched to fields by position, not by name.
-                    string type = SetValueByType(fi.FieldType, fi, xn[Begin].InnerText);
+                    SetValueByType(fi.FieldType, fi, xn[Begin].InnerText);
                     Begin++;
                 }
             }
