@@ -54,19 +54,19 @@ public class JuJiShouSingleShouLei : MonoBehaviour
         transform.Translate(0, 0, MoveSpeed * Time.deltaTime, Space.Self);
     }
 
-    public void Initial(float moveSpeed, int ShouLeiHP, int dg, float rotateSpeed)
+    public void Initial(float moveSpeed, int ShouLeiHP, int shouLeiDamage, float rotateSpeed)
     {
         HP = ShouLeiHP;
         m_timer = 0f;
-        damage = dg;
+        damage = shouLeiDamage;
         MoveSpeed = moveSpeed;
         RotateSpeed = rotateSpeed;
         // Each axis independently gets 0.1, -0.1 or 0, which gives nine possible aim points around
         // the player.
-        float[] fa = {0.1f,-0.1f,0 };
-        Vector3 v3 = m_player.position + new Vector3(fa[Random.Range(0,3)], fa[Random.Range(0, 3)], 0f);
+        float[] offsets = {0.1f,-0.1f,0 };
+        Vector3 aimPoint = m_player.position + new Vector3(offsets[Random.Range(0,3)], offsets[Random.Range(0, 3)], 0f);
 
-        transform.LookAt(v3);
+        transform.LookAt(aimPoint);
     }
 
     public void ApplyDamage(int damage)
@@ -98,8 +98,8 @@ public class JuJiShouSingleShouLei : MonoBehaviour
     public void Dead()
     {
         // The effect is placed at this position before the grenade goes back to EnemyPool.
-        Transform m_instance = PoolsManagerHelper.InstaniateFromPoolsManager(m_fxPool, DeadEffect);
-        m_instance.position = this.transform.position;
+        Transform effect = PoolsManagerHelper.InstaniateFromPoolsManager(m_fxPool, DeadEffect);
+        effect.position = this.transform.position;
         m_enemyPool.Despawn(transform);
     }
 }
