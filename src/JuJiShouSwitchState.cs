@@ -18,7 +18,7 @@ public class JuJiShouSwitchState : State<JuJiShouAI>
         {
             // The roll is 0 to 11. Values 0 to 7 give a jump (2/3), 8 to 9 a fly attack (1/6), and
             // 10 to 11 a normal throw (1/6).
-            int index = Random.Range(0, 12);
+            int roll = Random.Range(0, 12);
             // Death is checked first, so the roll is ignored at zero HP.
             if (Target.GetHPRate() <= 0)
             {
@@ -26,11 +26,11 @@ public class JuJiShouSwitchState : State<JuJiShouAI>
             }
             else
             {
-                if (index < 8)
+                if (roll < 8)
                 {
                     Target.GetFSM().ChangeState(Target.GetState(JuJiShouAI.BossState.ZhenDiZhuanYi));
                 }
-                else if (index < 10)
+                else if (roll < 10)
                 {
                     Target.GetFSM().ChangeState(Target.GetState(JuJiShouAI.BossState.FlyDiuShouLei));
                 }
