@@ -22,14 +22,14 @@ public class JuJiShouZhenDiZhuanYi : State<JuJiShouAI>
             return;
         }
 
-        int count = Random.Range(0, Target.JuJiPoints.childCount);
-        Vector3 pos = Target.JuJiPoints.GetChild(count).position;
+        int pointIndex = Random.Range(0, Target.JuJiPoints.childCount);
+        Vector3 pos = Target.JuJiPoints.GetChild(pointIndex).position;
         // Rerolls until the point differs from the last one, so JuJiPoints needs at least two
         // distinct positions or this never exits.
         while (pos == Target.LastJuJiPosition)
         {
-            count = Random.Range(0, Target.JuJiPoints.childCount);
-            pos = Target.JuJiPoints.GetChild(count).position;
+            pointIndex = Random.Range(0, Target.JuJiPoints.childCount);
+            pos = Target.JuJiPoints.GetChild(pointIndex).position;
         }
         Target.CanYing.isStart = true;
         Target.m_animator.Play(Animator.StringToHash("Base Layer.Pose"),0,0f);
