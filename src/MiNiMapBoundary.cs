@@ -10,10 +10,10 @@ public class MiNiMapBoundary : MonoBehaviour {
     {
         if (other.tag == "MiNiMapIcon")
         {
-            Color temp = other.GetComponent<Image>().color;
+            Color color = other.GetComponent<Image>().color;
             // Color uses 0–1 channels, so 255 is far above full alpha and makes the icon fully
             // opaque.
-            other.GetComponent<Image>().color = new Color(temp.r, temp.g, temp.b, 255);
+            other.GetComponent<Image>().color = new Color(color.r, color.g, color.b, 255);
         }
     }
 
@@ -21,8 +21,8 @@ public class MiNiMapBoundary : MonoBehaviour {
     {
         if (other.tag == "MiNiMapIcon")
         {
-            Color temp = other.GetComponent<Image>().color;
-            other.GetComponent<Image>().color = new Color(temp.r, temp.g, temp.b, 0);
+            Color color = other.GetComponent<Image>().color;
+            other.GetComponent<Image>().color = new Color(color.r, color.g, color.b, 0);
         }
     }
 }
