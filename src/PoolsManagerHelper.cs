@@ -29,8 +29,7 @@ public static class PoolsManagerHelper {
         }
 
         // Spawn looks the pool up by name, so it needs the pool created above.
-        Transform trans = sp.Spawn(prefab.name);
-        return trans;
+        return sp.Spawn(prefab.name);
     }
 
     //参数二预加载的预制
