@@ -70,12 +70,12 @@ public class PoolsInitialManager : MonoBehaviour {
             }
             catch { Debug.Log("Have a Error Data is Skipped!~"); continue; }
             // A files path that does not resolve to a prefab skips the wave in the same way.
-            Transform tempTra = Resources.Load<Transform>(filepath);
-            if (tempTra == null) { Debug.Log("Have a Error Data is Skipped!~"); continue; }
-            BelongToGenerator(rushdata, tempTra.name);
-            if (m_EnemyPool.prefabs.ContainsKey(tempTra.name))
+            Transform enemyPrefab = Resources.Load<Transform>(filepath);
+            if (enemyPrefab == null) { Debug.Log("Have a Error Data is Skipped!~"); continue; }
+            BelongToGenerator(rushdata, enemyPrefab.name);
+            if (m_EnemyPool.prefabs.ContainsKey(enemyPrefab.name))
                 continue;
-            PoolsManagerHelper.PrealoadToPoolsManager(m_EnemyPool, tempTra.gameObject,0);
+            PoolsManagerHelper.PrealoadToPoolsManager(m_EnemyPool, enemyPrefab.gameObject,0);
         }
     }
     
@@ -83,28 +83,28 @@ public class PoolsInitialManager : MonoBehaviour {
     private void BelongToGenerator(LoadXmlInitialManager.RushData rd,string MonsterName)
     {
         // Any rushmod other than "1" to "5" falls back to the spider generator.
-        GameObject @object = GroundSpiderGenerator;
+        GameObject generatorPrefab = GroundSpiderGenerator;
         if (rd.rushmod == "1")
         {
-            @object = GroundSpiderGenerator;
+            generatorPrefab = GroundSpiderGenerator;
         }
         else if (rd.rushmod == "2")
         {
-            @object = AllAirShipGenerator;
+            generatorPrefab = AllAirShipGenerator;
         }
         else if (rd.rushmod == "3")
         {
-            @object = DashShipGenerator;
+            generatorPrefab = DashShipGenerator;
         }
         else if (rd.rushmod == "4")
         {
-            @object = FuCHongAirPlaneGenerator;
+            generatorPrefab = FuCHongAirPlaneGenerator;
         }
         else if (rd.rushmod == "5")
         {
-            @object = TankGenerator;
+            generatorPrefab = TankGenerator;
         }
-        Transform generator = Instantiate(@object).transform;
+        Transform generator = Instantiate(generatorPrefab).transform;
         generator.SetParent(this.transform);
         XCBaseGeneratorManager genertorManager = generator.GetComponent<XCBaseGeneratorManager>();
         // Parsing throws on empty or non-numeric wave fields; generators created earlier in the
