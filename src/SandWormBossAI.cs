@@ -231,9 +231,9 @@ public class SandWormBossAI : BossStateInitial
     /// </summary>
     private void EndKickFly()
     {
-        int _a = UnityEngine.Random.Range(0, 2);
+        int upChoice = UnityEngine.Random.Range(0, 2);
         m_isShouldMove = false;
-        if (_a == 0)
+        if (upChoice == 0)
         {
             m_animator.SetBool("UpOne", true);
             m_animator.SetBool("UpTwo", false);
@@ -337,8 +337,8 @@ public class SandWormBossAI : BossStateInitial
             {
                 iTween.Stop(gameObject);
             }
-            int _a = UnityEngine.Random.Range(0, 2);
-            if (_a == 0)
+            int upChoice = UnityEngine.Random.Range(0, 2);
+            if (upChoice == 0)
             {
                 m_animator.SetBool("UpOne", true);
                 m_animator.SetBool("UpTwo", false);
