@@ -441,10 +441,9 @@ public class SandWormBossAI : BossStateInitial
     /// Integer formula atk*atk/(atk+def)+weapon; with atk 10, def 10, weapon 5 it gives 100/20+5 =
     /// 10.
     /// </summary>
-    private int CaculateDamage(int m_playerAttack,int weapondamage)
+    private int CaculateDamage(int playerAttack,int weapondamage)
     {
-        int damage = m_playerAttack * m_playerAttack / (m_playerAttack + def)+weapondamage;
-        return damage;
+        return playerAttack * playerAttack / (playerAttack + def)+weapondamage;
     }
     /// <summary>
     /// Each hit wears armour down by Penetrate; while arm stays above zero, damage is cut to a
