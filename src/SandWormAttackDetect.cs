@@ -46,10 +46,10 @@ public class SandWormAttackDetect : MonoBehaviour {
 
             audioPool.Spawn("BossIsAttacked");
 
-            XcPlayerBulletBase xpbb = other.GetComponent<XcPlayerBulletBase>();
+            XcPlayerBulletBase bullet = other.GetComponent<XcPlayerBulletBase>();
             // Weak-point hits deal double damage, unaffected by armour.
-            swba.ApplyPenetrateDoubleDamage(m_PlayerAttack, xpbb.Damage);
-            xpbb.Dead();
+            swba.ApplyPenetrateDoubleDamage(m_PlayerAttack, bullet.Damage);
+            bullet.Dead();
 
         }
         // Touching the player sets its own flag; a bullet hit does not clear it.
