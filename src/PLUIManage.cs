@@ -37,17 +37,17 @@ public class PLUIManage {
             return;
         }
 
-        GameObject obj = PLResourceManage.Instance.GetPrafab(path);
-        if (obj != null)
+        GameObject window = PLResourceManage.Instance.GetPrafab(path);
+        if (window != null)
         {
-            mAllWindow[path] = obj;
+            mAllWindow[path] = window;
             if (parent != null)
             {
-                obj.transform.SetParent(parent);
+                window.transform.SetParent(parent);
             }
             if (callback != null)
             {
-                callback(obj);
+                callback(window);
             }
         }
     }
