@@ -37,13 +37,13 @@ public class PLResourceManage {
             Debug.LogError("The path is null");
             return null;
         }
-        Object obj = Resources.Load(path);
-        if(obj == null)
+        Object prefab = Resources.Load(path);
+        if(prefab == null)
         {
             Debug.LogError(string.Format("Cannot find the Resource at path {0}",path));
             return null;
         }
-        GameObject newObj = Object.Instantiate(obj) as GameObject;
+        GameObject newObj = Object.Instantiate(prefab) as GameObject;
         newObj.name = path;
         AddPrafab(newObj);
         if (!mPrafabDic.ContainsKey(path))
