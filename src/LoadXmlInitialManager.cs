@@ -222,29 +222,29 @@ public class LoadXmlInitialManager : MonoBehaviour
 
         foreach (XmlElement xml1 in xmlList_Monster)
         {
-            MonsterData temp = new MonsterData();
-            temp.id = xml1.GetAttribute("id");
-            temp.name = xml1.GetAttribute("name");
-            temp.creature = xml1.GetAttribute("creature");
-            temp.lv = xml1.GetAttribute("lv");
-            temp.rushmod = xml1.GetAttribute("rushmod");
-            temp.camp = xml1.GetAttribute("camp");
-            temp.atttype = xml1.GetAttribute("atttype");
+            MonsterData monster = new MonsterData();
+            monster.id = xml1.GetAttribute("id");
+            monster.name = xml1.GetAttribute("name");
+            monster.creature = xml1.GetAttribute("creature");
+            monster.lv = xml1.GetAttribute("lv");
+            monster.rushmod = xml1.GetAttribute("rushmod");
+            monster.camp = xml1.GetAttribute("camp");
+            monster.atttype = xml1.GetAttribute("atttype");
             // Numbers are read with the tables' dot, whatever the device's culture; float.Parse and
             // int.Parse throw on a missing or empty attribute, aborting the rest of the load.
-            temp.life = float.Parse(xml1.GetAttribute("life"), CultureInfo.InvariantCulture);
-            temp.att = int.Parse(xml1.GetAttribute("att"));
-            temp.def = int.Parse(xml1.GetAttribute("def"));
-            temp.arm = int.Parse(xml1.GetAttribute("arm"));
-            temp.hitrate = float.Parse(xml1.GetAttribute("hitrate"), CultureInfo.InvariantCulture);
-            temp.coolcd = float.Parse(xml1.GetAttribute("coolcd"), CultureInfo.InvariantCulture);
-            temp.mospeed = xml1.GetAttribute("mospeed");
-            temp.playspeed = xml1.GetAttribute("playspeed");
-            temp.dropid = xml1.GetAttribute("dropid");
-            temp.points = xml1.GetAttribute("points");
-            temp.skillid = xml1.GetAttribute("skillid");
-            temp.distance = float.Parse(xml1.GetAttribute("distance"), CultureInfo.InvariantCulture);
-            allMonsterData.Add(temp.id, temp);
+            monster.life = float.Parse(xml1.GetAttribute("life"), CultureInfo.InvariantCulture);
+            monster.att = int.Parse(xml1.GetAttribute("att"));
+            monster.def = int.Parse(xml1.GetAttribute("def"));
+            monster.arm = int.Parse(xml1.GetAttribute("arm"));
+            monster.hitrate = float.Parse(xml1.GetAttribute("hitrate"), CultureInfo.InvariantCulture);
+            monster.coolcd = float.Parse(xml1.GetAttribute("coolcd"), CultureInfo.InvariantCulture);
+            monster.mospeed = xml1.GetAttribute("mospeed");
+            monster.playspeed = xml1.GetAttribute("playspeed");
+            monster.dropid = xml1.GetAttribute("dropid");
+            monster.points = xml1.GetAttribute("points");
+            monster.skillid = xml1.GetAttribute("skillid");
+            monster.distance = float.Parse(xml1.GetAttribute("distance"), CultureInfo.InvariantCulture);
+            allMonsterData.Add(monster.id, monster);
        
         }
 
@@ -323,12 +323,12 @@ public class LoadXmlInitialManager : MonoBehaviour
         XmlNodeList xmlList_Plot = xml.SelectSingleNode("Skill").ChildNodes;
         foreach (XmlElement xml1 in xmlList_Plot)
         {
-            SkillData temp = new SkillData();
-            temp.Id = xml1.GetAttribute("Id");
-            temp.hurt = int.Parse(xml1.GetAttribute("hurt"));
-            temp.frequency = float.Parse(xml1.GetAttribute("frequency"), CultureInfo.InvariantCulture);
-            temp.attcd = int.Parse(xml1.GetAttribute("attcd"));
-            allSkillData.Add(temp.Id, temp);
+            SkillData skill = new SkillData();
+            skill.Id = xml1.GetAttribute("Id");
+            skill.hurt = int.Parse(xml1.GetAttribute("hurt"));
+            skill.frequency = float.Parse(xml1.GetAttribute("frequency"), CultureInfo.InvariantCulture);
+            skill.attcd = int.Parse(xml1.GetAttribute("attcd"));
+            allSkillData.Add(skill.Id, skill);
         }
     }
     /// <summary>
