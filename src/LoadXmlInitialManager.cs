@@ -320,8 +320,8 @@ public class LoadXmlInitialManager : MonoBehaviour
         XmlDocument xml = new XmlDocument();
         xml.XmlResolver = null;
         xml.LoadXml(data.text);
-        XmlNodeList xmlList_Plot = xml.SelectSingleNode("Skill").ChildNodes;
-        foreach (XmlElement xml1 in xmlList_Plot)
+        XmlNodeList xmlList_Skill = xml.SelectSingleNode("Skill").ChildNodes;
+        foreach (XmlElement xml1 in xmlList_Skill)
         {
             SkillData skill = new SkillData();
             skill.Id = xml1.GetAttribute("Id");
