@@ -34,11 +34,11 @@ public class IceBirdAttackToShotIceCone : State<IceBirdAI>
         // Computes the look-at rotation, restores the old one, and then lerps part of the way each
         // frame so the turn is smooth. Euler lerp can spin the long way when the angles wrap at
         // 360.
-        Vector3 eulerAngles = Target.transform.eulerAngles;
+        Vector3 oldEulerAngles = Target.transform.eulerAngles;
         Target.transform.LookAt(Target.m_player);
-        Vector3 eulerAngles2 = Target.transform.eulerAngles;
-        Target.transform.eulerAngles = eulerAngles;
-        Target.transform.eulerAngles = Vector3.Lerp(Target.transform.eulerAngles, eulerAngles2, Target.ForwardToPlayerRotateSpeed * Time.deltaTime);
+        Vector3 lookEulerAngles = Target.transform.eulerAngles;
+        Target.transform.eulerAngles = oldEulerAngles;
+        Target.transform.eulerAngles = Vector3.Lerp(Target.transform.eulerAngles, lookEulerAngles, Target.ForwardToPlayerRotateSpeed * Time.deltaTime);
     }
 
 

@@ -46,11 +46,11 @@ public class IceBirdDead : State<IceBirdAI>
         else if (Target.GetFSM().GetPreviousState() != Target.GetState(IceBirdAI.BossState.AttackToShotIceCone))
         {
             Target.transform.Translate(0f, 0f, Target.ForwardToPlayerSpeed * Time.deltaTime);
-            Vector3 eulerAngles = Target.transform.eulerAngles;
+            Vector3 oldEulerAngles = Target.transform.eulerAngles;
             Target.transform.LookAt(Target.m_player);
-            Vector3 eulerAngles2 = Target.transform.eulerAngles;
-            Target.transform.eulerAngles = eulerAngles;
-            Target.transform.eulerAngles = Vector3.Lerp(Target.transform.eulerAngles, eulerAngles2, Target.ForwardToPlayerRotateSpeed * Time.deltaTime);
+            Vector3 lookEulerAngles = Target.transform.eulerAngles;
+            Target.transform.eulerAngles = oldEulerAngles;
+            Target.transform.eulerAngles = Vector3.Lerp(Target.transform.eulerAngles, lookEulerAngles, Target.ForwardToPlayerRotateSpeed * Time.deltaTime);
         }
     }
 
