@@ -28,10 +28,10 @@ public class IceBirdDaBian : MonoBehaviour
     private void Awake()
     {
         m_player = GameObject.FindGameObjectWithTag("Player").transform;
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Boss");
-        if (gameObject != null)
+        GameObject boss = GameObject.FindGameObjectWithTag("Boss");
+        if (boss != null)
         {
-            m_boss = gameObject.GetComponent<IceBirdAI>();
+            m_boss = boss.GetComponent<IceBirdAI>();
         }
     }
 
@@ -42,10 +42,10 @@ public class IceBirdDaBian : MonoBehaviour
         m_FxPool = PoolManager.Pools["FX"];
         if (m_boss == null)
         {
-            GameObject gameObject = GameObject.FindGameObjectWithTag("Boss");
-            if (gameObject != null)
+            GameObject boss = GameObject.FindGameObjectWithTag("Boss");
+            if (boss != null)
             {
-                m_boss = gameObject.GetComponent<IceBirdAI>();
+                m_boss = boss.GetComponent<IceBirdAI>();
             }
         }
     }
@@ -78,15 +78,15 @@ public class IceBirdDaBian : MonoBehaviour
         m_velocity = Acceleration;
         damage = dg;
         m_rotateSpeed = rspeed;
-        float[] array = new float[3]
+        float[] aim = new float[3]
         {
             0.1f,
             -0.1f,
             0f
         };
         // Aims at the player with a random offset of -0.1, 0 or 0.1 on each of x and y.
-        Vector3 vector = m_player.position + new Vector3(array[UnityEngine.Random.Range(0, 3)], array[UnityEngine.Random.Range(0, 3)], 0f);
-        base.transform.LookAt(vector);
+        Vector3 aimPosition = m_player.position + new Vector3(aim[UnityEngine.Random.Range(0, 3)], aim[UnityEngine.Random.Range(0, 3)], 0f);
+        base.transform.LookAt(aimPosition);
     }
 
 
@@ -108,8 +108,8 @@ public class IceBirdDaBian : MonoBehaviour
 
     private void Dead()
     {
-        Transform transform = m_FxPool.Spawn("Effect_feces");
-        transform.position = base.transform.position;
+        Transform effect = m_FxPool.Spawn("Effect_feces");
+        effect.position = base.transform.position;
         m_boss.PlayDaBianAudio(1f);
         m_enemyPool.Despawn(base.transform);
     }
