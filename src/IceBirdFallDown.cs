@@ -29,9 +29,9 @@ public class IceBirdFallDown : State<IceBirdAI>
         }
         else
         {
-            float num = Target.FallDownSpeed * Time.deltaTime;
-            Target.transform.Translate(0f, 0f - num, 0f, Space.World);
-            totalDistance += num;
+            float fallDistance = Target.FallDownSpeed * Time.deltaTime;
+            Target.transform.Translate(0f, 0f - fallDistance, 0f, Space.World);
+            totalDistance += fallDistance;
         }
     }
 
