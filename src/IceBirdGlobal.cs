@@ -56,14 +56,14 @@ public class IceBirdGlobal : State<IceBirdAI>
             return;
         }
         // Alpha drops by ShiHuFallDownSpeed per second. Shihu2 fades to 0.1 first, then Shihu1.
-        float add = Target.ShiHuFallDownSpeed * Time.deltaTime;
+        float fade = Target.ShiHuFallDownSpeed * Time.deltaTime;
         if (Target.Shihu2.color.a > 0.1f)
         {
-            Target.Shihu2.color = new Color(Target.Shihu2.color.r, Target.Shihu2.color.g, Target.Shihu2.color.b, Target.Shihu2.color.a - add);
+            Target.Shihu2.color = new Color(Target.Shihu2.color.r, Target.Shihu2.color.g, Target.Shihu2.color.b, Target.Shihu2.color.a - fade);
         }
         else
         {
-            Target.Shihu1.color = new Color(Target.Shihu1.color.r, Target.Shihu1.color.g, Target.Shihu1.color.b, Target.Shihu1.color.a - add);
+            Target.Shihu1.color = new Color(Target.Shihu1.color.r, Target.Shihu1.color.g, Target.Shihu1.color.b, Target.Shihu1.color.a - fade);
         }
         // Both overlays are hidden together once Shihu1 is below 0.1, which ends the fade.
         if (Target.Shihu1.color.a < 0.1f)
