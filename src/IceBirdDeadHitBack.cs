@@ -19,7 +19,7 @@ public class IceBirdDeadHitBack : State<IceBirdAI>
         iTween.MoveBy(Target.gameObject, iTween.Hash(new object[]
         {
             "z",
-            0f - Target.HitBackDistance,
+            -Target.HitBackDistance,
             "time",
             Target.HitBackTime,
             "easeType",
@@ -42,7 +42,7 @@ public class IceBirdDeadHitBack : State<IceBirdAI>
         asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         if (asi.fullPathHash == Animator.StringToHash("Base Layer.DeadRotate"))
         {
-            Target.transform.Translate(0f, 0f - Target.FallDownSpeed * Time.deltaTime, 0f, Space.World);
+            Target.transform.Translate(0f, -Target.FallDownSpeed * Time.deltaTime, 0f, Space.World);
         }
     }
 }

@@ -30,7 +30,7 @@ public class IceBirdFallDown : State<IceBirdAI>
         else
         {
             float fallDistance = Target.FallDownSpeed * Time.deltaTime;
-            Target.transform.Translate(0f, 0f - fallDistance, 0f, Space.World);
+            Target.transform.Translate(0f, -fallDistance, 0f, Space.World);
             totalDistance += fallDistance;
         }
     }

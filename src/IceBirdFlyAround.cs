@@ -29,7 +29,7 @@ public class IceBirdFlyAround : State<IceBirdAI>
         }
         else
         {
-            Target.transform.RotateAround(Target.m_player.position, Vector3.up, 0f - Target.flyAroundSpeed * Time.deltaTime);
+            Target.transform.RotateAround(Target.m_player.position, Vector3.up, -Target.flyAroundSpeed * Time.deltaTime);
         }
         if (m_timer >= Target.AroundTime)
         {
