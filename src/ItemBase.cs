@@ -163,7 +163,7 @@ public class ItemBase : MonoBehaviour {
 		float temp_distanceX = tempPosition.x;
 		float temp_distanceZ = tempPosition.z;
 		
-		m_ItemIcon = (GameObject)GameObject.Instantiate(MiniMapItemIcon);
+		m_ItemIcon = GameObject.Instantiate(MiniMapItemIcon);
 		m_ItemIcon.transform.SetParent(MiniMpaBG);
 		// World X/Z map to the icon's X/Y.
 		m_MiNiMapDirection = new Vector3(temp_distanceX,temp_distanceZ,0).normalized * temp_distance * m_MiniMapRate;

@@ -550,7 +550,7 @@ public class JuJiShouAI : BossStateInitial {
 		
 		transform.Translate(0, 0, -10);
 		
-		GameObject go = GameObject.Instantiate(DeadEffect) as GameObject;
+		GameObject go = GameObject.Instantiate(DeadEffect);
 		
 		go.transform.position = transform.position;
 		
