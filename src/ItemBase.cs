@@ -130,8 +130,8 @@ public class ItemBase : MonoBehaviour {
 
 	protected virtual void Boom(){
 
-		Transform temp = m_FxPool.Spawn(BoomEffect.name);
-		temp.position = transform.position;
+		Transform effect = m_FxPool.Spawn(BoomEffect.name);
+		effect.position = transform.position;
 		// The minimap icon is destroyed with the box.
 		Destroy(this.gameObject);
 		Destroy(m_ItemIcon);
