@@ -111,8 +111,8 @@ public class ItemGenerator : GeneratorXMLMessageBase {
 				
 				// The draw is in [1,10], so a rate of 0.1 or less never drops and 1 or more always
 				// does; e.g. 0.2 passes 1 to 2.
-				float timer = Random.Range(1f,10f);
-				if (timer <= ItemRate* 10f)
+				float draw = Random.Range(1f,10f);
+				if (draw <= ItemRate* 10f)
 				{
 					if (Item != null)
 					{
