@@ -428,9 +428,7 @@ public class JuJiShouAI : BossStateInitial {
 	/// </summary>
 	private int CaculateDamage(int m_playerAttack, int weapondamage) {
 		
-		int damage = m_playerAttack * m_playerAttack / (m_playerAttack + def) + weapondamage;
-		
-		return damage;
+		return m_playerAttack * m_playerAttack / (m_playerAttack + def) + weapondamage;
 	}
 	
 	/// <summary>
