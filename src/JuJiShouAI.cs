@@ -544,7 +544,7 @@ public class JuJiShouAI : BossStateInitial {
 	public void Complete () {
 		
 		
-		Vector3 m_positon = transform.position;
+		Vector3 oldPosition = transform.position;
 		
 		transform.Translate(0, 0, -10);
 		
@@ -552,7 +552,7 @@ public class JuJiShouAI : BossStateInitial {
 		
 		go.transform.position = transform.position;
 		
-		transform.position = m_positon;
+		transform.position = oldPosition;
 		
 		GameManager.instance.bossIsKilled = true;
 
