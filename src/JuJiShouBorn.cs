@@ -30,15 +30,15 @@ public class JuJiShouBorn : State<JuJiShouAI> {
 
 			// Takes the LookAt rotation as a target, restores the old rotation, then lerps toward
 			// the target for a gradual turn.
-			Quaternion LastPosition = Target.transform.rotation;
+			Quaternion lastRotation = Target.transform.rotation;
 
 			Target.transform.LookAt(Target.ShouldLookPlayerPosition);
 
-			Quaternion NowPosition = Target.transform.rotation;
+			Quaternion lookRotation = Target.transform.rotation;
 
-			Target.transform.rotation = LastPosition;
+			Target.transform.rotation = lastRotation;
 
-			Target.transform.rotation = Quaternion.Lerp(Target.transform.rotation, NowPosition, Target.RotateSpeed * Time.deltaTime);
+			Target.transform.rotation = Quaternion.Lerp(Target.transform.rotation, lookRotation, Target.RotateSpeed * Time.deltaTime);
 			
 			Target.transform.Translate(0, 0, Target.MoveSpeed * Time.deltaTime);					
 			
