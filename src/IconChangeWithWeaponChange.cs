@@ -38,15 +38,15 @@ public class IconChangeWithWeaponChange : MonoBehaviour {
 			return ;	
 		}
 		
-		WeaponIndexArgs tempArgs = args as WeaponIndexArgs;
+		WeaponIndexArgs weaponArgs = args as WeaponIndexArgs;
 
-		if (tempArgs == null)
+		if (weaponArgs == null)
 		{
 			return ;
 		}
 
 		// m_index must be a valid index into WeaponIcons.
-		ima.sprite = WeaponIcons[tempArgs.m_index];
+		ima.sprite = WeaponIcons[weaponArgs.m_index];
 	}
 
 
