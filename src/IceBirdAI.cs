@@ -370,9 +370,9 @@ public class IceBirdAI : BossStateInitial
     /// Integer formula attack² / (attack + def) + weapon damage. For example, attack 100, def 100,
     /// weapon 20 gives 10000 / 200 + 20 = 70. It divides by zero if attack + def is 0.
     /// </summary>
-    private int CaculateDamage(int m_playerAttack, int weapondamage)
+    private int CaculateDamage(int playerAttack, int weapondamage)
     {
-        return m_playerAttack * m_playerAttack / (m_playerAttack + def) + weapondamage;
+        return playerAttack * playerAttack / (playerAttack + def) + weapondamage;
     }
 
 

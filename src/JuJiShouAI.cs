@@ -426,9 +426,9 @@ public class JuJiShouAI : BossStateInitial {
 	/// Integer formula: att² / (att + def) + weapon damage. Example: att 100, def 100, weapon 20
 	/// gives 10000 / 200 + 20 = 70. att + def must not be zero.
 	/// </summary>
-	private int CaculateDamage(int m_playerAttack, int weapondamage) {
+	private int CaculateDamage(int playerAttack, int weapondamage) {
 		
-		return m_playerAttack * m_playerAttack / (m_playerAttack + def) + weapondamage;
+		return playerAttack * playerAttack / (playerAttack + def) + weapondamage;
 	}
 	
 	/// <summary>
