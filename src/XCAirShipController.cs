@@ -134,12 +134,11 @@ public class XCAirShipController : XCBaseEnemyController
             Debug.LogError("The Bullet is Null!~");
             return;
         }
-        // This local shadows Component.transform and refers to the spawned bullet.
-        Transform transform = m_EnemyPool.Spawn(Bullet.name);
-        transform.position = Canno.transform.position;
-        transform.rotation = Canno.transform.rotation;
+        Transform bullet = m_EnemyPool.Spawn(Bullet.name);
+        bullet.position = Canno.transform.position;
+        bullet.rotation = Canno.transform.rotation;
         // Initial has to follow the spawn so the pooled bullet resets its target and lifetime.
-        transform.GetComponent<XCAirShipBullet>().Initial(Attack,hurt,HitRate);
+        bullet.GetComponent<XCAirShipBullet>().Initial(Attack,hurt,HitRate);
 
         m_attcdTimer++;
     }
