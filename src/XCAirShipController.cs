@@ -51,9 +51,9 @@ public class XCAirShipController : XCBaseEnemyController
         Canno.transform.LookAt(m_Player.transform);
         Quaternion targetRqtion = Canno.transform.rotation;
         Canno.transform.rotation = Quaternion.Lerp(oriRqtion, targetRqtion ,Time.deltaTime * CannoRotateSpeed);
-        Vector3 vec3 = Canno.transform.eulerAngles;
+        Vector3 cannoEuler = Canno.transform.eulerAngles;
         // Zeroing x keeps the cannon from pitching, so only its yaw and roll follow the player.
-        Canno.transform.eulerAngles = new Vector3(0, vec3.y, vec3.z);
+        Canno.transform.eulerAngles = new Vector3(0, cannoEuler.y, cannoEuler.z);
     }
 
     protected void RotateBack()
@@ -75,21 +75,21 @@ public class XCAirShipController : XCBaseEnemyController
             return;
         }
 
-        Quaternion q = transform.rotation;
+        Quaternion oriRotation = transform.rotation;
         Vector3 eular = transform.eulerAngles;
         transform.LookAt(m_distanceTargetTransformPosition);
-        Vector3 vec3 = transform.eulerAngles;
+        Vector3 targetEuler = transform.eulerAngles;
 
-        Quaternion q2 = transform.rotation;
-        transform.rotation = Quaternion.Lerp(q, q2, Time.deltaTime * RotateSpeed);
+        Quaternion targetRotation = transform.rotation;
+        transform.rotation = Quaternion.Lerp(oriRotation, targetRotation, Time.deltaTime * RotateSpeed);
         // Only the blended yaw is kept, and pitch and roll stay as they were.
         transform.eulerAngles = new Vector3(eular.x, transform.eulerAngles.y, eular.z);
 
         // Turning stops within 1 degree of the target yaw, which is then snapped exactly.
-        if (Mathf.Abs(transform.eulerAngles.y - vec3.y) < 1f)
+        if (Mathf.Abs(transform.eulerAngles.y - targetEuler.y) < 1f)
         {
             isRotateToPlayer = false;
-            transform.eulerAngles = new Vector3(eular.x, vec3.y, eular.z);
+            transform.eulerAngles = new Vector3(eular.x, targetEuler.y, eular.z);
         }
     }
 
