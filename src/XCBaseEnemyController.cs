@@ -481,8 +481,7 @@ public class XCBaseEnemyController : MonoBehaviour {
 	/// </summary>
 	private int CaculateDamage(int Weapondamage)
 	{
-		int damage = (m_playerAttack * m_playerAttack) / (m_playerAttack + Defend ) + Weapondamage;
-		return damage;
+		return (m_playerAttack * m_playerAttack) / (m_playerAttack + Defend ) + Weapondamage;
 	}
     
 }
