@@ -99,11 +99,10 @@ public class XcSpiderRandomGenerator : XCBaseGeneratorManager {
 	}
 
 	IEnumerator ReadyToBorn(Vector3 bornPosition){
-		Vector3 targetPosition = bornPosition;
 		// The delay lets the born effect play before the spider appears.
 		yield return new WaitForSeconds(1f);
 		Transform spiderTF = EnemyPool.Spawn(GenerateObjName);
-		spiderTF.position = targetPosition;
+		spiderTF.position = bornPosition;
 		spiderTF.GetComponent<XCBaseEnemyController>().Initial(MonsterID);
 	}
 }
