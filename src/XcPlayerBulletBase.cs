@@ -155,15 +155,15 @@ public class XcPlayerBulletBase : XCBulletBase
                 if (GameManager.instance.isBoss)
                 {
                     int curLevel = Application.loadedLevel;
-                    int nextChapter = PlayerPrefs.GetInt(KeyManager.NowChapterID);
-                    PlayerPrefs.SetInt(KeyManager.NowChapterID, nextChapter + 1);
+                    int nowChapter = PlayerPrefs.GetInt(KeyManager.NowChapterID);
+                    PlayerPrefs.SetInt(KeyManager.NowChapterID, nowChapter + 1);
                     PlayerPrefs.SetInt(KeyManager.NowStageID, 1);
                     Application.LoadLevel(++curLevel);
                 }
                 else
                 {
-                    int nextStage = PlayerPrefs.GetInt(KeyManager.NowStageID);
-                    PlayerPrefs.SetInt(KeyManager.NowStageID, nextStage + 1);
+                    int nowStage = PlayerPrefs.GetInt(KeyManager.NowStageID);
+                    PlayerPrefs.SetInt(KeyManager.NowStageID, nowStage + 1);
                     Application.LoadLevel(Application.loadedLevel);
                 }
             }
