@@ -108,8 +108,8 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 		
 		
 		// Born points at index 0 and 1 spread along X; higher indexes spread along Z.
-		int rate = Random.Range(0,BornPosition.Length);
-		Transform temp_bornTF = BornPosition[rate];
+		int bornIndex = Random.Range(0,BornPosition.Length);
+		Transform temp_bornTF = BornPosition[bornIndex];
 		
 		
 		if (temp_IsUneven != 0)
@@ -122,7 +122,7 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 				float tmp_distance = DistanceOneByOne * i;
 				Vector3 tmp_Right_pos = new Vector3(temp_bornTF.position.x + tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				Vector3 tmp_Left_pos = new Vector3(temp_bornTF.position.x - tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
-				if (rate > 1)
+				if (bornIndex > 1)
 				{
 					tmp_Right_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z + tmp_distance);
 					tmp_Left_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z - tmp_distance);
@@ -147,7 +147,7 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 				Vector3 tmp_Right_pos = new Vector3(temp_bornTF.position.x + tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				Vector3 tmp_Left_pos = new Vector3(temp_bornTF.position.x - tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				
-				if (rate > 1)
+				if (bornIndex > 1)
 				{
 					tmp_Right_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z + tmp_distance);
 					tmp_Left_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z - tmp_distance);
@@ -190,8 +190,8 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 			return;
 		}
 		
-		int rate = Random.Range(0,BornPosition.Length);
-		Transform temp_bornTF = BornPosition[rate];
+		int bornIndex = Random.Range(0,BornPosition.Length);
+		Transform temp_bornTF = BornPosition[bornIndex];
 		if (temp_IsUneven != 0)
 		{
 			Transform temp_Prefob = EnemyPool.Spawn(GenerateObjName);
@@ -204,7 +204,7 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 				Vector3 tmp_Right_pos = new Vector3(temp_bornTF.position.x + tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				Vector3 tmp_Left_pos = new Vector3(temp_bornTF.position.x - tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				
-				if (rate > 1)
+				if (bornIndex > 1)
 				{
 					tmp_Right_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z + tmp_distance);
 					tmp_Left_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z - tmp_distance);
@@ -228,7 +228,7 @@ public class XcAllAirShipGenerator : XCBaseGeneratorManager {
 				Vector3 tmp_Right_pos = new Vector3(temp_bornTF.position.x + tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				Vector3 tmp_Left_pos = new Vector3(temp_bornTF.position.x - tmp_distance,temp_bornTF.position.y,temp_bornTF.position.z);
 				
-				if (rate > 1)
+				if (bornIndex > 1)
 				{
 					tmp_Right_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z + tmp_distance);
 					tmp_Left_pos = new Vector3(temp_bornTF.position.x,temp_bornTF.position.y,temp_bornTF.position.z - tmp_distance);

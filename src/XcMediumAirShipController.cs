@@ -43,9 +43,9 @@ public class XcMediumAirShipController : XCAirShipController {
 		// Damage is resolved by the bullet through Initial, not here.
 		Transform temp_Bullet = m_EnemyPool.Spawn(Bullet.name);
 		
-		int rate = Random.Range(0,2);
+		int firePointIndex = Random.Range(0,2);
 		
-		if (rate == 0)
+		if (firePointIndex == 0)
 		{
 			temp_Bullet.position = FirePoint1.position;
 			temp_Bullet.rotation = FirePoint1.rotation;
