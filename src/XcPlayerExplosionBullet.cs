@@ -35,10 +35,10 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
         {
             tr.time = 0f;
         }
-        Collider[] collider = Physics.OverlapSphere(transform.position, Radius);
-        for (int i = 0; i < collider.Length; i++)
+        Collider[] colliders = Physics.OverlapSphere(transform.position, Radius);
+        for (int i = 0; i < colliders.Length; i++)
         {
-            GameObject enemy = collider[i].gameObject;
+            GameObject enemy = colliders[i].gameObject;
             if (enemy.tag == "Enemy")
             {
                 // Ordinary enemies and boss parts alike (see Hurt); one also hit directly receives both
@@ -62,13 +62,13 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
         float deltaGravity = Time.deltaTime * Gravity;
         //发射一条射线
         RaycastHit raycastHit = new RaycastHit();
-        RaycastHit raycastHit1 = new RaycastHit();
+        RaycastHit downRaycastHit = new RaycastHit();
         bool isRayCast = false;
-        bool isRayCast1 = false;
+        bool isDownRayCast = false;
         if (isRayCastDetection)
         {
             isRayCast = Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out raycastHit, deltaMoveSpeed);
-            isRayCast1 = Physics.Raycast(transform.position, -Vector3.up, out raycastHit1, GroundDistance + deltaGravity);
+            isDownRayCast = Physics.Raycast(transform.position, -Vector3.up, out downRaycastHit, GroundDistance + deltaGravity);
         }
 
         transform.Translate(Vector3.forward * deltaMoveSpeed);
@@ -95,18 +95,18 @@ public class XcPlayerExplosionBullet : XcPlayerBulletBase {
                 Dead();
             }
         }
-        else if (isRayCast1)
+        else if (isDownRayCast)
         {
-            GameObject CollisionObject = raycastHit1.collider.gameObject;
+            GameObject CollisionObject = downRaycastHit.collider.gameObject;
             if (CollisionObject.CompareTag("Enemy"))
             {
                 Hurt(CollisionObject, Damage);
-                transform.position = raycastHit1.point;
+                transform.position = downRaycastHit.point;
                 Dead();
             }
             if (CollisionObject.CompareTag("Ground"))
             {
-                transform.position = raycastHit1.point;
+                transform.position = downRaycastHit.point;
                 Dead();
             }
         }
