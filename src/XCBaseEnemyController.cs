@@ -226,13 +226,13 @@ public class XCBaseEnemyController : MonoBehaviour {
 			
 			transform.LookAt(allureTarget);
 			Quaternion shouldLookAtQua = transform.rotation; //记录应该看向引力中心的角度
-			Vector3 sER = transform.eulerAngles;
+			Vector3 shouldLookAtEuler = transform.eulerAngles;
 			transform.rotation = orificialQua; // 再回归旋转角度
 			
 			transform.rotation = Quaternion.Lerp(transform.rotation,shouldLookAtQua, RotateSpeed * FrameTime);//旋转到应该看向引力中心的角度
 			
-			float xangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.x, sER.x));
-			float yangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, sER.y));
+			float xangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.x, shouldLookAtEuler.x));
+			float yangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, shouldLookAtEuler.y));
 			
 			if(xangle <= AllureAngle && yangle <= AllureAngle)
 			{

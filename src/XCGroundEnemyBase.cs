@@ -58,21 +58,21 @@ public class XCGroundEnemyBase : XCBaseEnemyController {
 			
 			// Pitch is kept so a ground unit only turns in yaw toward the attraction point; only
 			// the yaw gap is tested below.
-			float eu = transform.eulerAngles.x;
+			float pitch = transform.eulerAngles.x;
 			
 			//对准引力中心
 			transform.LookAt(allureTarget);
 			
 			//保持初始欧拉角度x/z
-			transform.eulerAngles = new Vector3(eu , transform.eulerAngles.y , transform.eulerAngles.z);
+			transform.eulerAngles = new Vector3(pitch , transform.eulerAngles.y , transform.eulerAngles.z);
 			
 			Quaternion shouldLookAtQua = transform.rotation; //记录应该看向引力中心的角度
-			Vector3 sER = transform.eulerAngles;
+			Vector3 shouldLookAtEuler = transform.eulerAngles;
 			transform.rotation = orificialQua; // 再回归旋转角度
 			
 			transform.rotation = Quaternion.Lerp(transform.rotation,shouldLookAtQua, RotateSpeed * FrameTime);//旋转到应该看向引力中心的角度
 			
-			float yangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, sER.y));
+			float yangle = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, shouldLookAtEuler.y));
 			
 			if( yangle <= AllureAngle)
 			{
