@@ -46,9 +46,9 @@ public class XCAirShipGenerator : MonoBehaviour
             m_timer = 0f;
             m_discountTimer = 0f;
             m_counter++;
-            GameObject obj = Instantiate(AirShip, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject airShip = Instantiate(AirShip, this.transform.position, Quaternion.identity) as GameObject;
             // Spawned ships face yaw -180.
-            obj.transform.localEulerAngles = new Vector3(0f, -180f, 0f);
+            airShip.transform.localEulerAngles = new Vector3(0f, -180f, 0f);
         }
     }
 
