@@ -80,12 +80,12 @@ public class XCFuChongAirShip : XCBaseEnemyController {
 			return;
 		}
 		
-		Transform bullets = m_EnemyPool.Spawn(Bullet.name);
+		Transform bullet = m_EnemyPool.Spawn(Bullet.name);
 
-		bullets.position = FirePosition[ShotIndex].position;
-		bullets.rotation = FirePosition[ShotIndex].rotation;
+		bullet.position = FirePosition[ShotIndex].position;
+		bullet.rotation = FirePosition[ShotIndex].rotation;
 
-		bullets.GetComponent<XCAirShipBullet> ().Initial(Attack , hurt , HitRate);
+		bullet.GetComponent<XCAirShipBullet> ().Initial(Attack , hurt , HitRate);
 		// Cycles round-robin through FirePosition; an empty array would fail when indexing.
 		ShotIndex ++;
 		if(ShotIndex >= ShotCount)

@@ -81,12 +81,12 @@ public class XCFuChongJiQiangAirShip : XCBaseEnemyController {
 			return;
 		}
 
-		Transform bullets = PoolsManagerHelper.InstaniateFromPoolsManager(m_FXPool ,Bullet);
+		Transform bullet = PoolsManagerHelper.InstaniateFromPoolsManager(m_FXPool ,Bullet);
 		
-		bullets.position = FirePosition[ShotIndex].position;
-		bullets.rotation = FirePosition[ShotIndex].rotation;
+		bullet.position = FirePosition[ShotIndex].position;
+		bullet.rotation = FirePosition[ShotIndex].rotation;
 		// Parented to the muzzle so the spawned effect follows the ship.
-		bullets.SetParent(FirePosition[ShotIndex]);
+		bullet.SetParent(FirePosition[ShotIndex]);
 		ShotIndex ++;
 		if(ShotIndex >= ShotCount)
 		{
