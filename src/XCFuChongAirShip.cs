@@ -134,13 +134,13 @@ public class XCFuChongAirShip : XCBaseEnemyController {
 		if(DistanceToPlayer <= ShouldUpDistance)
 		{
 			// Random side: 0 breaks right, 1 breaks left, by ReturnHorizontal along local x.
-			int ran = UnityEngine.Random.Range (0 , 2);
+			int side = UnityEngine.Random.Range (0 , 2);
 			
 			Vector3 oriVec = m_Self.position;//临时缓存当前位置
 			
 			// Moves temporarily to read the sideways point in world space, then restores the
 			// position.
-			if(ran == 0)
+			if(side == 0)
 			{
 				m_Self.Translate(ReturnHorizontal , 0 , 0);
 			}else

@@ -140,11 +140,11 @@ public class XCFuChongJiQiangAirShip : XCBaseEnemyController {
 		
 		if(DistanceToPlayer <= ShouldUpDistance)
 		{
-			int ran = UnityEngine.Random.Range (0 , 2);
+			int side = UnityEngine.Random.Range (0 , 2);
 			
 			Vector3 oriVec = m_Self.position;//临时缓存当前位置
 			
-			if(ran == 0)
+			if(side == 0)
 			{
 				m_Self.Translate(ReturnHorizontal , 0 , 0);
 			}else
