@@ -192,15 +192,13 @@ public class XCBaseEnemyController : MonoBehaviour {
 		//2d小地图中敌机位置
 		Vector3 distanceVector = transform.position - m_Player.transform.position;
 		float distance2D = new Vector3(distanceVector.x, 0, distanceVector.z).magnitude;
-		float tx = distanceVector.x;
-		float tz = distanceVector.z;
 		
 		
 		//在小地图中添加敌机图标
 		m_enemyIcon = m_EnemyPool.Spawn(EnemyIcon.name).gameObject;
 		m_enemyIcon.transform.SetParent(miniMapBG);
 		
-		m_MiNiMapDirection = (new Vector3 (tx, tz, 0)).normalized * distance2D * m_MiniMapRate;
+		m_MiNiMapDirection = (new Vector3 (distanceVector.x, distanceVector.z, 0)).normalized * distance2D * m_MiniMapRate;
 		
 		RectTransform eneyIcon = m_enemyIcon.GetComponent<RectTransform>();
 		
