@@ -99,9 +99,8 @@ public class SelectModeManager : MonoBehaviour
             mAudioSource.Play();
         }
 
-        string ugui = SelectedGamObject.name;
         // Object names must match exactly. Any other name only plays the shot.
-        switch (ugui)
+        switch (SelectedGamObject.name)
         {
             case "StartGameItem":
                 HandleStartGameItem();
