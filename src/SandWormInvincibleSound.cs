@@ -27,7 +27,7 @@ public class SandWormInvincibleSound : MonoBehaviour {
 
         if (other.gameObject.tag == "Bullet")
         {
-            Transform audioTF = audioPool.Spawn("BossInvicinble");
+            audioPool.Spawn("BossInvicinble");
 
             Transform fxTF = fxPool.Spawn("Effect_sprak");
             fxTF.position = other.gameObject.transform.position;

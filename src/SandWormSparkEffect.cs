@@ -36,7 +36,7 @@ public class SandWormSparkEffect : MonoBehaviour {
             m_audioPool = PoolManager.Pools["Audio"];
 
             Transform fxTF = m_fxPool.Spawn("Effect_sprak");
-            Transform audioTF = m_audioPool.Spawn("BossInvicinble");
+            m_audioPool.Spawn("BossInvicinble");
 
             fxTF.position = other.gameObject.transform.position;
 
