@@ -52,7 +52,7 @@ public class SingleChapterManager : MonoBehaviour {
     {
 
         //如果章节大于当前解锁的章节那么上锁
-        if (int.Parse(ChapterID.ToString()) > SeletChapterManager.Instance.ChapterLimit)
+        if (ChapterID > SeletChapterManager.Instance.ChapterLimit)
         {
             isLock = true;
         }
