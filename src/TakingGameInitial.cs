@@ -36,7 +36,7 @@ public class TakingGameInitial : MonoBehaviour {
         else
         {
             TalkingDataGA.OnStart(AppID, Channelld);
-            TDGAAccount account = TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
+            TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
         }
 
     }
