@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class TextArise : MonoBehaviour {
 
-    private Text iPF;
+    private Text m_text;
     public string target = "骚年打了那么久的飞机，现在是你表现的时候了，是时候展现真正的技术了，Now Show Time!~";
     public float fireTime = 1.5f;
     private float m_timer;
@@ -20,15 +20,15 @@ public class TextArise : MonoBehaviour {
 
     private GameObject MonsterGenerator;
 
-    private int i = 0;
+    private int generatorOffCount = 0;
     void Awake()
     {
-        iPF = GetComponent<Text>();
+        m_text = GetComponent<Text>();
         // Non-empty text from the scene overrides the default in the field. A one-character text
         // is ignored.
-        if (iPF.text.Length > 1)
+        if (m_text.text.Length > 1)
         {
-            target = iPF.text;
+            target = m_text.text;
         }
 
         if (UI == null)
@@ -36,7 +36,7 @@ public class TextArise : MonoBehaviour {
             UI = GameObject.Find("VR Player for Google Cardboard/TankAI/HeadPart/GunBase/Main Camera/UI");
         }
 
-        iPF.text = string.Empty;
+        m_text.text = string.Empty;
         // The in-game UI stays hidden until the intro fade ends.
         UI.SetActive(false);
 
@@ -77,14 +77,14 @@ public class TextArise : MonoBehaviour {
         if (circyle >= target.Length)
             return;
         m_timer = 0;
-        iPF.text +=target[circyle];
+        m_text.text +=target[circyle];
         circyle += 1;
 
-        // i makes the monster generator switch off only once, on the first typed character after
-        // the game begins.
-        if (i <= 0 && GameManager.instance.isBegin)
+        // generatorOffCount makes the monster generator switch off only once, on the first typed
+        // character after the game begins.
+        if (generatorOffCount <= 0 && GameManager.instance.isBegin)
         {
-            i++;
+            generatorOffCount++;
             MonsterGenerator.SetActive(false);
 
         }
