@@ -123,9 +123,9 @@ public class UICompleteInform : MonoBehaviour {
     private void ShowUI(GameObject go)
     {
         go.SetActive(true);
-        var temp = go.transform.eulerAngles;
+        var angles = go.transform.eulerAngles;
         // Turns the panel to face the player's yaw. It keeps its own pitch and roll.
-        go.transform.eulerAngles = new Vector3(temp.x,m_Player.eulerAngles.y,temp.z);
+        go.transform.eulerAngles = new Vector3(angles.x,m_Player.eulerAngles.y,angles.z);
 
         // Deactivating this object stops Update, so ShowUI runs only once.
         gameObject.SetActive(false);

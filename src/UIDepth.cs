@@ -12,14 +12,14 @@ public class UIDepth : MonoBehaviour {
 	void Start () {
         if (isUI)
         {
-            var temp = GetComponent<Canvas>();
-            if (temp == null)
+            var canvas = GetComponent<Canvas>();
+            if (canvas == null)
             {
                 // Adds a Canvas when there is none, so overrideSorting always has a target.
-                temp = gameObject.AddComponent<Canvas>();
+                canvas = gameObject.AddComponent<Canvas>();
             }
-            temp.overrideSorting = true;
-            temp.sortingOrder = order;
+            canvas.overrideSorting = true;
+            canvas.sortingOrder = order;
         }
         else
         {

@@ -29,11 +29,11 @@ public class UILiuXingGenerator : MonoBehaviour {
         m_timer = 0;
 
         // Requires a pool named "LiuXingPool" with a "liuxing" prefab.
-        var temp = LiuXingPool.Spawn("liuxing");
+        var star = LiuXingPool.Spawn("liuxing");
 
         float x = Random.Range(-300f,100f);
         float y = Random.Range(0f,150f);
-        temp.position = transform.position + new Vector3(x, y, 0);
+        star.position = transform.position + new Vector3(x, y, 0);
 
 
 	}
