@@ -75,8 +75,8 @@ public class UIHPLogic : MonoBehaviour {
                 StartCoroutine(StartAddCanYing());
 
                 //出现血瓶特效 和音频
-                GameObject temp = (GameObject)Instantiate(HealthBoxEffect);
-                temp.transform.position = HealthBoxEffectPosition.position;
+                GameObject healthEffect = Instantiate(HealthBoxEffect);
+                healthEffect.transform.position = HealthBoxEffectPosition.position;
                 AudioSource.PlayClipAtPoint(BloodAddAudio, HealthBoxEffectPosition.position);
                 
 
