@@ -6,7 +6,7 @@ public class UIMapLogic : MonoBehaviour {
     private  Transform CacheTransform;
     private Transform m_Player;
 
-    private RectTransform usTransform;
+    private RectTransform outlineRect;
 
 	// Use this for initialization
 	void Start () {
@@ -14,7 +14,7 @@ public class UIMapLogic : MonoBehaviour {
         // Reads rotation from the Player tag's parent, so the tagged object must have one.
         m_Player = GameObject.FindGameObjectWithTag("Player").transform.parent;
 
-        usTransform = transform.Find("BGOutline").GetComponent<RectTransform>();
+        outlineRect = transform.Find("BGOutline").GetComponent<RectTransform>();
 
         NotificationCenter.Instance.AddEventHandler(EventEnums.PlayerDead, ReceiveGameOver);
         NotificationCenter.Instance.AddEventHandler(EventEnums.GameStart, ReceiveGameStart);
@@ -24,7 +24,7 @@ public class UIMapLogic : MonoBehaviour {
         float eulerY = m_Player.localEulerAngles.y;
         // The player's yaw is applied as roll on the minimap outline, so the map turns with the
         // player. The outline's own X and Y angles are kept.
-        usTransform.rotation = Quaternion.Euler(new Vector3(usTransform.eulerAngles.x, usTransform.eulerAngles.y, eulerY));
+        outlineRect.rotation = Quaternion.Euler(new Vector3(outlineRect.eulerAngles.x, outlineRect.eulerAngles.y, eulerY));
 	}
 
     void OnDestroy()
