@@ -16,7 +16,7 @@ public class WaringAlarm : MonoBehaviour
     [HideInInspector]public bool isOver = false;
 
     public int CycleSet = 4;
-    private int m_time = 0;
+    private int m_cycleCount = 0;
 
 	void Start () 
     {
@@ -32,7 +32,7 @@ public class WaringAlarm : MonoBehaviour
 
     void AlarmFlash()
     {
-        if(m_time >= CycleSet)
+        if(m_cycleCount >= CycleSet)
         {
             isOver = true;
         }
@@ -53,7 +53,7 @@ public class WaringAlarm : MonoBehaviour
             {
                 Alarm.color = LowTarget;
                 isHigh = false;
-                m_time++;
+                m_cycleCount++;
             }
         }
     }
