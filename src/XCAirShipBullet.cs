@@ -51,11 +51,11 @@ public class XCAirShipBullet : XCEnemyBulletBase
         else
         {
             float r = UnityEngine.Random.Range(0f, 10f);
-            int flag = UnityEngine.Random.Range(0, 2);
+            int side = UnityEngine.Random.Range(0, 2);
             // With r from 0 to 10 and z = ±sqrt(100 - r²), the offset lies on a 10-unit circle on
             // the +x side, 3 units below the player. For example r 6 gives z ±8.
             float z = Mathf.Sqrt(100 - r * r);
-            if (flag == 0)
+            if (side == 0)
             {
                 z = -z;
             }
@@ -91,12 +91,12 @@ public class XCAirShipBullet : XCEnemyBulletBase
             // harder.
             rotateSpeed = 100f;
         }
-        Quaternion q = transform.rotation;
+        Quaternion fromRotation = transform.rotation;
         transform.LookAt(m_lockPosition);
-        Quaternion q2 = transform.rotation;
+        Quaternion lookRotation = transform.rotation;
         // The blend factor is deltaTime times the turn rate, so at 10 and 60 fps it is about 0.17
         // per frame.
-        transform.rotation = Quaternion.Lerp(q, q2, Time.deltaTime * rotateSpeed);
+        transform.rotation = Quaternion.Lerp(fromRotation, lookRotation, Time.deltaTime * rotateSpeed);
     }
 
     public virtual void OnEnable()
@@ -124,8 +124,8 @@ public class XCAirShipBullet : XCEnemyBulletBase
         bulletPool.Despawn(this.transform);
         if (BoomEffect != null)
         {
-            Transform obj = FxPool.Spawn(BoomEffect.name);
-            obj.position = this.transform.position;
+            Transform effect = FxPool.Spawn(BoomEffect.name);
+            effect.position = this.transform.position;
         }
         isDead = true;
     }
