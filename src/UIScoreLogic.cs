@@ -29,24 +29,24 @@ public class UIScoreLogic : MonoBehaviour
             GameOverBG = transform.Find(@"GameOver").GetComponent<UnityEngine.UI.Image>();
 
         {
-            Transform tingsTran = cacheTransform.FindChild("Score");
-            if (tingsTran != null)
+            Transform scoreTran = cacheTransform.FindChild("Score");
+            if (scoreTran != null)
             {
-                RectTransform tingRect = tingsTran.GetComponent<RectTransform>();
-                if (tingRect != null)
-                    tingRect.anchoredPosition3D = new Vector3(0, 300, 0);
+                RectTransform scoreRect = scoreTran.GetComponent<RectTransform>();
+                if (scoreRect != null)
+                    scoreRect.anchoredPosition3D = new Vector3(0, 300, 0);
             }
         }
         {
-            Transform tingsTran = cacheTransform.FindChild("TextTimer");
-            if (tingsTran != null)
+            Transform timerTran = cacheTransform.FindChild("TextTimer");
+            if (timerTran != null)
             {
-                RectTransform tingRect = tingsTran.GetComponent<RectTransform>();
-                if (tingRect != null)
+                RectTransform timerRect = timerTran.GetComponent<RectTransform>();
+                if (timerRect != null)
                 {
-                    Vector3 pos = tingRect.anchoredPosition3D;
+                    Vector3 pos = timerRect.anchoredPosition3D;
                     pos.Set(pos.x, pos.y - 100, pos.z);
-                    tingRect.anchoredPosition3D = pos;
+                    timerRect.anchoredPosition3D = pos;
                 }
             }
         }
