@@ -23,8 +23,8 @@ public class UIDepth : MonoBehaviour {
         }
         else
         {
-           var triangleRenderers = GetComponentsInChildren<Renderer>();
-           foreach (Renderer renderer in triangleRenderers)
+           var childRenderers = GetComponentsInChildren<Renderer>();
+           foreach (Renderer renderer in childRenderers)
            {
                renderer.sortingOrder = order;
            }
