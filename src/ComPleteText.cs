@@ -22,7 +22,7 @@ public class ComPleteText : MonoBehaviour
     /// <summary>
     /// text文本
     /// </summary>
-    Text iPF;
+    Text m_text;
     float m_timer = 0;
     /// <summary>
     /// 次数
@@ -50,14 +50,14 @@ public class ComPleteText : MonoBehaviour
     public float HideSpeed = 0.2f;
     void Awake()
     {
-        iPF = GetComponent<Text>();
+        m_text = GetComponent<Text>();
         //如果UI里有原有内容，则使用该内容
-        if (iPF.text.Length > 1)
+        if (m_text.text.Length > 1)
         {
-            target = iPF.text;
+            target = m_text.text;
         }
         //然后把UI显示的文字制空，用于逐字显示时作为起始字符串
-        iPF.text = string.Empty;
+        m_text.text = string.Empty;
 
         ima = transform.parent.GetComponent<Image>();
         imaG = transform.parent.parent.GetComponent<Image>();
@@ -90,7 +90,7 @@ public class ComPleteText : MonoBehaviour
         }
         //不满足以上条件，重置时间，并初始化UI赋值，循环一次后到下个字
         m_timer = 0;
-        iPF.text += target[circyle];
+        m_text.text += target[circyle];
         circyle++;
     }
 
