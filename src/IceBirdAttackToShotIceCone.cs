@@ -10,13 +10,13 @@ public class IceBirdAttackToShotIceCone : State<IceBirdAI>
 
     private float m_fireTimer;
 
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         m_fireTimer = 0f;
     }
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         if (Target.HP <= 0f)
         {
@@ -42,7 +42,7 @@ public class IceBirdAttackToShotIceCone : State<IceBirdAI>
     }
 
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         Target.m_animator.SetBool("ShouldShotIceCone", false);
     }

@@ -7,7 +7,7 @@ public class IceBirdBorn : State<IceBirdAI>
 {
     private int i;
 
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         int childCount = Target.DengChangPath.childCount;
         Target.path = new Vector3[childCount];
@@ -33,7 +33,7 @@ public class IceBirdBorn : State<IceBirdAI>
     }
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         // The roar plays once per entry; it waits in Execute because m_player is assigned after
         // Enter runs from Start.
@@ -45,7 +45,7 @@ public class IceBirdBorn : State<IceBirdAI>
     }
 
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         i = 0;
     }

@@ -11,14 +11,14 @@ public class IceBirdDead : State<IceBirdAI>
     private int j;
 
 
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         Target.isDamageToPlayer = true;
         Target.m_animator.SetBool("Dead", true);
     }
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         // While isShouldAddHitDamage is set, damage of at least DeadBackDamage, 300 by default,
         // knocks the boss back.
@@ -55,7 +55,7 @@ public class IceBirdDead : State<IceBirdAI>
     }
 
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         i = 0;
         j = 0;

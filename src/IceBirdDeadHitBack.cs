@@ -8,7 +8,7 @@ public class IceBirdDeadHitBack : State<IceBirdAI>
     /// <summary>
     /// Any running iTween is stopped so the death path does not fight the knock-back.
     /// </summary>
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         if (Target.GetComponent<iTween>() != null)
         {
@@ -37,7 +37,7 @@ public class IceBirdDeadHitBack : State<IceBirdAI>
     }
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         if (asi.fullPathHash == Animator.StringToHash("Base Layer.DeadRotate"))

@@ -12,7 +12,7 @@ public class IceBirdFallDown : State<IceBirdAI>
     private float totalDistance;
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         if (totalDistance >= Target.FallDownHeight)
         {
@@ -36,7 +36,7 @@ public class IceBirdFallDown : State<IceBirdAI>
     }
 
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         totalDistance = 0f;
     }

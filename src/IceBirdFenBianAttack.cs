@@ -12,14 +12,14 @@ public class IceBirdFenBianAttack : State<IceBirdAI>
     private float m_counter;
 
 
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         m_counter = 0f;
         m_timer = 0f;
     }
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         if (asi.fullPathHash == Animator.StringToHash("Base Layer.HurtToFly"))
@@ -71,7 +71,7 @@ public class IceBirdFenBianAttack : State<IceBirdAI>
     }
 
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         i = 0;
     }

@@ -8,7 +8,7 @@ public class IceBirdFlyAround : State<IceBirdAI>
 {
     private float m_timer;
 
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         m_timer = 0f;
         // Counting damage toward the wing break starts here and continues into later states until
@@ -20,7 +20,7 @@ public class IceBirdFlyAround : State<IceBirdAI>
     }
 
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         m_timer += Time.deltaTime;
         if (Target.RandomTurn == 1)

@@ -12,12 +12,12 @@ public class IceBirdFuChongAttack : State<IceBirdAI>
 
     public IceBirdFuChongAttack()
     { }
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         Target.isDamageToPlayer = true;
     }
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         // The animator state is polled every frame against full layer paths, so renaming an
         // Animator state breaks these checks.
@@ -85,7 +85,7 @@ public class IceBirdFuChongAttack : State<IceBirdAI>
 
     }
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         i = 0;
     }

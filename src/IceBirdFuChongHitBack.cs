@@ -9,7 +9,7 @@ public class IceBirdFuChongHitBack : State<IceBirdAI>
     private AnimatorStateInfo asi;
     public IceBirdFuChongHitBack()
     { }
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         // The running dive tween is stopped first so it does not fight the knockback moves.
         if (Target.GetComponent<iTween>() != null)
@@ -21,7 +21,7 @@ public class IceBirdFuChongHitBack : State<IceBirdAI>
         iTween.MoveBy(Target.gameObject, iTween.Hash("y", Target.HitBackHeight, "time", Target.HitBackTime, "easeType", iTween.EaseType.easeOutCubic));
     }
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         // Once back in Run, the exit path is planned once. The i guard limits it and Exit resets
@@ -59,7 +59,7 @@ public class IceBirdFuChongHitBack : State<IceBirdAI>
                                                 "oncomplete", "EndFuChongAttack"));
         }
     }
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         i = 0; 
     }

@@ -10,7 +10,7 @@ public class IceBirdGlobal : State<IceBirdAI>
 {
     public IceBirdGlobal()
     { }
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         if (Target.HP <= 0)
         {

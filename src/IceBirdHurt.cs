@@ -12,13 +12,13 @@ public class IceBirdHurt : State<IceBirdAI>
 
     public IceBirdHurt()
     { }
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         m_timer = 0;
         lastHP = Target.HP;
     }
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         m_timer += Time.deltaTime;
         // After CanLianJiTime seconds, hits no longer restart the animation or count.

@@ -10,7 +10,7 @@ public class IceBirdHurtLeftWing : State<IceBirdAI>
     private float m_timer;
     public IceBirdHurtLeftWing()
     { }
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         m_timer = 0;
         lastHP = Target.HP;
@@ -18,7 +18,7 @@ public class IceBirdHurtLeftWing : State<IceBirdAI>
         Target.m_HurtToChangeStateCount = 0;
     }
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         m_timer += Time.deltaTime;
         if (m_timer >= Target.CanLianJiTime)

@@ -11,7 +11,7 @@ public class IceBirdHurtRightWing : State<IceBirdAI>
 
     public IceBirdHurtRightWing()
     { }
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         m_timer = 0;
         lastHP = Target.HP;
@@ -19,7 +19,7 @@ public class IceBirdHurtRightWing : State<IceBirdAI>
         Target.m_HurtToChangeStateCount = 0;
     }
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         m_timer += Time.deltaTime;
         if (m_timer >= Target.CanLianJiTime)

@@ -16,7 +16,7 @@ public class IceBirdTurn : State<IceBirdAI>
     private Transform m_self;
     public IceBirdTurn()
     { }
-    public override void Enter(IceBirdAI entityType)
+    public override void Enter(IceBirdAI entity)
     {
         // 1 turns by +y and 0 by -y.
         Target.RandomTurn = Random.Range(0, 2);
@@ -45,7 +45,7 @@ public class IceBirdTurn : State<IceBirdAI>
         }
     }
 
-    public override void Execute(IceBirdAI entityType)
+    public override void Execute(IceBirdAI entity)
     {
         Vector3 oldE = Target.transform.eulerAngles;
         if (Target.RandomTurn == 1)
@@ -69,7 +69,7 @@ public class IceBirdTurn : State<IceBirdAI>
         m_self.Translate(0, 0, Target.RotateMoveSpeed * Time.deltaTime);
     }
 
-    public override void Exit(IceBirdAI entityType)
+    public override void Exit(IceBirdAI entity)
     {
         // Pitch and roll are forced to zero on exit to clear any leftover from the stepped
         // leveling.

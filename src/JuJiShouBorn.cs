@@ -8,7 +8,7 @@ public class JuJiShouBorn : State<JuJiShouAI> {
 	/// movetopath false starts the run from the current position instead of snapping to the first
 	/// node. orienttopath keeps the boss facing along the path.
 	/// </summary>
-	public override void Enter (JuJiShouAI entityType) {
+	public override void Enter (JuJiShouAI entity) {
 		GenerateDengChangPath();
 		
 		iTween.MoveTo(Target.gameObject, iTween.Hash("path", Target.path,
@@ -20,7 +20,7 @@ public class JuJiShouBorn : State<JuJiShouAI> {
 		                                            ));
 	}
 
-	public override void Execute (JuJiShouAI entityType) {
+	public override void Execute (JuJiShouAI entity) {
 		
 		if (Target.DengChangRunOver) {
 			

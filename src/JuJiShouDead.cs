@@ -6,7 +6,7 @@ public class JuJiShouDead : State<JuJiShouAI> {
 	
 	private int i = 0;
 
-	public override void Enter (JuJiShouAI entityType) {
+	public override void Enter (JuJiShouAI entity) {
 		
 		// Reset on every entry. The jump to DeadPoint launches once, 1.2 s after entering.
 		m_timer = 1.2f;
@@ -14,7 +14,7 @@ public class JuJiShouDead : State<JuJiShouAI> {
 		i = 0;
 	}
 
-	public override void Execute (JuJiShouAI entityType) {
+	public override void Execute (JuJiShouAI entity) {
 		
 		if (Target.IsDeadDash) {
 			

@@ -15,7 +15,7 @@ public class JuJiShouFlyDiuShouLei : State<JuJiShouAI> {
 	/// Phases by i: 0 waits for the Fly animation and then rises, 1 makes the first move, 2 and
 	/// above repeat moves on a timer.
 	/// </summary>
-	public override void Enter (JuJiShouAI entityType) {
+	public override void Enter (JuJiShouAI entity) {
 		Target.m_animator.SetBool("ShouldFly", true);
 		
 		i = 0;
@@ -28,7 +28,7 @@ public class JuJiShouFlyDiuShouLei : State<JuJiShouAI> {
 
 	}
 
-	public override void Execute (JuJiShouAI entityType) {
+	public override void Execute (JuJiShouAI entity) {
 		
 		// A fall happens only when the boss is not mid-move (isMoveOnTheSky false, set by
 		// ToFlyPointOver). Otherwise the check repeats on the next frame.
@@ -145,7 +145,7 @@ public class JuJiShouFlyDiuShouLei : State<JuJiShouAI> {
 	/// <summary>
 	/// Restores the flags so the next entry rises again with the sky-move flag set.
 	/// </summary>
-	public override void Exit (JuJiShouAI entityType) {
+	public override void Exit (JuJiShouAI entity) {
 		
 		Target.isUp = false;
 		

@@ -11,7 +11,7 @@ public class JuJiShouGuiDiSheJiFirst : State<JuJiShouAI> {
 
 	private int i = 0;
 
-	public override void Enter (JuJiShouAI entityType) {
+	public override void Enter (JuJiShouAI entity) {
 		Target.m_animator.SetBool("Pose", false);
 
 		Target.m_animator.SetBool("BeginAttack", true);
@@ -25,7 +25,7 @@ public class JuJiShouGuiDiSheJiFirst : State<JuJiShouAI> {
 		Target.m_isShouldAddHitDamage = true;
 	}
 
-	public override void Execute (JuJiShouAI entityType) {
+	public override void Execute (JuJiShouAI entity) {
 
 		if (i > 0) {
 			return;

@@ -13,7 +13,7 @@ public class JuJiShouNormalDiuShouLei :State<JuJiShouAI>
     private int i;
     private float m_fireTimer;
     
-    public override void Enter(JuJiShouAI entityType)
+    public override void Enter(JuJiShouAI entity)
     {
         Target.m_animator.SetBool("ShouldFly", true);
         i = 0;
@@ -23,7 +23,7 @@ public class JuJiShouNormalDiuShouLei :State<JuJiShouAI>
         m_fireTimer = 0f;
     }
 
-    public override void Execute(JuJiShouAI entityType)
+    public override void Execute(JuJiShouAI entity)
     {
         // Switches to the fall-down state when the accumulated hit damage reaches the threshold or
         // life runs out, but only while not moving in the sky.
@@ -101,7 +101,7 @@ public class JuJiShouNormalDiuShouLei :State<JuJiShouAI>
         }
     }
 
-    public override void Exit(JuJiShouAI entityType)
+    public override void Exit(JuJiShouAI entity)
     {
         // Resets the flying flags and animator bools so the next state does not inherit them.
         Target.isUp = false;

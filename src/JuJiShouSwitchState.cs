@@ -7,11 +7,11 @@ public class JuJiShouSwitchState : State<JuJiShouAI>
 {
     private float m_timer = 0.5f;
 
-    public override void Enter(JuJiShouAI entityType)
+    public override void Enter(JuJiShouAI entity)
     {
         m_timer = 0.5f;
     }
-    public override void Execute(JuJiShouAI entityType)
+    public override void Execute(JuJiShouAI entity)
     {
         m_timer -= Time.deltaTime;
         if(m_timer <= 0)
@@ -42,7 +42,7 @@ public class JuJiShouSwitchState : State<JuJiShouAI>
         }
     }
 
-    public override void Exit(JuJiShouAI entityType)
+    public override void Exit(JuJiShouAI entity)
     {
         Target.m_animator.SetBool("BeginAttack", false);
         Target.m_animator.SetBool("GuiDiBreak", false);

@@ -6,13 +6,13 @@ public class JuJiShouZhenDiZhuanYi : State<JuJiShouAI>
     private float m_timer = 1.2f;
     private int i = 0;
     
-    public override void Enter(JuJiShouAI entityType)
+    public override void Enter(JuJiShouAI entity)
     {
         m_timer = 1.2f;
         i = 0;
     }
 
-    public override void Execute(JuJiShouAI entityType)
+    public override void Execute(JuJiShouAI entity)
     {
         m_timer -= Time.deltaTime;
 

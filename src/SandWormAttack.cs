@@ -8,7 +8,7 @@ public class SandWormAttack : State<SandWormBossAI>
 {
     private AnimatorStateInfo asi;
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         // ShouldAttack is cleared only once the animator has fully settled in JumpAttack, so the

@@ -11,7 +11,7 @@ public class SandWormAttackRunToPlayer : State<SandWormBossAI>
     private int pointCount = 3;
     private float pointDeviation = 20f;
 
-    public override void Enter(SandWormBossAI entityType)
+    public override void Enter(SandWormBossAI entity)
     {
         GenerateRandomPath();
         iTween.MoveTo(Target.gameObject,
@@ -26,7 +26,7 @@ public class SandWormAttackRunToPlayer : State<SandWormBossAI>
         Target.attackDetecter.isAttacked = false;
     }
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         if (Target.attackDetecter.enabled == true)
         {

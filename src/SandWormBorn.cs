@@ -8,7 +8,7 @@ public class SandWormBorn : State<SandWormBossAI>
 {
     private AnimatorStateInfo asi;
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         if (asi.fullPathHash == Animator.StringToHash("Base Layer.Run") && !Target.m_animator.IsInTransition(0))

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SandWormGlobal : State<SandWormBossAI>
 {
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         if (Target.life <= 0)
         {

@@ -8,13 +8,13 @@ public class SandWormHurt : State<SandWormBossAI>
 {
     private float m_timer;
 
-    public override void Enter(SandWormBossAI entityType)
+    public override void Enter(SandWormBossAI entity)
     {
         m_timer = 0;
     }
 
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         m_timer += Time.deltaTime;
         if (m_timer >= Target.HurtStayTime && Target.life > 0)
@@ -34,7 +34,7 @@ public class SandWormHurt : State<SandWormBossAI>
     /// <summary>
     /// Leaving clears the kick-fly flags and closes the weak point so the next state starts clean.
     /// </summary>
-    public override void Exit(SandWormBossAI entityType)
+    public override void Exit(SandWormBossAI entity)
     {
         Target.m_animator.SetBool("DownGround", false);
         Target.m_animator.SetBool("KickFly", false);

@@ -17,7 +17,7 @@ public class SandWormHurtAway : State<SandWormBossAI>
     /// The oncomplete is handled by the boss, because iTween sends the message to the moved
     /// GameObject.
     /// </summary>
-    public override void Enter(SandWormBossAI entityType)
+    public override void Enter(SandWormBossAI entity)
     {
         GenerateRandomPath();
         iTween.MoveTo(Target.gameObject,
@@ -27,7 +27,7 @@ public class SandWormHurtAway : State<SandWormBossAI>
                         "oncomplete", "HurtAwayPlayerEnd"));
     }
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         AnimatorStateInfo asi = Target.m_animator.GetCurrentAnimatorStateInfo(0);
         if (asi.fullPathHash == Animator.StringToHash("Base Layer.Run") && !Target.m_animator.IsInTransition(0))

@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class SandWormRunAway : State<SandWormBossAI>
 {
-    public override void Enter(SandWormBossAI entityType)
+    public override void Enter(SandWormBossAI entity)
     {
         BeginGoToPath();
     }
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         // When life hits zero the path is stopped so EndRunAway never fires.
         if (Target.life <= 0)

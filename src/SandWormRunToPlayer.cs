@@ -11,7 +11,7 @@ public class SandWormRunToPlayer : State<SandWormBossAI>
     private int pointCount = 3;
     private float pointDeviation = 20f;
 
-    public override void Enter(SandWormBossAI entityType)
+    public override void Enter(SandWormBossAI entity)
     {
         GenerateRandomPath();
         iTween.MoveTo(Target.gameObject,
@@ -21,7 +21,7 @@ public class SandWormRunToPlayer : State<SandWormBossAI>
                 "oncomplete", "ToPlayerEnd"));
     }
 
-    public override void Execute(SandWormBossAI entityType)
+    public override void Execute(SandWormBossAI entity)
     {
         if (Target.life <= 0)
         {

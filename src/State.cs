@@ -7,10 +7,10 @@ public class State<entity_type>
 {
     public entity_type Target;
 
-    public virtual void Enter(entity_type entityType)
+    public virtual void Enter(entity_type entity)
     {}
-    public virtual void Execute(entity_type entityType)
+    public virtual void Execute(entity_type entity)
     { }
-    public virtual void Exit(entity_type entityType)
+    public virtual void Exit(entity_type entity)
     {}
 }
