@@ -63,9 +63,9 @@ public class IceBirdDaBian : MonoBehaviour
                 // moves at 5, then 10, then 15 units per second.
                 m_velocity += Acceleration;
             }
-            base.transform.Translate(0f, 0f, m_velocity * Time.deltaTime);
+            transform.Translate(0f, 0f, m_velocity * Time.deltaTime);
         }
-        base.transform.Rotate(0f, 0f, Time.deltaTime * m_rotateSpeed);
+        transform.Rotate(0f, 0f, Time.deltaTime * m_rotateSpeed);
     }
 
 
@@ -86,7 +86,7 @@ public class IceBirdDaBian : MonoBehaviour
         };
         // Aims at the player with a random offset of -0.1, 0 or 0.1 on each of x and y.
         Vector3 aimPosition = m_player.position + new Vector3(aim[UnityEngine.Random.Range(0, 3)], aim[UnityEngine.Random.Range(0, 3)], 0f);
-        base.transform.LookAt(aimPosition);
+        transform.LookAt(aimPosition);
     }
 
 
@@ -109,9 +109,9 @@ public class IceBirdDaBian : MonoBehaviour
     private void Dead()
     {
         Transform effect = m_FxPool.Spawn("Effect_feces");
-        effect.position = base.transform.position;
+        effect.position = transform.position;
         m_boss.PlayDaBianAudio(1f);
-        m_enemyPool.Despawn(base.transform);
+        m_enemyPool.Despawn(transform);
     }
 
 
