@@ -15,21 +15,13 @@ public class IceBirdBorn : State<IceBirdAI>
         {
             Target.path[i] = Target.DengChangPath.GetChild(i).transform.position;
         }
-        iTween.MoveTo(Target.gameObject, iTween.Hash(new object[]
-        {
-            "path",
-            Target.path,
-            "time",
-            Target.DengChangTime,
-            "easetype",
-            iTween.EaseType.linear,
-            "movetopath",
-            false,
-            "orienttopath",
-            true,
-            "oncomplete",
-            "EndDengChang"
-        }));
+        iTween.MoveTo(Target.gameObject, iTween.Hash(
+            "path", Target.path,
+            "time", Target.DengChangTime,
+            "easetype", iTween.EaseType.linear,
+            "movetopath", false,
+            "orienttopath", true,
+            "oncomplete", "EndDengChang"));
     }
 
 

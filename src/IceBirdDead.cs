@@ -69,17 +69,11 @@ public class IceBirdDead : State<IceBirdAI>
             return;
         }
         i++;
-        iTween.MoveBy(Target.gameObject, iTween.Hash(new object[]
-        {
-            "y",
-            Target.DeadUpDistance,
-            "time",
-            Target.UpTime,
-            "easetype",
-            iTween.EaseType.linear,
-            "oncomplete",
-            "EndDeadUP"
-        }));
+        iTween.MoveBy(Target.gameObject, iTween.Hash(
+            "y", Target.DeadUpDistance,
+            "time", Target.UpTime,
+            "easetype", iTween.EaseType.linear,
+            "oncomplete", "EndDeadUP"));
     }
 
 
@@ -111,18 +105,11 @@ public class IceBirdDead : State<IceBirdAI>
         Target.path[1] = transform.position;
         transform.position = position;
         transform.eulerAngles = eulerAngles;
-        iTween.MoveTo(Target.gameObject, iTween.Hash(new object[]
-        {
-            "path",
-            Target.path,
-            "speed",
-            Target.ReturnFenBianAttackMoveSpeed,
-            "easetype",
-            iTween.EaseType.linear,
-            "movetopath",
-            true,
-            "orienttopath",
-            true
-        }));
+        iTween.MoveTo(Target.gameObject, iTween.Hash(
+            "path", Target.path,
+            "speed", Target.ReturnFenBianAttackMoveSpeed,
+            "easetype", iTween.EaseType.linear,
+            "movetopath", true,
+            "orienttopath", true));
     }
 }

@@ -16,24 +16,14 @@ public class IceBirdDeadHitBack : State<IceBirdAI>
         }
         // Two MoveBy tweens of the same length, back along z and up along y, combine into one
         // diagonal knock-back.
-        iTween.MoveBy(Target.gameObject, iTween.Hash(new object[]
-        {
-            "z",
-            -Target.HitBackDistance,
-            "time",
-            Target.HitBackTime,
-            "easeType",
-            iTween.EaseType.easeOutCubic
-        }));
-        iTween.MoveBy(Target.gameObject, iTween.Hash(new object[]
-        {
-            "y",
-            Target.HitBackHeight,
-            "time",
-            Target.HitBackTime,
-            "easeType",
-            iTween.EaseType.easeOutCubic
-        }));
+        iTween.MoveBy(Target.gameObject, iTween.Hash(
+            "z", -Target.HitBackDistance,
+            "time", Target.HitBackTime,
+            "easeType", iTween.EaseType.easeOutCubic));
+        iTween.MoveBy(Target.gameObject, iTween.Hash(
+            "y", Target.HitBackHeight,
+            "time", Target.HitBackTime,
+            "easeType", iTween.EaseType.easeOutCubic));
     }
 
 

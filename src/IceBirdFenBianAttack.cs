@@ -42,21 +42,13 @@ public class IceBirdFenBianAttack : State<IceBirdAI>
             Target.path[1] = transform.position;
             transform.position = position;
             transform.eulerAngles = eulerAngles;
-            iTween.MoveTo(Target.gameObject, iTween.Hash(new object[]
-            {
-                "path",
-                Target.path,
-                "speed",
-                Target.ReturnFenBianAttackMoveSpeed,
-                "easetype",
-                iTween.EaseType.linear,
-                "movetopath",
-                true,
-                "orienttopath",
-                true,
-                "oncomplete",
-                "EndFenBianAttack"
-            }));
+            iTween.MoveTo(Target.gameObject, iTween.Hash(
+                "path", Target.path,
+                "speed", Target.ReturnFenBianAttackMoveSpeed,
+                "easetype", iTween.EaseType.linear,
+                "movetopath", true,
+                "orienttopath", true,
+                "oncomplete", "EndFenBianAttack"));
         }
         if (asi.fullPathHash == Animator.StringToHash("Base Layer.Run") && i > 0)
         {
