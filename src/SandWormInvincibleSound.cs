@@ -32,9 +32,9 @@ public class SandWormInvincibleSound : MonoBehaviour {
             Transform fxTF = fxPool.Spawn("Effect_sprak");
             fxTF.position = other.gameObject.transform.position;
 
-            XcPlayerBulletBase xpbb = other.GetComponent<XcPlayerBulletBase>();
-            swba.ApplyDamage(m_PlayerAttack, xpbb.Damage, xpbb.Penetrate);
-            xpbb.Dead();
+            XcPlayerBulletBase bullet = other.GetComponent<XcPlayerBulletBase>();
+            swba.ApplyDamage(m_PlayerAttack, bullet.Damage, bullet.Penetrate);
+            bullet.Dead();
 
         }
 

@@ -40,9 +40,9 @@ public class SandWormSparkEffect : MonoBehaviour {
 
             fxTF.position = other.gameObject.transform.position;
 
-            XcPlayerBulletBase xpbb = other.GetComponent<XcPlayerBulletBase>();
-            swba.ApplyDamage(m_PlayerAttack, xpbb.Damage, xpbb.Penetrate);
-            xpbb.Dead();
+            XcPlayerBulletBase bullet = other.GetComponent<XcPlayerBulletBase>();
+            swba.ApplyDamage(m_PlayerAttack, bullet.Damage, bullet.Penetrate);
+            bullet.Dead();
         }
         
 
